@@ -1,0 +1,15 @@
+using UnityEngine;
+using UnityEngine.UI;
+using DG.Tweening;
+
+public class FishingBarragePanel : MonoBehaviour {
+    void Start()
+    {
+
+    }
+
+    void Update()
+    {
+
+    }
+}
