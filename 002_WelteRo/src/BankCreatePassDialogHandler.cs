@@ -3,7 +3,6 @@ using UnityEngine.UI;
 /// <summary>
 /// 创建保险箱密码页面
 /// </summary>
-using GameInput;
 public class BankCreatePassDialogHandler : BaseDialog
 {
 	GameObject m_go_PassWord;

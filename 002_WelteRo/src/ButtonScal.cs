@@ -5,6 +5,8 @@ using DG.Tweening;
 public class ButtonScal : MonoBehaviour
 {
 
+    public static class ButtonType { public const int TYPE_MIN = 0, TYPE_5 = 5; }
+
     public int type ;
     Material gray = null;                       //换色
     float scal = 1.1f;

@@ -567,3 +567,40 @@ public class CMD_GF_Message
     }
 
  }
+
+public struct tagUserScore
+{
+    public int lScore;
+    public int lWinCount;
+    public int lLostCount;
+    public int lDrawCount;
+    public int lFleeCount;
+    public int lExperience;
+}
+
+/// <summary>
+/// 房间登录 (body 52: version, video byte + 3 pad, process version, user id, 33-byte password + 3 pad)
+/// </summary>
+public class CMD_GR_LogonByUserID
+{
+    public int dwPlazaVersion;
+    public byte bHasVideo;
+    public int dwProcessVersion;
+    public int dwUserID;
+    public string szPassWord;
+
+    public void Init(short mainId, short subId)
+    {
+        short nSize = 60;
+        ByteBuffer buffer = new ByteBuffer();
+        RoomResolveData.Instance.WriteHead(buffer, nSize, mainId, subId);
+        buffer.WriteInt(dwPlazaVersion);
+        buffer.WriteByte(bHasVideo);
+        buffer.WriteBytes(new byte[3]);
+        buffer.WriteInt(dwProcessVersion);
+        buffer.WriteInt(dwUserID);
+        buffer.WriteString(szPassWord);
+        buffer.WriteBytes(new byte[3]);
+        Global.Instance.NetworkManager.SendMessage(buffer.ToBytes(), 0, nSize, 10000);
+    }
+}

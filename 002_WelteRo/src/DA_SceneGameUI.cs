@@ -203,7 +203,7 @@ public class DA_SceneGameUI : DRAVOLIN.UI.UGUIBaseFrame
     /// </summary>
     /// <param name="type">枚举类型</param>
     /// <param name="bEnable">是否可用</param>
-    public void EnableWindow(DA_BUTTON_TYPE type, bool bEnable)
+    public void EnableWindow(DA_BUTTON_TYPE type, bool bEnable = true)
     {
         //单张
         m_Button[(byte)type].interactable = bEnable;

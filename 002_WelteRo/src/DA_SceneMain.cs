@@ -12,7 +12,7 @@ public class DA_SceneMain : MonoBehaviour
     {
         // Scene objects are gathered and moved onto the UI panels only when the scene controller
         // reports the main scene.
-        if((DaASceneCtrl.ESceneType)SingletonMonoBehaviour<DaASceneCtrl>.Instance._scene == DaASceneCtrl.ESceneType.Main)
+        if(SingletonMonoBehaviour<DaASceneCtrl>.Instance._scene == DaAScene.Formal)
         {
             _sceneObjectMgr.Init();
             _sceneObjectMgr.Move();

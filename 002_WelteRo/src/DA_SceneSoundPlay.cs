@@ -3,6 +3,7 @@ using UnityEngine;
 /// Values of the common sounds form the clip name in PlayCommonSound, e.g. Sound_Common_Take_Card
 /// gives "Sound_Common_20", so renumbering renames clips.
 /// </summary>
+#if false
 public enum DA_SoundType
 {
     Sound_PassCard = 0,  //不要
@@ -23,6 +24,7 @@ public enum DA_SoundType
     Sound_Common_Bomb7 = 19, //炸弹
     Sound_Common_Take_Card = 20//切牌
 }
+#endif
 public class DA_SceneSoundPlay : Singleton<DA_SceneSoundPlay>
 {
     private AudioObject m_CurMusic;

@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using ProtoBuf;
 using DG.Tweening;
-using DRAVOLIN;
 using DRAVOLIN.DaA;
 using DRAVOLIN.UI;
 

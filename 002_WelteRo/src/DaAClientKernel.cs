@@ -1,6 +1,4 @@
 using Assets.Scripts.Common.NetWork;
-using Assets.Scripts.Common.Entity;
-using Assets.Scripts.Game.DaA;
 
 public class DaAClientKernel
 {

@@ -1,8 +1,6 @@
 using System;
 using UnityEngine;  
-using Assets.Scripts.Common.Entity;
 using UnityEngine.UI;
-using Assets.Scripts.Game.DaA;
 
 public class DaAFriendPlayerUIBase : MonoBehaviour {
 	public Elem_PlayerFace _playerface;

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using System;
 using UnityEngine.UI;
-using FrameWork.Sound;
 
 /// <summary>
 /// A scrolling list of per-round score rows, with one child per round and the newest on top.

@@ -1,20 +1,12 @@
 using System;
 using System.Collections.Generic;
-using Msg;
-using Assets.Scripts.Common.Log;
-using MSG_CS;
 using Assets.Scripts.Common.NetWork;
-using DaA;
 using DRAVOLIN.DaA;
 using UnityEngine;
-using DRAVOLIN.Audio;
 using DRAVOLIN.UI;
 using DG.Tweening;
-using Kk.Task;
 using ProtoBuf;
 using ProtoBuf.Meta;
-using Snake.UnityEngine;
-using DaA.Entities;
 /// 斗大a游戏消息解析类
 public class DaAFriendResolveData : ClientKernel
 {

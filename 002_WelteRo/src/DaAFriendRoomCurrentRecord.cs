@@ -1,7 +1,6 @@
 using UnityEngine;
 using DRAVOLIN.UI;
 using UnityEngine.UI;
-using FrameWork.Sound;
 
 /// <summary>
 /// A round-by-round score panel with close and share buttons.

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System;
-using DRAVOLIN.Tools;
 using UnityEngine;
 using UnityEngine.UI;
 

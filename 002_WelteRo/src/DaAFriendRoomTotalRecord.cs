@@ -1,5 +1,4 @@
 using DRAVOLIN;
-using DRAVOLIN.Tools;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;

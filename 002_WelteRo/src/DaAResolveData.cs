@@ -1,6 +1,5 @@
 using UnityEngine;
 using Assets.Scripts.Common.NetWork;
-using DRAVOLIN.Common;
 using DRAVOLIN.DaA;
 
 /// <summary>
@@ -1167,7 +1166,7 @@ public class DaAResolveData : Singleton<DaAResolveData>, Assets.Scripts.Common.N
                 {
                     if (Singleton<DA_SceneDataMgr>.Instance.PlayerList[j] != null)
                     {
-                        tagUserInfoHead pUserInfo = Singleton<DA_SceneDataMgr>.Instance.PlayerList[j];
+                        var pUserInfo = Singleton<DA_SceneDataMgr>.Instance.PlayerList[j];
                         if (pUserInfo.wChairID == i)
                         {
                             ScoreInfo.m_nGender = pUserInfo.cbGender;

@@ -34,7 +34,7 @@ public class DaARoomInfo : Elem_RoomInfoBase
         {
             int round = DaAFriendResolveData.Instance._data._friendRule.m_iCurRound;
 
-            Debug.LogFormat("<size=32>设置当前局数 round={0}</size>", round);
+            UnityEngine.Debug.LogFormat("<size=32>设置当前局数 round={0}</size>", round);
 
             // A nonzero round from the rule data wins; otherwise RoomRound + 1 is used, so 0
             // finished rounds shows round 1.

@@ -3,6 +3,7 @@ using UnityEngine.UI;
 using System.Collections.Generic;
 using DG.Tweening;
 using DRAVOLIN;
+using Debug = UnityEngine.Debug;
 
 /// <summary>
 /// 按钮行

@@ -1,15 +1,8 @@
 using UnityEngine;
-using Assets.Scripts.Game.DaA;
-using Protocol;
-using SolbeVan;
-using SolbeVan.Global;
-using Assets.Scripts.Common.Entity;
-using Assets.Scripts.Common.Entity.Enum;
-using Assets.Scripts.Common.Common;
 using Assets.Scripts.Common.NetWork;
 using DG.Tweening;
 
-public class DaASceneCtrl : SingletonMonoBehaviour<DaASceneCtrl>
+public partial class DaASceneCtrl : SingletonMonoBehaviour<DaASceneCtrl>
 {
     public DaAScene _scene;
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Protocol;
 using UnityEngine.UI;
 
 public class DaySign : BaseDialog

@@ -71,8 +71,22 @@ public class Define : MonoBehaviour
 
     #region 固定为无效的参数定义
 
-    public const int INVALID_CHAIRID = -1;		//无效chairid
-    public const int INVALID_TABLEID = -1;		//无效tableid
+    public const int INVAILD_CHAIR = -1;		//无效chairid
+    public const int INVAILD_TABLE = -1;		//无效tableid
+
+    public const int HeadCmdSize = SocketConfig.HEAD_LEN;
+    public const int GR_NICK_NAME = 32;
+    public const int GAME_PLAYER = Friend_DA_CMD_Define.GAME_PLAYER;
+    public const int CREATE_FRIEND_ROOM_OK = 1;
+    public const int m_SceneTypeFriend = 1;
+    public const int m_GameType = 2;
+    public const int m_SceneTypeMatch = 4;
+    public enum PlayType { Game_FRIEND_PLAY = m_SceneTypeFriend, Share_FRIEND_PLAY = 3 }
+    public const int US_FREE = (int)PlayerState.Free;
+    public const int US_SIT = (int)PlayerState.Sit;
+    public const int US_READY = (int)PlayerState.Ready;
+    public const int US_PLAYING = (int)PlayerState.Play;
+    public const int US_OFFLINE = (int)PlayerState.OffLine;
 
     #endregion
 

@@ -3,7 +3,7 @@ using evleren;
 using evleren.VoiceFrame;
 using UnityEngine;
 using UnityEngine.UI;
-using Debug = KK.Debug;
+using Debug = DRAVOLIN.Debug;
 
 /// <summary>
 /// State machine for the voice widget: Normal waits for recording or queued messages, Recoding

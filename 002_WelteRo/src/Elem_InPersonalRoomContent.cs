@@ -339,7 +339,7 @@ public class Elem_InPersonalRoomContent : MonoBehaviour
         moudle.RoomName = string.Empty;
         moudle.ChairId = nChairID;
         moudle.TableId = nTableId;
-        _popMgr.AddMoudleMessage(moudle);
+        _popMgr.AddMoudleMessage(moudle, true);
     }
 
 
@@ -424,7 +424,7 @@ public class Elem_InPersonalRoomContent : MonoBehaviour
     #region 计时临时没用
     private void OnLeftTimeIsZero()
     {
-        if (Player.Instance.m_UserState == PlayerState.Status_Watch)
+        if (Player.Instance.m_UserState == (byte)PlayerState.Status_Watch)
         {
             FrameMessageSimple.ShowMessageSimple(Localization.GetValue("benjuyouxijieshuhoufangjianguanbi"), Vector3.zero, FrameMessageSimple.MoveType.Simple);
         }
@@ -483,7 +483,7 @@ public class Elem_InPersonalRoomContent : MonoBehaviour
             //更新自己为
             if ((int)curState >= (int)PlayerState.Status_Sit)
             {
-                _seatContainer.PlayerSited(Player.Instance.dwUserID, Player.Instance.nSeatID, Player.Instance.szNickName, Player.Instance.cbGender, Player.Instance.m_strFaceURL, Player.Instance.lUserScore, Player.Instance.m_UserState == PlayerState.Status_Play);
+                _seatContainer.PlayerSited(Player.Instance.dwUserID, Player.Instance.nSeatID, Player.Instance.szNickName, Player.Instance.cbGender, Player.Instance.m_strFaceURL, Player.Instance.lUserScore, Player.Instance.m_UserState == (byte)PlayerState.Status_Play);
             }
             else if (curState == PlayerState.Free)
             {

@@ -240,6 +240,10 @@ public enum PlayerState
     LookOn = 4,
     Play = 5,
     OffLine = 6,
+    Status_Sit = Sit,
+    Status_Ready = Ready,
+    Status_Watch = LookOn,
+    Status_Play = Play,
 }
 
 public enum PlayerState_GDy
@@ -307,6 +311,7 @@ public enum SceneEnum
     Scene_Login = 0,
     Scene_Hall = 1,
     Scene_Room = 2,
+    Scene_Waitting = Scene_Room,
     Scene_DDZ = 3,
     Scene_SK = 4,
     Scene_SK_4 = 5,
@@ -328,6 +333,7 @@ public enum SceneEnum
 public enum SceneType_GDY
 {
     Free = 0,
+    Ready = Free,
     Socre = 1,
     Play = 2,
 }

@@ -37,7 +37,7 @@ public class ExchangeItemDialogHandler : BaseDialog
         }
 
         // The request carries no phone number here; GetPhone exposes the input text for it.
-        Global.Instance.NetworkManager.SendConnect(SceneEnum.Scene_Hall, Protocol.NetDetailType.Exchange);
+        Global.Instance.NetworkManager.SendConnect(SceneEnum.Scene_Hall, NetDetailType.Exchange);
         // A waiting dialog stays up until PhoneSucceed or another handler hides it.
         Global.Instance.Dialog.Show(DialogType.Waiting, 0);
 

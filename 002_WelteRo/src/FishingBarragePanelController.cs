@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using DRAVOLIN.UI;
-using Protocol;
 using WelteRo;
 using System;
 

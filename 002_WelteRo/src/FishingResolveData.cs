@@ -1,16 +1,7 @@
-using Assets.Scripts.Common.Models;
 using Assets.Scripts.Common.NetWork;
-using Assets.Scripts.GameFrame.Net;
 using System.Collections.Generic;
 using UnityEngine;
 using WelteRo;
-using Assets.Scripts.Game.Coins;
-using Assets.Scripts.Game.HallView.SlotInserScene;
-using Func;
-using Assets.Scripts.Game.SlotMachineScene;
-using Assets.Scripts.Game.RoomList;
-using Assets.Scripts.Game.Rank;
-using UserData;
 
 public class FishingResolveData : Singleton<FishingResolveData>, ClientKernel {
 

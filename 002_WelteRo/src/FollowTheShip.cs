@@ -49,7 +49,7 @@ public class FollowTheShip : MonoBehaviour {
 
         // The label destroys itself when its fish is gone or the active scene is no longer
         // "Fishing".
-        if (threeDObjecttrans == null || SceneManager.GetActiveScene().name != "Fishing")
+        if (threeDObjecttrans == null || UnityEngine.SceneManagement.SceneManager.GetActiveScene().name != "Fishing")
         {
             Destroy(gameObject);
         }

@@ -58,8 +58,8 @@ public class FrameMessageBox : UGUIBaseFrame
         });
     }
 
-    public static void ShowMessageBox(UIControl_MessageBox.MessageBoxBtnMode btnMode, string strContent, UIControl_MessageBox.VOIDDELEGATE onClickConfirm, 
-		UIControl_MessageBox.VOIDDELEGATE onClickCancel, UIControl_MessageBox.VOIDDELEGATE onClickBlank = null, bool bExpandWidth = false, bool bExpandHeight = true)
+    public static void ShowMessageBox(UIControl_MessageBox.MessageBoxBtnMode btnMode, string strContent, UIControl_MessageBox.VOIDDELEGATE onClickConfirm = null, 
+		UIControl_MessageBox.VOIDDELEGATE onClickCancel = null, UIControl_MessageBox.VOIDDELEGATE onClickBlank = null, bool bExpandWidth = false, bool bExpandHeight = true)
     {
         // Content-only variant: title, small text and button labels are empty strings.
         ShowMessageBox(btnMode, string.Empty, strContent, string.Empty, string.Empty, string.Empty, onClickConfirm, onClickCancel, onClickBlank, bExpandWidth, bExpandHeight);

@@ -1,4 +1,3 @@
-using Common.Log;
 using DRAVOLIN.UI;
 using UnityEngine;
 

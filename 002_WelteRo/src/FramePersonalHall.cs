@@ -2,7 +2,6 @@ using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
 using DRAVOLIN.UI;
-using StarSDK.SharedModule;
 using System;
 
 /// <summary>

@@ -11,7 +11,7 @@ public class GDY_Data : Sing_SK<GDY_Data>
     public CMD_S_StatusSend_GDY m_Data_Score;
     public CMD_S_StatusPlay_GDY m_Data_Play;
     public bool m_bDelay = false;
-    public SceneType_GDY m_State = SceneType_GDY.Score;
+    public SceneType_GDY m_State = SceneType_GDY.Socre;
     public bool m_bTurstee;
     public List<byte> m_MyStartData;
 

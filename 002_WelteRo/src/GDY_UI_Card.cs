@@ -270,7 +270,7 @@ public class GDY_UI_Card : MonoBehaviour
         // Resets the hint cycle for the new deal. The hand is cleared after the start data is
         // stored, so the old cards are not mixed into the new hand.
         Sing_SK<GDY_Data>.Instance.FirstNotice = true;
-        GDY_UI_Main.Instance.m_centerModule.ShowAllNumObj();
+        GDY_UI_Main.Instance.m_centerModule.ShowAllNumObj(true);
         GDY_UI_Main.Instance.m_centerModule.ShowAllReady(false);
         GDY_UI_Main.Instance.m_centerModule.HideAllTime();
         GDY_UI_Main.Instance.m_centerModule.hideWaitPlayer();

@@ -1,6 +1,5 @@
 using UnityEngine;
 using DG.Tweening;
-using DotA;
 using Spine;
 using Spine.Unity;
 /// <summary>

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Lobby_Manage;
 
 /// <summary>
 /// Settings dialog. Each change is written straight to the lobby settings file through UpdateFile;

@@ -543,7 +543,7 @@ public class GameMainWindowModule : MonoBehaviour {
         }
 
         // ****************************************   
-        if (m_CurType == Panel_Type.Panel_Hall) {
+        if (m_CurType == Panel_Type.Panel_Game) {
             if (m_CurTop == Top_Type.Top_VIP) {
                 m_ImageList.transform.FindChild("vip").gameObject.SetActive(false);
                 m_FaceList.gameObject.SetActive(true);

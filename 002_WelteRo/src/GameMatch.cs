@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine.UI;
 using DG.Tweening;
 using System;
-using Engine_Net;
 
 /// <summary>
 /// Tournament panel: countdown, score, rank button and ranking list.

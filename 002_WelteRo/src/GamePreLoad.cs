@@ -13,7 +13,7 @@ public class GamePreLoad : MonoBehaviour {
     private IEnumerator startGameScene()
     {
         Handheld.PlayFullScreenMovie("logo.mp4", Color.black, FullScreenMovieControlMode.Hidden);
-        SceneManager.LoadSceneAsync(LOGIN_SCENE_NAME);
+        UnityEngine.SceneManagement.SceneManager.LoadSceneAsync(LOGIN_SCENE_NAME);
         yield return null;
     }
 }

@@ -52,3 +52,42 @@ public struct tagGameType
     public short wTypeID;
     public string szTypeName;
 }
+
+/// <summary>
+/// Hall login success: a 332-byte body; the fields below take its first 29 bytes, the rest is
+/// skipped (the extension blocks that follow are read by LobbyResolveData).
+/// </summary>
+public class CMD_GP_LogonSuccess
+{
+    public short wFaceID;
+    public byte cbGender;
+    public byte cbMember;
+    public int dwUserID;
+    public int dwGameID;
+    public int dwExperience;
+    public int lUserScore;
+    public int lUserBank;
+    public byte bMoorMachine;
+    public byte lineType;
+    public byte bConfirmAccounts;
+    public byte bBankExists;
+    public byte bDayFirstLogon;
+
+    public CMD_GP_LogonSuccess(ByteBuffer buf)
+    {
+        wFaceID = buf.ReadShort();
+        cbGender = buf.ReadByte();
+        cbMember = buf.ReadByte();
+        dwUserID = buf.ReadInt();
+        dwGameID = buf.ReadInt();
+        dwExperience = buf.ReadInt();
+        lUserScore = buf.ReadInt();
+        lUserBank = buf.ReadInt();
+        bMoorMachine = buf.ReadByte();
+        lineType = buf.ReadByte();
+        bConfirmAccounts = buf.ReadByte();
+        bBankExists = buf.ReadByte();
+        bDayFirstLogon = buf.ReadByte();
+        buf.ReadBytes(332 - 29);
+    }
+}

@@ -1,7 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using protocol.LobbyServer;
-using DRAVOLIN.Common;
 
 /// <summary>
 /// Panel listing past prize exchanges; each row is 27 units tall.

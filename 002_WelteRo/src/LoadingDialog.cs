@@ -1,5 +1,4 @@
 using UnityEngine;
-using Protocol;
 using System;
 using System.Collections.Generic;
 using UnityEngine.UI;

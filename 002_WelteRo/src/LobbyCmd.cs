@@ -4,7 +4,6 @@ using UnityEngine.UI;
 using DG.Tweening;
 using DRAVOLIN;
 using System.Runtime.InteropServices.ComTypes;
-using Game;
 
 /// <summary>
 /// Sub command codes repeat across main commands (100 is logon success, version update and type

@@ -227,7 +227,7 @@ public class LobbyResolveData {
         }
     }
     private void onGoonGame() {
-        if (SceneManager.GetActiveScene().name == "Lobby") {
+        if (UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "Lobby") {
             return;
         }
         EnterHall();

@@ -53,7 +53,7 @@ public class LoginDialogHandler : BaseDialog
         {
             Global.Instance.Dialog.Show(DialogType.Waiting, 0);
             LobbyResolveData.Instance.IsChangeLogin = true;
-            Global.Instance.NetworkManager.SendConnect(SceneEnum.Scene_Hall, Protocol.NetDetailType.ChangeLogin);
+            Global.Instance.NetworkManager.SendConnect(SceneEnum.Scene_Hall, NetDetailType.ChangeLogin);
         }
     }
     bool CheckInfo()

@@ -4,7 +4,6 @@ using evleren;
 using System;
 using System.Collections;
 using UnityEngine;
-using UnityEngine.COCOS2D;
 using UnityEngine.SceneManagement;
 
 public class LoginProcess_WeChat : ILoginProcess
@@ -60,7 +59,7 @@ public class LoginProcess_WeChat : ILoginProcess
                     PlayerPrefs.SetInt(Define.BeenLoaded, 0);
                     SimpleFileProcess.DeleteFile(Application.persistentDataPath + "/" + Define.LoginNameTXT);
                     LobbyResolveData.Instance.ClearResetData();
-                    SceneManager.LoadScene("Login");
+                    UnityEngine.SceneManagement.SceneManager.LoadScene("Login");
                 }, null);
             DRAVOLIN.Debug.Log("<color=blue>[ToDo]获取用户信息失败:" + MiniJSON.jsonEncode(result) + "</color>:", null);
         }

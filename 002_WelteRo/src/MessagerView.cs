@@ -988,7 +988,7 @@ public class MessagerView : UnityEngine.MonoBehaviour
 	/// first use, m_Msg is still null because its load is pending, and the content and callback are
 	/// dropped. Awake preloads the Msg window to narrow that gap.
 	/// </summary>
-	public void ShowOne(string content, System.Action actionOK)
+	public void ShowOne(string content, System.Action actionOK = null)
 	{
 		this.Show(DialogType.Msg, 0);
 		if (this.m_Msg != null)
@@ -997,7 +997,7 @@ public class MessagerView : UnityEngine.MonoBehaviour
 		}
 	}
 
-	public void ShowTwo(string content, System.Action actionOK, System.Action actionCancel)
+	public void ShowTwo(string content, System.Action actionOK, System.Action actionCancel = null)
 	{
 		this.Show(DialogType.Msg, 0);
 		if (this.m_Msg != null)

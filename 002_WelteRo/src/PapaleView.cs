@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using UnityEngine.UI;
-using GameDefine;
 using DG.Tweening;
 
 /// <summary>
@@ -723,12 +722,12 @@ public class PapaleView : MonoBehaviour
             tip.text = tipList[(int)paType];
         }
         autoButton.gameObject.SetActive(!(paType == PaType.Normal));
-        toggle0_Up.gameObject.SetActive(!(GameDefine.PaType.Normal == paType));
-        toggle0_Down.gameObject.SetActive((GameDefine.PaType.Normal == paType));
-        toggle1_Up.gameObject.SetActive(!(GameDefine.PaType.Boss == paType));
-        toggle1_Down.gameObject.SetActive((GameDefine.PaType.Boss == paType));
-        toggle2_Up.gameObject.SetActive(!(GameDefine.PaType.SoilTrench == paType));
-        toggle2_Down.gameObject.SetActive((GameDefine.PaType.SoilTrench == paType));
+        toggle0_Up.gameObject.SetActive(!(PaType.Normal == paType));
+        toggle0_Down.gameObject.SetActive((PaType.Normal == paType));
+        toggle1_Up.gameObject.SetActive(!(PaType.Boss == paType));
+        toggle1_Down.gameObject.SetActive((PaType.Boss == paType));
+        toggle2_Up.gameObject.SetActive(!(PaType.SoilTrench == paType));
+        toggle2_Down.gameObject.SetActive((PaType.SoilTrench == paType));
         OnSetPaPaItem();
         for (int i = 0; i < itemList.Count; i++)
         {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using GameDefine;
 using DG.Tweening;
 
 /// <summary>

@@ -1,15 +1,13 @@
 using UnityEngine;
 using System.Collections;
 using DRAVOLIN;
+using Debug = DRAVOLIN.Debug;
 using System;
 using System.Collections.Generic;
 using Assets.Scripts.Common.NetWork;
-using Protocol.POKER;
 using UnityEngine.SceneManagement;
 using System.Text;
-using KKSG;
 using WelteRo;
-using WelteRo.Hall.UI;
 
 /*
  * DESC: 对收到消息进行解析，并分别分发到房间的消息分发器

@@ -3,7 +3,6 @@ using System.Collections;
 using System;
 using System.Net;
 using System.IO;
-using GameNet;
 
 public class SdkToIOS : MonoBehaviour {
 	public AndroidJavaObject jo;

@@ -196,7 +196,7 @@ public class SetDialogHandler : BaseDialog
         PlayerPrefs.SetInt(Define.BeenLoaded, 0);
         SimpleFileProcess.DeleteFile(Application.persistentDataPath + "/" + Define.LoginNameTXT);
         LobbyResolveData.Instance.ClearResetData();
-        SceneManager.LoadScene("Login");
+        UnityEngine.SceneManagement.SceneManager.LoadScene("Login");
     }
 
     void InitData()

@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using Core.Cache;
 using Core;
-using Core.Data;
 
 namespace Core
 {

@@ -1,5 +1,4 @@
 using DG.Tweening;
-using KKUnits;
 using UnityEngine;
 using evleren;
 

@@ -1,4 +1,5 @@
 using UnityEngine;
+using evleren;
 using UnityEngine.UI;
 
 namespace WelteRo

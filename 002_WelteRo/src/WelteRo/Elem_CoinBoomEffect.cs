@@ -4,7 +4,6 @@ using System.Collections;
 using evleren;
 using DG.Tweening;
 using DG.Tweening.Core;
-using UnityEngine.Experimental.Director;
 
 namespace WelteRo
 {

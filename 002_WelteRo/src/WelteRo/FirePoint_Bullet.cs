@@ -3,7 +3,6 @@ using DG.Tweening;
 using evleren;
 using UnityEngine;
 
-using KKUnits;
 
 namespace WelteRo
 {

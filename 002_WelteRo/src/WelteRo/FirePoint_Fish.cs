@@ -1,4 +1,3 @@
-using GameCmd;
 using evleren;
 using UnityEngine;
 

@@ -2,7 +2,6 @@ using DG.Tweening;
 using evleren;
 using UnityEngine;
 
-using KKUnits;
 
 namespace WelteRo
 {

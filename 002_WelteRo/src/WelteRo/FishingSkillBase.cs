@@ -1,5 +1,4 @@
 using System;
-using Assets.Scripts.Game.Gift;
 using UnityEngine;
 using evleren;
 

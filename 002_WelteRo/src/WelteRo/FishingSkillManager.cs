@@ -148,9 +148,9 @@ namespace WelteRo
 
 			// Ending turns off auto-aim, auto-fire and the aim animation together, undoing what
 			// CastProcess turned on.
-			WelteRoScene.Instance.cannonData.ChangeToAutoAim (isAutoAim:false);
-			WelteRoScene.Instance.cannonData.ChangeToAutoFiring (isAutoFiring:false, duration:0);
-            WelteRoScene.Instance._elemCannon.OpenAnimAt (isOpen: false);
+			WelteRoScene.Instance.cannonData.ChangeToAutoAim (bAutoAim:false);
+			WelteRoScene.Instance.cannonData.ChangeToAutoFiring (bAuto:false, fDur:0);
+            WelteRoScene.Instance._elemCannon.OpenAnimAt (bOpen: false);
         }
 
         public override void SkillReCast(int nDur)
@@ -161,10 +161,10 @@ namespace WelteRo
 
         private void CastProcess()
         {
-            WelteRoScene.Instance.cannonData.ChangeToAutoAim (isAutoAim:true);
+            WelteRoScene.Instance.cannonData.ChangeToAutoAim (bAutoAim:true);
             // _config.duration is in milliseconds; 5000 gives 5 s of auto-fire.
-            WelteRoScene.Instance.cannonData.ChangeToAutoFiring(isAutoFiring: true, duration: (float)_config.duration/1000);
-			WelteRoScene.Instance._elemCannon.OpenAnimAt (isOpen: true);
+            WelteRoScene.Instance.cannonData.ChangeToAutoFiring(bAuto: true, fDur: (float)_config.duration/1000);
+			WelteRoScene.Instance._elemCannon.OpenAnimAt (bOpen: true);
         }
 			
     }
@@ -188,7 +188,7 @@ namespace WelteRo
         public override void SkillExecuteEnd()
         {
             base.SkillExecuteEnd();
-            WelteRoScene.Instance.cannonData.ChangeToAutoFiring(isAutoFiring: false, duration: 0);
+            WelteRoScene.Instance.cannonData.ChangeToAutoFiring(bAuto: false, fDur: 0);
 
         }
 
@@ -202,7 +202,7 @@ namespace WelteRo
 
         private void CastProcess()
         {
-            WelteRoScene.Instance.cannonData.ChangeToAutoFiring(isAutoFiring: true, duration: (float)_config.duration/1000);
+            WelteRoScene.Instance.cannonData.ChangeToAutoFiring(bAuto: true, fDur: (float)_config.duration/1000);
         }
     }
 
@@ -226,7 +226,7 @@ namespace WelteRo
         public override void SkillExecuteEnd()
         {
             base.SkillExecuteEnd();
-            WelteRoScene.Instance._welteRoGame.GameInFreeze(isFreeze: false);
+            WelteRoScene.Instance._welteRoGame.GameInFreeze(bEnter: false);
         }
 
         public override void SkillReCast(int nDur)
@@ -237,7 +237,7 @@ namespace WelteRo
 
         private void CastProcess()
         {
-            WelteRoScene.Instance._welteRoGame.GameInFreeze(isFreeze: true);
+            WelteRoScene.Instance._welteRoGame.GameInFreeze(bEnter: true);
         }
     }
 

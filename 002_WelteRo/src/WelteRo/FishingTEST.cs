@@ -38,7 +38,7 @@ public class FishingTEST : MonoBehaviour
     {
         GameDefine.load();
         SoundConfig.load();
-        Loader.Instance.Init();
+        Loader.Instance.Init(null);
     }
 
     void Start()

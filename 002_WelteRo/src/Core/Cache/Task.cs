@@ -1,7 +1,6 @@
 //
 // Task  加载任务数据块
 using System;
-using Core.Data;
 
 namespace Core.Cache
 {

@@ -20,7 +20,7 @@ namespace evleren.TLAS
 			base.SetActData(actionActEnd, tableParam);
 
 			GameObject aniObj = null;
-			if (ToolsUseful.GetTableParam<GameObject>(tableParam, "animtorObj", out aniObj) == false)
+			if (ToolsUseful.GetTableParam<GameObject>(tableParam, "animtorObj", ref aniObj) == false)
 			{
 				Debug.LogError("<color=red>[Error]</color>---没有找到animtorObj");
 			}
@@ -33,7 +33,7 @@ namespace evleren.TLAS
 				Debug.LogError("<color=red>[Error]</color>---没有找到ObjectAnim_Move对象");
 			}
 
-			if (ToolsUseful.GetTableParam<string>(tableParam, "stateName", out _strStateName) == false)
+			if (ToolsUseful.GetTableParam<string>(tableParam, "stateName", ref _strStateName) == false)
 			{
 				Debug.LogError("<color=red>[Error]</color>---没有找到stateName");
 			}

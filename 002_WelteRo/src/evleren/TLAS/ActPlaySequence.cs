@@ -25,14 +25,14 @@ namespace evleren.TLAS
 		{
 			base.SetActData(actionActEnd, tableParam);
 
-			if (ToolsUseful.GetTableParam<int>(tableParam, "seqId", out _nSeqId) == false)
+			if (ToolsUseful.GetTableParam<int>(tableParam, "seqId", ref _nSeqId) == false)
 			{
 				Debug.LogError("<color=red>[Error]</color>---找不到seqId");
 			}
 
 			int eType = 0;
 			// A missing playType stays 0, meaning Immediate.
-			ToolsUseful.GetTableParam<int>(tableParam, "playType", out eType);
+			ToolsUseful.GetTableParam<int>(tableParam, "playType", ref eType);
 			_ePlayType = (PlaySequenceEndOp)eType;
 			_seq.LoadBySeqId(_nSeqId);
 		}

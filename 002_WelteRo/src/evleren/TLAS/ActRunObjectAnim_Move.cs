@@ -13,7 +13,7 @@ public class ActRunObjectAnim_Move:ActBase
 			base.SetActData(actionActEndRun, tableParam);
 
 			GameObject moveObj = null;
-			if (ToolsUseful.GetTableParam<GameObject>(tableParam, "moveObj", out moveObj) == false)
+			if (ToolsUseful.GetTableParam<GameObject>(tableParam, "moveObj", ref moveObj) == false)
 			{
 				Debug.LogError("<color=red>[Error]</color>---没有找到moveObj");
 			}

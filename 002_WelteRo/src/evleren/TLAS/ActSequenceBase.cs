@@ -53,7 +53,7 @@ namespace evleren.TLAS
 			base.SetActData(actionActEndRun, tableParam);
 
 			//传入动作列表
-			if (ToolsUseful.GetTableParam<List<ActBase>>(tableParam, "lstAct", out _lstActs) == false)
+			if (ToolsUseful.GetTableParam<List<ActBase>>(tableParam, "lstAct", ref _lstActs) == false)
 			{
 				Debug.LogError("<color=red>[Error]</color>---没有lstAct !!!");
 				return;

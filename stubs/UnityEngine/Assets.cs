@@ -1,0 +1,220 @@
+// Stand-in for Unity's assets: Resources, AssetBundle, TextAsset, Sprite, Texture2D, Material, Shader, Font, AudioClip. Art is a blank placeholder; TextAssets are read from Engine.ResourcesFolder.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.IO.Compression;
+using System.Linq;
+namespace UnityEngine
+{
+    public enum TextureFormat { Alpha8 = 1, ARGB4444 = 2, RGB24 = 3, RGBA32 = 4, ARGB32 = 5, RGB565 = 7, DXT1 = 10, DXT5 = 12, BGRA32 = 14, ETC_RGB4 = 34 }
+
+    public class TextAsset : Object
+    {
+        internal byte[] data = new byte[0];
+        public string text => new StreamReader(new MemoryStream(data), System.Text.Encoding.UTF8, true).ReadToEnd();
+        public byte[] bytes => data;
+        public override string ToString() => text;
+    }
+    public class Texture : Object
+    {
+        public virtual int width { get; set; } = 2;
+        public virtual int height { get; set; } = 2;
+    }
+    public class Texture2D : Texture
+    {
+        Color32[] px;
+        public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, true) { }
+        public Texture2D(int width, int height, TextureFormat format, bool mipmap) { Resize(width, height); }
+        void Resize(int w, int h) { width = w; height = h; px = new Color32[w * h]; }
+        public Color32[] GetPixels32() => (Color32[])px.Clone();
+        void SetPixel(int x, int y, Color32 c) { if (x >= 0 && y >= 0 && x < width && y < height) px[y * width + x] = c; }
+        public void SetPixels32(Color32[] c) => Array.Copy(c, px, Math.Min(c.Length, px.Length));
+        public void SetPixels32(int x, int y, int blockWidth, int blockHeight, Color32[] c) { for (int j = 0; j < blockHeight; j++) for (int i = 0; i < blockWidth; i++) SetPixel(x + i, y + j, c[j * blockWidth + i]); }
+        public void Apply() { }
+        public void Apply(bool updateMipmaps, bool makeNoLongerReadable = false) { }
+        /// The screen is blank here: read pixels leave the texture as it is.
+        public void ReadPixels(Rect source, int destX, int destY, bool recalculateMipMaps = true) { }
+        /// Takes the image size from a PNG/JPEG header; the pixels stay blank.
+        public bool LoadImage(byte[] data)
+        {
+            if (data is null || data.Length < 24) return false;
+            if (data[0] == 0x89 && data[1] == 'P') { Resize(Be(data, 16), Be(data, 20)); return true; }
+            for (int i = 2; data[0] == 0xFF && data[1] == 0xD8 && i + 9 < data.Length; i += 2 + (data[i + 2] << 8 | data[i + 3]))
+                if (data[i + 1] >= 0xC0 && data[i + 1] <= 0xC2) { Resize(data[i + 7] << 8 | data[i + 8], data[i + 5] << 8 | data[i + 6]); return true; }
+            return false;
+        }
+        static int Be(byte[] b, int o) => b[o] << 24 | b[o + 1] << 16 | b[o + 2] << 8 | b[o + 3];
+        /// A real PNG of the pixels (RGBA, rows bottom-up as Unity stores them).
+        public byte[] EncodeToPNG()
+        {
+            var raw = new MemoryStream();
+            for (int y = height - 1; y >= 0; y--) { raw.WriteByte(0); for (int x = 0; x < width; x++) { var c = px[y * width + x]; raw.Write(new[] { c.r, c.g, c.b, c.a }); } }
+            var z = new MemoryStream();
+            using (var zs = new ZLibStream(z, CompressionLevel.Optimal, true)) raw.WriteTo(zs);
+            var o = new MemoryStream(); o.Write(new byte[] { 0x89, 0x50, 0x4E, 0x47, 0x0D, 0x0A, 0x1A, 0x0A });
+            var ihdr = new byte[13]; Put(ihdr, 0, width); Put(ihdr, 4, height); ihdr[8] = 8; ihdr[9] = 6;
+            Chunk(o, "IHDR", ihdr); Chunk(o, "IDAT", z.ToArray()); Chunk(o, "IEND", new byte[0]);
+            return o.ToArray();
+        }
+        static void Put(byte[] b, int o, int v) { b[o] = (byte)(v >> 24); b[o + 1] = (byte)(v >> 16); b[o + 2] = (byte)(v >> 8); b[o + 3] = (byte)v; }
+        static void Chunk(Stream s, string type, byte[] d)
+        {
+            var h = new byte[4]; Put(h, 0, d.Length); s.Write(h);
+            var td = System.Text.Encoding.ASCII.GetBytes(type).Concat(d).ToArray(); s.Write(td);
+            uint crc = 0xFFFFFFFF;
+            foreach (var b in td) { crc ^= b; for (int k = 0; k < 8; k++) crc = (crc & 1) != 0 ? 0xEDB88320 ^ (crc >> 1) : crc >> 1; }
+            Put(h, 0, (int)~crc); s.Write(h);
+        }
+    }
+    public class RenderTexture : Texture
+    {
+        public RenderTexture(int width, int height, int depth) { this.width = width; this.height = height; }
+    }
+    public sealed class Sprite : Object
+    {
+        public Texture2D texture { get; private set; }
+        public Rect rect { get; private set; }
+        public Vector2 pivot { get; private set; }
+        public float pixelsPerUnit { get; private set; } = 100f;
+        public Bounds bounds => new Bounds(Vector3.zero, new Vector3(rect.width / pixelsPerUnit, rect.height / pixelsPerUnit, 0));
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit = 100f, uint extrude = 0) => new Sprite { texture = texture, rect = rect, pivot = pivot, pixelsPerUnit = pixelsPerUnit, _name = texture?.name ?? "" };
+        internal static Sprite Blank(string name) { var t = new Texture2D(2, 2) { name = name }; return new Sprite { texture = t, rect = new Rect(0, 0, 2, 2), pivot = new Vector2(1, 1), _name = name }; }
+    }
+    public class Shader : Object
+    {
+        static readonly Dictionary<string, Shader> found = new Dictionary<string, Shader>();
+        public static Shader Find(string name) => found.TryGetValue(name, out var s) ? s : found[name] = new Shader { _name = name };
+        public int renderQueue { get; set; } = 2000;
+        public bool isSupported => true;
+    }
+    public class Material : Object
+    {
+        readonly Dictionary<string, object> props = new Dictionary<string, object>();
+        public Material(Shader shader) { this.shader = shader; _name = shader?.name ?? ""; }
+        public Material(Material source) { shader = source.shader; _name = source._name; props = new Dictionary<string, object>(source.props); renderQueue = source.renderQueue; }
+        public Shader shader { get; set; }
+        public int renderQueue { get; set; } = 2000;
+        public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
+        T Get<T>(string n, T d) => props.TryGetValue(n, out var v) && v is T t ? t : d;
+        public void SetFloat(string n, float v) => props[n] = v;
+        public float GetFloat(string n) => Get(n, 0f);
+        public void SetInt(string n, int v) => props[n] = (float)v;
+        public int GetInt(string n) => (int)Get(n, 0f);
+        public void SetColor(string n, Color v) => props[n] = v;
+        public Color GetColor(string n) => Get(n, Color.white);
+        public bool IsKeywordEnabled(string k) => props.ContainsKey("#" + k);
+    }
+    public class Font : Object
+    {
+        public Font(string name) { _name = name; }
+        public Material material { get; set; }
+    }
+    public class AudioClip : Object
+    {
+        public float length { get; internal set; }
+    }
+
+    public class ResourceRequest : AsyncOperation { public Object asset { get; internal set; } }
+    public static class Resources
+    {
+        static readonly Dictionary<(Type, string), Object> cache = new Dictionary<(Type, string), Object>();
+        static readonly string[] textExt = { ".txt", ".csv", ".bytes", ".json", ".xml" };
+        static string TextFile(string path) => textExt.Select(e => Path.Combine(Engine.ResourcesFolder ?? "Resources", path + e)).FirstOrDefault(File.Exists);
+        /// A blank asset of the type asked for, named after the path's last part; GameObjects are hidden inactive templates (placeholder prefabs).
+        internal static Object Placeholder(string path, Type type)
+        {
+            if (type is null || type == typeof(Object)) type = typeof(GameObject);
+            if (cache.TryGetValue((type, path), out var o) && o) return o;
+            var name = path.Replace('\\', '/').Split('/').Last();
+            if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
+            {
+                var g = new GameObject(name) { self = false, template = true, placeholder = true };
+                Engine.roots.Remove(g);
+                o = type == typeof(GameObject) ? g : g.GetComponent(type);
+            }
+            else if (type == typeof(Sprite)) o = Sprite.Blank(name);
+            else if (type == typeof(Material)) o = new Material(Shader.Find(name));
+            else if (type == typeof(Texture2D) || type == typeof(Texture)) o = new Texture2D(2, 2) { name = name };
+            else if (type == typeof(Font)) o = new Font(name);
+            else if (type == typeof(TextAsset)) return null;
+            else { o = (Object)Activator.CreateInstance(type, true); o.name = name; }
+            return cache[(type, path)] = o;
+        }
+        internal static TextAsset Text(string path)
+        {
+            var f = TextFile(path);
+            return f is null ? null : new TextAsset { _name = Path.GetFileNameWithoutExtension(f), data = File.ReadAllBytes(f) };
+        }
+        public static Object Load(string path) => Load(path, typeof(Object));
+        public static T Load<T>(string path) where T : Object => (T)Load(path, typeof(T));
+        public static Object Load(string path, Type systemTypeInstance)
+        {
+            if (systemTypeInstance == typeof(TextAsset) || systemTypeInstance == typeof(Object) && TextFile(path) is not null) return Text(path);
+            return Placeholder(path, systemTypeInstance);
+        }
+        public static Object[] LoadAll(string path) => LoadAll(path, typeof(Object));
+        public static T[] LoadAll<T>(string path) where T : Object => LoadAll(path, typeof(T)).Cast<T>().ToArray();
+        public static Object[] LoadAll(string path, Type systemTypeInstance)
+        {
+            if (systemTypeInstance != typeof(TextAsset)) return new[] { Placeholder(path, systemTypeInstance) };
+            var dir = Path.Combine(Engine.ResourcesFolder ?? "Resources", path);
+            return Directory.Exists(dir) ? Directory.GetFiles(dir).Where(f => textExt.Contains(Path.GetExtension(f))).Select(f => Text(Path.Combine(path, Path.GetFileNameWithoutExtension(f)))).ToArray() : new Object[0];
+        }
+        public static ResourceRequest LoadAsync(string path) => LoadAsync(path, typeof(Object));
+        public static ResourceRequest LoadAsync<T>(string path) where T : Object => LoadAsync(path, typeof(T));
+        public static ResourceRequest LoadAsync(string path, Type type) => new ResourceRequest { asset = Load(path, type), isDone = true, progress = 1 };
+        public static AsyncOperation UnloadUnusedAssets() => new AsyncOperation { isDone = true, progress = 1 };
+        public static void UnloadAsset(Object assetToUnload) { }
+        internal static void Clear() { foreach (var o in cache.Values) Engine.Kill(o); cache.Clear(); }
+    }
+
+    public class AssetBundleCreateRequest : AsyncOperation { public AssetBundle assetBundle { get; internal set; } }
+    public class AssetBundleRequest : AsyncOperation
+    {
+        public Object asset { get; internal set; }
+        public Object[] allAssets { get; internal set; }
+    }
+    /// A bundle file that exists; its assets are placeholders named after the asset path.
+    public class AssetBundle : Object
+    {
+        internal string file;
+        public static AssetBundle LoadFromFile(string path)
+        {
+            if (!File.Exists(path)) { Debug.LogError("Unable to open archive file: " + path); return null; }
+            return new AssetBundle { file = Path.GetFullPath(path), _name = Path.GetFileName(path) };
+        }
+        public static AssetBundle LoadFromFile(string path, uint crc, ulong offset = 0) => LoadFromFile(path);
+        public static AssetBundleCreateRequest LoadFromFileAsync(string path) { var b = LoadFromFile(path); return new AssetBundleCreateRequest { assetBundle = b, isDone = true, progress = 1 }; }
+        public static AssetBundleCreateRequest LoadFromFileAsync(string path, uint crc, ulong offset = 0) => LoadFromFileAsync(path);
+        public static AssetBundle LoadFromMemory(byte[] binary) => binary is null ? null : new AssetBundle { _name = "memory" };
+        public Object mainAsset => null;
+        string Key(string n) => "bundle:" + name + "/" + n;
+        public Object LoadAsset(string name) => LoadAsset(name, typeof(GameObject));
+        public T LoadAsset<T>(string name) where T : Object => (T)LoadAsset(name, typeof(T));
+        public Object LoadAsset(string name, Type type)
+        {
+            if (type == typeof(TextAsset)) return Resources.Text(Path.ChangeExtension(name, null));
+            if (type == typeof(AssetBundleManifest)) return new AssetBundleManifest { dir = Path.GetDirectoryName(file ?? ""), _name = name };
+            var o = Resources.Placeholder(Key(name), type);
+            if (o is not null) o.name = Path.GetFileNameWithoutExtension(name.Replace('\\', '/').Split('/').Last());
+            return o;
+        }
+        public AssetBundleRequest LoadAssetAsync(string name) => LoadAssetAsync(name, typeof(GameObject));
+        public AssetBundleRequest LoadAssetAsync<T>(string name) where T : Object => LoadAssetAsync(name, typeof(T));
+        public AssetBundleRequest LoadAssetAsync(string name, Type type) { var a = LoadAsset(name, type); return new AssetBundleRequest { asset = a, allAssets = new[] { a }, isDone = true, progress = 1 }; }
+        public Object[] LoadAllAssets() => LoadAllAssets(typeof(GameObject));
+        public T[] LoadAllAssets<T>() where T : Object => LoadAllAssets(typeof(T)).Cast<T>().ToArray();
+        public Object[] LoadAllAssets(Type type) => new[] { LoadAsset(Path.GetFileNameWithoutExtension(name), type) };
+        public bool Contains(string name) => true;
+        public void Unload(bool unloadAllLoadedObjects) { destroyed = true; }
+    }
+    /// Lists the bundle files beside the manifest's bundle; no dependencies.
+    public class AssetBundleManifest : Object
+    {
+        internal string dir;
+        public string[] GetAllAssetBundles() => Directory.Exists(dir) ? Directory.GetFiles(dir, "*", SearchOption.AllDirectories).Where(f => !f.EndsWith(".manifest")).Select(f => Path.GetRelativePath(dir, f).Replace('\\', '/')).OrderBy(f => f).ToArray() : new string[0];
+        public string[] GetAllDependencies(string assetBundleName) => new string[0];
+        public string[] GetDirectDependencies(string assetBundleName) => new string[0];
+    }
+    public static class Caching { public static bool CleanCache() => true; }
+}
