@@ -37,7 +37,17 @@ public class NetworkManager : MonoBehaviour
         get
         {
             string env = Environment.GetEnvironmentVariable("GAME_SERVER");
-            return string.IsNullOrEmpty(env) ? SocketConfig.host : env;
+            return string.IsNullOrEmpty(env) ? SocketConfig.host : env.Split(':')[0];
+        }
+    }
+
+    /// <summary>The hall port: GAME_SERVER may name one as host:port.</summary>
+    public static int HallPort
+    {
+        get
+        {
+            string[] env = (Environment.GetEnvironmentVariable("GAME_SERVER") ?? "").Split(':');
+            return env.Length > 1 ? int.Parse(env[1]) : SocketConfig.port;
         }
     }
 
@@ -156,7 +166,7 @@ public class NetworkManager : MonoBehaviour
     {
         bool room = req.scene == SceneEnum.Scene_Room;
         string host = room ? m_CurIp : HallHost;
-        int port = room ? m_CurPort : SocketConfig.port;
+        int port = room ? m_CurPort : HallPort;
         if (m_Conn == null || m_Conn.scene != req.scene || m_Conn.host != host || m_Conn.port != port || req.reconnect)
         {
             Close();
