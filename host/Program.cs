@@ -31,15 +31,24 @@ public static class Program
         Engine.DataFolder = dataFolder;
         Directory.CreateDirectory(Path.Combine(dataFolder, "StreamingAssets"));
         Engine.RegisterScene("PreLoad", Root("GamePreLoad", "GamePreLoad"));
-        Engine.RegisterScene("Login", Root("GlobalObj", "Global", "NumList", "Core.Main"), Root("Canvas_main"), Root("PlayMovie", "PlayMovie"));
+        Engine.RegisterScene("Login", Root("GlobalObj", "Global", "NumList", "Core.Main"), Root("Canvas_main"), Root("PlayMovie", "PlayMovie"), new SceneRoot("SDKManager", T("SDK_WM"), typeof(cn.sharesdk.unity3d.ShareSDK), T("ShareManager"), T("SDKManager"), T("DonotDestroy")),
+            new SceneRoot("UGUIManager", typeof(RectTransform), typeof(Camera), typeof(DRAVOLIN.UI.UGUIManager), T("DonotDestroy"))); // the kept UI root: frames, and game scenes' objects, go on its panels
         Engine.RegisterScene("Lobby", Root("Canvas_Lobby"));
+        Engine.RegisterScene("DaDaA", new SceneRoot("Main Camera", typeof(Camera)), Root("DaASceneCtrl", "DaASceneCtrl"));
+        Engine.RegisterScene("Scene_GDY", Root("Canvas_Sk"), Root("FinshCanvas"), Root("TopCanvas"));
+        Engine.RegisterScene("Fishing", Root("WelteRoScene", "WelteRo.WelteRoScene"), Root("FishingInitNewUI", "FishingInitNewUI"), Root("FishingBarrageManager", "FishingBarrageManager"),
+            Root("WelteRoSendNetMsgCtrler", "WelteRo.WelteRoSendNetMsgCtrler"), Root("FishCombinedContainerNoCombine", "WelteRo.FishCombinedContainerNoCombine"), new SceneRoot("Main Camera", typeof(Camera)));
+        LayerMask.DefineLayer(10, "Fish"); LayerMask.DefineLayer(11, "Bullet"); LayerMask.DefineLayer(12, "FishSprite"); LayerMask.DefineLayer(13, "AutoAimFish");
+        UnityEngine.SceneManagement.SceneManager.sceneLoaded += (s, m) => { var c = GameObject.Find("Main Camera"); if (c != null) c.tag = "MainCamera"; };
+        UnityEngine.SceneManagement.SceneManager.sceneLoaded += (s, m) => { foreach (DRAVOLIN.UI.UGUIManager u in UnityEngine.Object.FindObjectsOfType(typeof(DRAVOLIN.UI.UGUIManager))) if (u._Pannels.Length == 0) u._Pannels = Enumerable.Range(0, 4).Select(i => u.transform.Find("Panel" + i)).ToArray(); };
     }
 
-    static string FindRepo()
+    static string FindRepo([System.Runtime.CompilerServices.CallerFilePath] string me = "")
     {
-        var d = new DirectoryInfo(AppContext.BaseDirectory);
-        while (d != null && !Directory.Exists(Path.Combine(d.FullName, "002_WelteRo"))) d = d.Parent;
-        return d?.FullName ?? Directory.GetCurrentDirectory();
+        foreach (var start in new[] { AppContext.BaseDirectory, Directory.GetCurrentDirectory(), Path.GetDirectoryName(me) })
+            for (var d = new DirectoryInfo(start); d != null; d = d.Parent)
+                if (Directory.Exists(Path.Combine(d.FullName, "002_WelteRo"))) return d.FullName;
+        return Directory.GetCurrentDirectory();
     }
 
     public static int Main(string[] args)
@@ -65,10 +74,11 @@ public static class Program
     {
         var parts = line.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
         string cmd = parts[0], path = parts.Length > 1 ? parts[1] : null, arg = parts.Length > 2 ? parts[2] : null;
+        if (cmd is "click" or "down" or "up" or "enter" or "show" && arg != null) { path = line.Trim().Substring(cmd.Length).Trim(); arg = null; } // paths with spaces
         if (cmd == "quit") return false;
         if (cmd == "frames") { Engine.RunFrames(int.Parse(path)); return true; }
         if (cmd == "show") { Show(path, o); return true; }
-        var go = FindPath(path);
+        var go = FindPath(path, true);
         if (go == null) { o.WriteLine("no object " + path); return true; }
         var ev = new PointerEventData(EventSystem.current);
         switch (cmd)
@@ -94,8 +104,9 @@ public static class Program
         return true;
     }
 
-    /// <summary>The object at a path from its root, found without creating anything.</summary>
-    public static GameObject FindPath(string path)
+    /// <summary>The object at a path from its root, found without creating anything (make: a placeholder prefab's missing
+    /// child is made, as Transform.Find does, since the real prefab holds it).</summary>
+    public static GameObject FindPath(string path, bool make = false)
     {
         if (string.IsNullOrEmpty(path)) return null;
         var names = path.Split('/');
@@ -103,9 +114,11 @@ public static class Program
         for (int i = 1; t != null && i < names.Length; i++)
         {
             Transform next = null;
+            string name = names[i]; int k = 1, hash = name.LastIndexOf('#'); // "name#2": the second child of that name
+            if (hash > 0 && int.TryParse(name.Substring(hash + 1), out k)) name = name.Substring(0, hash); else k = 1;
             for (int c = 0; c < t.childCount && next == null; c++)
-                if (t.GetChild(c).name == names[i]) next = t.GetChild(c);
-            t = next;
+                if (t.GetChild(c).name == name && --k == 0) next = t.GetChild(c);
+            t = next ?? (make ? t.Find(names[i]) : null);
         }
         return t == null ? null : t.gameObject;
     }

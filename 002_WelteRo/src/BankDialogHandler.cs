@@ -193,7 +193,7 @@ public class BankDialogHandler : BaseDialog
 
             if (m_BankInputDialog == null)
             {
-                m_BankInputDialog = transform.parent.FindChild("BankInputDialog").GetComponent<BankInputDialog>();
+                m_BankInputDialog = transform.parent.FindChild("BankInputDialog(Clone)").GetComponent<BankInputDialog>();
             }
 
             string PassWord = m_BankInputDialog.GetPassword();

@@ -242,7 +242,7 @@ public class DA_SceneOutCardUI
         if (!Singleton<DA_SceneDataMgr>.Instance.isTakeCard)
             return;
 
-        Singleton<DA_SceneDataMgr>.Instance.isTakeCard = true;
+        Singleton<DA_SceneDataMgr>.Instance.isTakeCard = false;
         short outCardUser = Singleton<DA_SceneDataMgr>.Instance.takeCardData.wOutCardUser;
         short takeCardUser = Singleton<DA_SceneDataMgr>.Instance.takeCardData.wTakeUser;
         Singleton<DA_SceneUIMgr>.Instance.PlayTakeCardAnim(outCardUser, takeCardUser);

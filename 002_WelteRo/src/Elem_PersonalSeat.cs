@@ -105,7 +105,8 @@ public class Elem_PersonalSeat : MonoBehaviour
 
     public void OnBnClickSit()
     {
-
+        Player.Instance.personalRoomData.Send_SitReq(_nChairIndex);
+        if (_actionClickSit != null) _actionClickSit();
     }
 
     /// <summary>

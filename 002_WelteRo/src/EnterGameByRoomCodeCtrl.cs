@@ -28,6 +28,7 @@ public class EnterGameByRoomCodeCtrl : MonoBehaviour
         if (!Define.DNSToIP(strLogonURI, ref strIP))
         {
             DRAVOLIN.Debug.LogError("<color=red>[Error]</color>---inputRoom解析ip失败:" + strLogonURI, null);
+            _event.OnResultEvent(EnterRoomRusult.JoinError);
             return;
         }
         RoomResolveData.Instance._event._eventOnLogonFinish -= _event__eventOnLogonFinish;
@@ -57,13 +58,14 @@ public class EnterGameByRoomCodeCtrl : MonoBehaviour
             Player.Instance.personalRoomData.ResetData();
             Global.Instance.NetworkManager.Close();
             Global.Instance.Dialog.Hide(DialogType.None);
+            _event.OnResultEvent(EnterRoomRusult.JoinError);
         }
         RoomResolveData.Instance._event._eventOnLogonFinish -= _event__eventOnLogonFinish;
     }
 
     protected virtual void _event__eventOnJoinRoom(int nRes, int nMsgType, string strErrorInfo)
     {
-        if (nRes == 0)
+        if (nRes != 0)
         {
             FrameMessageBox.ShowMessageBox(UIControl_MessageBox.MessageBoxBtnMode.OK, strErrorInfo, null, null, null);
             if ((nMsgType & (int)EnumResponseTicketType.RESPONSE_TICKET_TYPE_NEED_INPUT_INVITECODE) > 0)

@@ -39,7 +39,7 @@ public class GDY_Packet : Sing_SK<GDY_Packet>, ClientKernel
         {
             case (byte)SceneType_GDY.Free:
                 break;
-            case (byte)SceneType_GDY.Play:
+            case RoomCmd.GS_WK_PLAYING:
                 Sing_SK<GDY_Data>.Instance.m_Data_Play = new CMD_S_StatusPlay_GDY(buf);
                 break;
         }
@@ -50,7 +50,7 @@ public class GDY_Packet : Sing_SK<GDY_Packet>, ClientKernel
             {
                 case (byte)SceneType_GDY.Free:
                     break;
-                case (byte)SceneType_GDY.Play:
+                case RoomCmd.GS_WK_PLAYING:
                     GDY_UI_Main.Instance.Receive_ResetGamePhase(Sing_SK<GDY_Data>.Instance.m_Data_Play);
                     break;
 

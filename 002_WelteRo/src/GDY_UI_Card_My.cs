@@ -251,14 +251,14 @@ public class GDY_UI_Card_My : MonoBehaviour
             }
             if (g == true)
             {
-                if ((card.m_cardInfo.m_Index == 14) || (card.m_cardInfo.m_Index == 15))
+                if ((card.m_cardInfo.m_Index == GDY_Define.m_Index_L1) || (card.m_cardInfo.m_Index == GDY_Define.m_Index_L2))
                 {
                     listKingCard.Add(card.m_cardInfo);
                 }
-                else if (card.m_cardInfo.m_Index == 13)
+                else if (card.m_cardInfo.m_Index == GDY_Define.m_Index_2)
                 {
-                    // Cards with index 13 are left out of the auto-pick lists, so they never
-                    // extend a straight or run found here.
+                    // The 2 is left out of the auto-pick lists, so it never extends a straight or
+                    // run found here.
                     continue;
                 }
                 else
@@ -267,7 +267,7 @@ public class GDY_UI_Card_My : MonoBehaviour
                 }
             }
         }
-        // Auto-pick needs at least four non-joker, non-13 cards in the drag; smaller drags keep
+        // Auto-pick needs at least four non-joker, non-2 cards in the drag; smaller drags keep
         // exactly the cards the player swept over.
         if (listCardDown.Count < 4) return;
         if (ChoiceCard(listCardDown, new List<Card_GDY>())) return;

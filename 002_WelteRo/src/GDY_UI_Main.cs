@@ -548,7 +548,7 @@ public class GDY_UI_Main : MonoBehaviour {
             }
 
             Debug.Log("显示最后玩家的牌: ID = " + i + " 牌张数量 = " + HandCount);
-            m_cardMoudle.AddDeskCards(i, HandCardData, HandCount, m_Panel_End, true);
+            m_cardMoudle.AddDeskCards(i, HandCardData, HandCount, m_Panel_End, false);
             // One timer is scheduled per seat shown. The first one to fire cancels the rest and
             // clears the whole panel 4 s later.
             Invoke("ClearPanelEnd", 4);

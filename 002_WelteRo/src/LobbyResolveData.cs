@@ -395,7 +395,7 @@ public class LobbyResolveData {
         m_LogingMsg.PlazaVersion = 1572875;
         m_LogingMsg.bActive = 1;
         m_LogingMsg.nLoginChannel = 0;
-        UpdateLoginValues(loginMsg);
+        UpdateLoginValues(m_LogingMsg);
         accounts.szHD = RoomResolveData.Instance.Get4scalPassword(m_LogingMsg.Account, 255);
         accounts.szMac = RoomResolveData.Instance.Get4scalPassword(m_LogingMsg.Account, 255);
         accounts.Init(1, 9);
@@ -1608,8 +1608,7 @@ public class LobbyResolveData {
         result.dwMinimum = buf.ReadInt();       // 每日最少金币数
         result.szVipGift = buf.ReadString(10); // VIP特权是否领取
         result.bVipOverTime = buf.ReadByte();  // 是否过期 
-        // The server sends 1 for "not yet taken" and 0 for "taken". VIP_bSign below is therefore
-        // true when the daily VIP gold has not been collected.
+        // The server sends 1 for "not yet taken" and 0 for "taken"; VIP_bSign is true once taken.
         result.bVipGetScore = buf.ReadByte();  // 1 表示未领取  0 表示已领取
         result.dwRecommondScore = buf.ReadInt(); // 推广值
         result.dwRecommondGet = buf.ReadInt(); // 是否领取推广值   
@@ -1632,7 +1631,7 @@ public class LobbyResolveData {
         // bVipOverTime == 0 maps to VIP_bTimeOver = true; the flag is stored inverted relative to
         // the wire byte.
         pl.VIP_bTimeOver = (result.bVipOverTime == 0);
-        pl.VIP_bSign = !(result.bVipGetScore == 0);
+        pl.VIP_bSign = (result.bVipGetScore == 0);
         pl.lHornCount = result.dwHornCount;
         // The low-gold threshold for relief money comes from the server here, replacing the local
         // default of 500 for the rest of the session.
@@ -1829,10 +1828,9 @@ public class LobbyResolveData {
     }
     private void OnLogon_DailyTaskInfo(int subID, ref ByteBuffer buf, ref CMD_Head cmdhead, byte[] buffer, int bufferSize) {
         CMD_GP_UserDailyTaskInfoResult cmd;
-        // Each daily-task record is 152 bytes: seven ints (28) plus a 128-byte content string,
-        // minus nothing else. A partial trailing record is ignored by the integer division, e.g.
-        // 310 bytes gives 2 records.
-        int aSize = bufferSize / 152;
+        // Each daily-task record is 156 bytes: seven ints (28) plus a 128-byte content string.
+        // A partial trailing record is ignored by the integer division.
+        int aSize = bufferSize / 156;
         for (int count = 0; count < aSize; count++) {
             cmd = new CMD_GP_UserDailyTaskInfoResult();
             cmd.dwTaskID = buf.ReadInt();
@@ -1849,9 +1847,9 @@ public class LobbyResolveData {
     }
     private void OnLogon_DailyTaskInfoFinish(int subID, ref ByteBuffer buf, ref CMD_Head cmdhead, byte[] buffer, int bufferSize) {
         CMD_GP_UserDailyTaskInfoResult cmd;
-        // The finish packet may also carry task records, so it is parsed with the same 152-byte
+        // The finish packet may also carry task records, so it is parsed with the same 156-byte
         // layout before the list is shown.
-        int aSize = bufferSize / 152;
+        int aSize = bufferSize / 156;
         for (int count = 0; count < aSize; count++) {
             cmd = new CMD_GP_UserDailyTaskInfoResult();
             cmd.dwTaskID = buf.ReadInt();
@@ -2120,9 +2118,7 @@ public class LobbyResolveData {
     private void OnLogon_ExchangeRecords(int subID, ref ByteBuffer buf, ref CMD_Head cmdhead, byte[] buffer, int bufferSize) {
         CMD_GR_ExChangeGoodsRecord cmd;
 
-        // Exchange records are taken as 56 bytes each, but this handler reads only 54 (int, 30,
-        // 20). The finish handler below also reads the 2 trailing padding bytes; with more than
-        // one record here the second read starts 2 bytes early.
+        // Exchange records are 56 bytes each (int, 30, 20, 2 padding bytes).
         int aSize = bufferSize / 56;
         for (int count = 0; count < aSize; count++) {
             cmd = new CMD_GR_ExChangeGoodsRecord();
@@ -2130,6 +2126,7 @@ public class LobbyResolveData {
             cmd.dwPayLottery = buf.ReadInt();
             cmd.szGoodsName = buf.ReadString(30);
             cmd.szDateTime = buf.ReadString(20);
+            buf.ReadShort();
             Player.Instance.m_ChangeRecordList.Add(cmd);
         }
     }

@@ -791,13 +791,16 @@ public class RoomResolveData
         DRAVOLIN.Debug.Log("<color=cyan>OnSetGameClientKernel~~~~</color>");
         if (Player.Instance.m_SceneID == Define.m_SceneID_DA)
         {
-            // DA and Fishing get a game client; every other scene clears it, so game messages for
+            // DA, Fishing and GDY get a game client; every other scene clears it, so game messages for
             // them are queued or dropped.
             OnSetGameClient(DaAClientKernel.GetDaAResolveData(Player.Instance.m_SceneType));
         }
         else if(Player.Instance.m_SceneID == Define.m_SceneID_Fishing){
             OnSetGameClient(FishingResolveData.Instance);
             FishingResolveData.Instance.RegisterProcesser();
+        }else if (Player.Instance.m_SceneID == Define.m_SceneID_GDY)
+        {
+            OnSetGameClient(Sing_SK<GDY_Packet>.Instance);
         }else 
         {
             OnClearGameClient();

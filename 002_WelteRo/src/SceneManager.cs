@@ -112,6 +112,11 @@ public class SceneManager : MonoBehaviour
         {
             m_CurSence = SceneEnum.Scene_FISHING;
         }
+        else if (string.Compare(sName, "Scene_GDY", true) == 0)
+        {
+            m_CurSence = SceneEnum.Scene_GDY;
+            GDY_Prefab.Instance.Load_Init();
+        }
 
         else if (string.Compare(sName, Define.SceneName_WHMJ, true) == 0)
         {

@@ -173,6 +173,7 @@ public class TaskDialogHandler : MonoBehaviour
             text.text = info.szTaskContent;
             showCount++;
         }
+        for (int i = showCount; i < m_Parent.transform.childCount; i++) m_Parent.transform.GetChild(i).gameObject.SetActive(false);
         if (showCount == 0)
         {
             m_EndIcon.SetActive(true);

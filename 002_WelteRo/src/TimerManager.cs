@@ -122,9 +122,9 @@ public class TimerManager
             }
         }
 
-        item.ForEach((i) =>
+        new List<Timer>(item).ForEach((i) =>
         {
-            // A callback runs inside ForEach, so it must not add or remove timers directly.
+            // Runs over a copy, so a callback may add or remove timers.
             if (i.Timeup())
             {
                 if (i.CallBack != null)

@@ -193,7 +193,7 @@ namespace GameServer
         {
             var sb = new StringBuilder(Encoding.ASCII.GetString(first, 0, 4));
             int b;
-            while ((b = st.ReadByte()) >= 0 && !sb.ToString().EndsWith("\r\n\r\n")) sb.Append((char)b);
+            while (!sb.ToString().EndsWith("\r\n\r\n") && (b = st.ReadByte()) >= 0) sb.Append((char)b);
             var path = Uri.UnescapeDataString(sb.ToString().Split(' ')[1].Split('?')[0]);
             var file = Path.Combine(Www, Path.GetFileName(path));
             byte[] body = File.Exists(file) ? File.ReadAllBytes(file) : null;

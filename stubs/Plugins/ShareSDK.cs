@@ -1,4 +1,4 @@
-// Stand-in for the ShareSDK Unity plug-in (cn.sharesdk.unity3d): no phone and no platform apps, so every request is answered Fail or Cancel through its handler.
+// Stand-in for the ShareSDK Unity plug-in (cn.sharesdk.unity3d): no phone and no platform apps, so every request is answered Fail or Cancel through its handler; a share is answered with the result a test gives (Given).
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
@@ -10,7 +10,7 @@ namespace cn.sharesdk.unity3d
 
     public class ShareContent
     {
-        readonly Hashtable content = new Hashtable();
+        public readonly Hashtable content = new Hashtable();
         public void SetText(string text) => content["text"] = text;
         public void SetTitle(string title) => content["title"] = title;
         public void SetTitleUrl(string url) => content["titleUrl"] = url;
@@ -46,7 +46,13 @@ namespace cn.sharesdk.unity3d
         public void GetUserInfo(PlatformType platform) => Answer(() => showUserHandler, ResponseState.Fail, platform, platform + " is not authorized");
         public void GetFriendList(PlatformType platform, int count, int page) => Answer(() => getFriendsHandler, ResponseState.Fail, platform, platform + " is not authorized");
         public void AddFriend(PlatformType platform, string account) => Answer(() => followFriendHandler, ResponseState.Fail, platform, platform + " is not authorized");
+        /// <summary>Set by a test only: how the user's share ends; otherwise no platform is chosen (Cancel).</summary>
+        public static ResponseState Given = ResponseState.Cancel;
+        public static ShareContent LastShared;
         public void ShowPlatformList(PlatformType[] platforms, ShareContent content, int x, int y)
-            => Answer(() => shareHandler, ResponseState.Cancel, platforms != null && platforms.Length > 0 ? platforms[0] : PlatformType.Unknown, "no platform was chosen");
+        {
+            LastShared = content;
+            Answer(() => shareHandler, Given, platforms != null && platforms.Length > 0 ? platforms[0] : PlatformType.Unknown, Given == ResponseState.Success ? null : "no platform was chosen");
+        }
     }
 }

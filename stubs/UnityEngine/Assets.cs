@@ -1,4 +1,4 @@
-// Stand-in for Unity's assets: Resources, AssetBundle, TextAsset, Sprite, Texture2D, Material, Shader, Font, AudioClip. Art is a blank placeholder; TextAssets are read from Engine.ResourcesFolder.
+// Stand-in for Unity's assets: Resources, AssetBundle, TextAsset, Sprite, Texture2D, Material, Shader, Font, AudioClip. Art is a blank placeholder; TextAssets (and a blank image file's size) are read from Engine.ResourcesFolder.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -150,6 +150,9 @@ namespace UnityEngine
         public static Object Load(string path, Type systemTypeInstance)
         {
             if (systemTypeInstance == typeof(TextAsset) || systemTypeInstance == typeof(Object) && TextFile(path) is not null) return Text(path);
+            var image = new[] { ".png", ".jpg" }.Select(e => Path.Combine(Engine.ResourcesFolder ?? "Resources", path + e)).FirstOrDefault(File.Exists);
+            if (image is not null && (systemTypeInstance == typeof(Object) || systemTypeInstance == typeof(Texture2D)))
+            { var t = new Texture2D(2, 2) { name = Path.GetFileName(path) }; t.LoadImage(File.ReadAllBytes(image)); return t; }
             return Placeholder(path, systemTypeInstance);
         }
         public static Object[] LoadAll(string path) => LoadAll(path, typeof(Object));
@@ -174,10 +177,12 @@ namespace UnityEngine
         public Object asset { get; internal set; }
         public Object[] allAssets { get; internal set; }
     }
-    /// A bundle file that exists; its assets are placeholders named after the asset path.
+    /// A bundle file that exists. A placeholder bundle file lists its assets, one "Type name" a line (Unity type names);
+    /// an empty file holds one asset named after the asset path. Assets are blank placeholders; names match case-blind.
     public class AssetBundle : Object
     {
         internal string file;
+        List<(Type type, string name)> list;
         public static AssetBundle LoadFromFile(string path)
         {
             if (!File.Exists(path)) { Debug.LogError("Unable to open archive file: " + path); return null; }
@@ -188,33 +193,74 @@ namespace UnityEngine
         public static AssetBundleCreateRequest LoadFromFileAsync(string path, uint crc, ulong offset = 0) => LoadFromFileAsync(path);
         public static AssetBundle LoadFromMemory(byte[] binary) => binary is null ? null : new AssetBundle { _name = "memory" };
         public Object mainAsset => null;
-        string Key(string n) => "bundle:" + name + "/" + n;
-        public Object LoadAsset(string name) => LoadAsset(name, typeof(GameObject));
+        List<(Type type, string name)> Listed() => list ??= file is null ? new List<(Type, string)>() : File.ReadAllLines(file).Select(l => l.Trim().Split(' ', 2))
+            .Where(p => p.Length == 2).Select(p => (typeof(Object).Assembly.GetType("UnityEngine." + p[0]) ?? typeof(Object), p[1].Trim())).ToList();
+        string Key(string n) => "bundle:" + file + "/" + n;
+        public Object LoadAsset(string name) => LoadAsset(name, typeof(Object));
         public T LoadAsset<T>(string name) where T : Object => (T)LoadAsset(name, typeof(T));
         public Object LoadAsset(string name, Type type)
         {
             if (type == typeof(TextAsset)) return Resources.Text(Path.ChangeExtension(name, null));
-            if (type == typeof(AssetBundleManifest)) return new AssetBundleManifest { dir = Path.GetDirectoryName(file ?? ""), _name = name };
+            var short_ = Path.GetFileNameWithoutExtension(name.Replace('\\', '/').Split('/').Last());
+            var l = Listed();
+            if (l.Count > 0)
+            {
+                var e = l.FirstOrDefault(a => string.Equals(a.name, short_, StringComparison.OrdinalIgnoreCase) && (type is null || type.IsAssignableFrom(a.type) || a.type == typeof(Object)));
+                if (e.name is null) return null;
+                return Make(e.type == typeof(Object) || type != null && e.type.IsAssignableFrom(type) ? type : e.type, e.name);
+            }
+            return Make(type, short_);
+        }
+        Object Make(Type type, string name)
+        {
+            if (type == typeof(AssetBundleManifest)) return new AssetBundleManifest { file = file + ".manifest", _name = name };
             var o = Resources.Placeholder(Key(name), type);
-            if (o is not null) o.name = Path.GetFileNameWithoutExtension(name.Replace('\\', '/').Split('/').Last());
+            if (o is not null) o.name = name;
             return o;
         }
-        public AssetBundleRequest LoadAssetAsync(string name) => LoadAssetAsync(name, typeof(GameObject));
+        public AssetBundleRequest LoadAssetAsync(string name) => LoadAssetAsync(name, typeof(Object));
         public AssetBundleRequest LoadAssetAsync<T>(string name) where T : Object => LoadAssetAsync(name, typeof(T));
         public AssetBundleRequest LoadAssetAsync(string name, Type type) { var a = LoadAsset(name, type); return new AssetBundleRequest { asset = a, allAssets = new[] { a }, isDone = true, progress = 1 }; }
-        public Object[] LoadAllAssets() => LoadAllAssets(typeof(GameObject));
+        public Object[] LoadAllAssets() => LoadAllAssets(typeof(Object));
         public T[] LoadAllAssets<T>() where T : Object => LoadAllAssets(typeof(T)).Cast<T>().ToArray();
-        public Object[] LoadAllAssets(Type type) => new[] { LoadAsset(Path.GetFileNameWithoutExtension(name), type) };
-        public bool Contains(string name) => true;
+        public Object[] LoadAllAssets(Type type)
+        {
+            var l = Listed();
+            if (l.Count == 0) return new[] { LoadAsset(Path.GetFileNameWithoutExtension(name), type) };
+            return l.Where(a => type.IsAssignableFrom(a.type)).Select(a => Make(a.type, a.name)).ToArray();
+        }
+        public bool Contains(string name) => Listed().Count == 0 || LoadAsset(name) is not null;
         public void Unload(bool unloadAllLoadedObjects) { destroyed = true; }
     }
-    /// Lists the bundle files beside the manifest's bundle; no dependencies.
+    /// Reads Unity's text manifest written beside the manifest bundle ("<bundle>.manifest": AssetBundleInfos, each Info_n
+    /// with Name and Dependencies).
     public class AssetBundleManifest : Object
     {
-        internal string dir;
-        public string[] GetAllAssetBundles() => Directory.Exists(dir) ? Directory.GetFiles(dir, "*", SearchOption.AllDirectories).Where(f => !f.EndsWith(".manifest")).Select(f => Path.GetRelativePath(dir, f).Replace('\\', '/')).OrderBy(f => f).ToArray() : new string[0];
-        public string[] GetAllDependencies(string assetBundleName) => new string[0];
-        public string[] GetDirectDependencies(string assetBundleName) => new string[0];
+        internal string file;
+        Dictionary<string, string[]> deps;
+        Dictionary<string, string[]> Deps()
+        {
+            if (deps != null) return deps;
+            deps = new Dictionary<string, string[]>();
+            if (!File.Exists(file)) return deps;
+            string cur = null; var ds = new List<string>();
+            foreach (var raw in File.ReadAllLines(file).Append("Info_:"))
+            {
+                var l = raw.Trim();
+                if (l.StartsWith("Info_")) { if (cur != null) deps[cur] = ds.ToArray(); cur = null; ds = new List<string>(); }
+                else if (l.StartsWith("Name:")) cur = l.Substring(5).Trim();
+                else if (l.StartsWith("Dependency_")) ds.Add(l.Substring(l.IndexOf(':') + 1).Trim());
+            }
+            return deps;
+        }
+        public string[] GetAllAssetBundles() => Deps().Keys.OrderBy(k => k, StringComparer.Ordinal).ToArray();
+        public string[] GetDirectDependencies(string assetBundleName) => Deps().TryGetValue(assetBundleName, out var d) ? d : new string[0];
+        public string[] GetAllDependencies(string assetBundleName)
+        {
+            var all = new List<string>(); var todo = new Queue<string>(GetDirectDependencies(assetBundleName));
+            while (todo.Count > 0) { var d = todo.Dequeue(); if (all.Contains(d)) continue; all.Add(d); foreach (var n in GetDirectDependencies(d)) todo.Enqueue(n); }
+            return all.ToArray();
+        }
     }
     public static class Caching { public static bool CleanCache() => true; }
 }

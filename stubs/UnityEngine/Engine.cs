@@ -71,8 +71,8 @@ namespace UnityEngine
             SceneManager.Clear(); Input.Clear(); Time.Clear(); PlayerPrefs.Clear();
             last = -1; QuitRequested = false; hold = 0;
         }
-        /// The phone went to background (true) or came back (false): OnApplicationFocus/OnApplicationPause on live scripts.
-        public static void ApplicationPause(bool paused) { SendAll("OnApplicationFocus", !paused); SendAll("OnApplicationPause", paused); }
+        /// The phone went to background (true: OnApplicationFocus then OnApplicationPause) or came back (false: the reverse) on live scripts.
+        public static void ApplicationPause(bool paused) { if (paused) SendAll("OnApplicationFocus", false); SendAll("OnApplicationPause", paused); if (!paused) SendAll("OnApplicationFocus", true); }
 
         internal static IEnumerable<GameObject> Objects(bool inactive) { foreach (var r in roots.ToArray()) foreach (var g in Walk(r, inactive)) yield return g; }
         static IEnumerable<GameObject> Walk(GameObject g, bool inactive)

@@ -52,7 +52,7 @@ namespace UnityEngine
         }
         public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
         public static Object FindObjectOfType(Type type) => FindObjectsOfType(type).FirstOrDefault();
-        internal static Object[] FindObjectsOfType(Type type) => Engine.Objects(false).SelectMany(g => type == typeof(GameObject) ? new Object[] { g } : g.comps.Where(type.IsInstanceOfType).ToArray<Object>()).ToArray();
+        public static Object[] FindObjectsOfType(Type type) => Engine.Objects(false).SelectMany(g => type == typeof(GameObject) ? new Object[] { g } : g.comps.Where(type.IsInstanceOfType).ToArray<Object>()).ToArray();
     }
 
     public sealed class GameObject : Object
@@ -85,15 +85,16 @@ namespace UnityEngine
 
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
         public Component AddComponent(Type t) => Add(t, true);
-        internal Component Add(Type t, bool wire)
+        internal Component Add(Type t, bool wire, bool prefab = false)
         {
             if (t is null || !typeof(Component).IsAssignableFrom(t) || t.IsAbstract || t.IsInterface) { Debug.LogError("AddComponent: invalid type " + t); return null; }
             if (typeof(Transform).IsAssignableFrom(t)) return t == typeof(RectTransform) && tr is not RectTransform ? MakeRect() : tr;
             foreach (RequireComponent r in t.GetCustomAttributes(typeof(RequireComponent), true))
                 foreach (var rt in new[] { r.m_Type0, r.m_Type1, r.m_Type2 })
-                    if (rt is not null && Get(rt) is null) Add(rt, wire);
+                    if (rt is not null && Get(rt) is null) Add(rt, wire, prefab);
             var c = (Component)Activator.CreateInstance(t, true);
-            c.go = this; comps.Add(c);
+            int at = prefab && t.Assembly == typeof(Object).Assembly ? comps.FindIndex(x => x.GetType().Assembly != t.Assembly) : -1; // a prefab lists the engine's components before the game's scripts
+            c.go = this; comps.Insert(at < 0 ? comps.Count : at, c);
             if (wire && IsPlaceholder) Engine.Wire(c);
             Engine.Refresh(c);
             return c;
@@ -110,8 +111,17 @@ namespace UnityEngine
         public Component GetComponent(Type type)
         {
             var c = Get(type);
-            if (c is null && IsPlaceholder && typeof(Component).IsAssignableFrom(type) && !type.IsAbstract && !type.IsInterface && type != typeof(Component) && type != typeof(Behaviour) && type != typeof(MonoBehaviour)) c = AddComponent(type);
+            if (c is null && IsPlaceholder && typeof(Component).IsAssignableFrom(type) && type != typeof(Component) && type != typeof(Behaviour) && type != typeof(MonoBehaviour))
+                if ((Named(type, _name.Replace("(Clone)", "")) ?? type) is var t && !t.IsAbstract && !t.IsInterface) c = Add(t, true, true);
             return c;
+        }
+        // The real prefab holds the subclass of the asked type that it is named after (prefab Hall_DA: Hall_DA for Hall_Base).
+        static readonly Dictionary<(Type, string), Type> named = new Dictionary<(Type, string), Type>();
+        static Type Named(Type type, string name)
+        {
+            if (type.IsSealed) return null;
+            if (!named.TryGetValue((type, name), out var t)) named[(type, name)] = t = type.Assembly.GetTypes().FirstOrDefault(x => x.Name == name && x != type && type.IsAssignableFrom(x) && !x.IsAbstract);
+            return t;
         }
         public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
         public Component GetComponent(string type) => comps.FirstOrDefault(c => c.GetType().Name == type);

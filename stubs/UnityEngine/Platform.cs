@@ -189,12 +189,13 @@ namespace UnityEngine
     public class AndroidJavaObject : IDisposable
     {
         public AndroidJavaObject(string className, params object[] args) { }
-        public void Call(string methodName, params object[] args) { }
+        // The activity's calls reach the plug-in stand-ins: "pay" the billing's, "OnWxLogin" WeChat sign-in.
+        public void Call(string methodName, params object[] args) { if (methodName == "pay") Billing.Pay(args); if (methodName == "OnWxLogin") WeChat.Login(); }
         public T Call<T>(string methodName, params object[] args) => default;
         public void CallStatic(string methodName, params object[] args) { }
         public T CallStatic<T>(string methodName, params object[] args) => default;
         public void Set<T>(string fieldName, T val) { }
-        public T GetStatic<T>(string fieldName) => default;
+        public T GetStatic<T>(string fieldName) => typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject(fieldName) : default;
         public void Dispose() { }
     }
     public class AndroidJavaClass : AndroidJavaObject { public AndroidJavaClass(string className) : base(className) { } }
@@ -262,7 +263,7 @@ namespace UnityEngine
         {
             var gs = Environment.GetEnvironmentVariable("GAME_SERVER");
             if (string.IsNullOrEmpty(gs) || !Uri.TryCreate(url, UriKind.Absolute, out var u) || !u.Scheme.StartsWith("http")) return url;
-            var b = new UriBuilder(u); var p = gs.Split(':');
+            var b = new UriBuilder(u) { Scheme = "http", Port = u.Scheme == "https" ? -1 : u.Port }; var p = gs.Split(':'); // the stand-in server speaks plain HTTP
             b.Host = p[0]; if (p.Length > 1 && int.TryParse(p[1], out var port)) b.Port = port;
             return b.Uri.AbsoluteUri;
         }

@@ -225,7 +225,7 @@ namespace UnityEngine
         public int ignoreLayers { get; set; }
     }
 
-    public class Canvas : Behaviour
+    [RequireComponent(typeof(RectTransform))] public class Canvas : Behaviour
     {
         public RenderMode renderMode { get; set; }
         public Camera worldCamera { get; set; }

@@ -55,7 +55,6 @@ namespace WelteRo
 			                                 fpn.CreatePosInGameCamDir,
 			                                 Mathf.Infinity,
 			                                 _nCheckLayer) ;
-            WelteRoScene.Instance.fishManager.Req_HitFish(_fpn.Lev, 1, _hitedFishUId);
 			if(_hits != null && _hits.Length > 0)
 			{
 				// Hits past Define.Fishing_NetMaxCount are ignored to fit _hitedFishUId.
@@ -89,6 +88,7 @@ namespace WelteRo
                         }
                     }
 				}
+                WelteRoScene.Instance.fishManager.Req_HitFish(_fpn.Lev, nSendNum, _hitedFishUId);
             }
 		}
 

@@ -1,0 +1,139 @@
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using WelteRo;
+using Xunit;
+
+public class FishingTests
+{
+    static void Fresh() => Program.Setup(Path.Combine(Path.GetTempPath(), "game-test-" + System.Guid.NewGuid().ToString("N")));
+
+    /// <summary>Job 3: a fish's motor (from the path table through FishPathManager) carries it along its path over its life, and holds while paused.</summary>
+    [Fact]
+    public void FishSwimAlongTheirPath()
+    {
+        Fresh();
+        FishingPathConfig.load();
+        var paths = new GameObject("paths").AddComponent<FishPathManager>();
+        var fish = new GameObject("fish").transform;
+        var motor = FishMoveMotorFactory.CreateMotor((FishMoveMotorType)FishingPathConfig.dic[1].pathType);
+        motor.InitData(paths.GetPathParam(1, 0.5f, fish, Vector3.zero));
+        motor.ReStart();
+        Assert.Equal(new Vector3(-140, -30, 100), fish.position);
+        FishMoveMotorBase.AllPaused = true;
+        Engine.RunFrames(3); motor.Update();
+        Assert.Equal(new Vector3(-140, -30, 100), fish.position);
+        FishMoveMotorBase.AllPaused = false;
+        for (int i = 0; i < 30; i++) { Engine.RunFrames(1); motor.Update(); }
+        Assert.True(Vector3.Distance(new Vector3(140, 30, 100), fish.position) < 0.01f);
+        Assert.True(fish.forward.x > 0);
+    }
+
+    /// <summary>Job 9: a curve target steers its agent through the target and on along the curve's end; a TLAS sequence loaded from its table runs its acts in turn and then ends.</summary>
+    [Fact]
+    public void SteeringAndActSequencesRun()
+    {
+        Fresh();
+        var go = new GameObject("agent");
+        var curve = go.AddComponent<SteerTrack.SteeringCurveTarget>();
+        go.GetComponent<SteerTrack.SteeringAgent>().MaxVelocity = 20;
+        Engine.RunFrames(1);
+        curve.SetTarget(new Vector3(3, 2, 0));
+        float nearest = float.MaxValue;
+        for (int i = 0; i < 45; i++) { Engine.RunFrames(1); nearest = Mathf.Min(nearest, Vector3.Distance(new Vector3(3, 2, 0), go.transform.position)); }
+        Assert.True(nearest < 0.7f, "nearest " + nearest);
+        Assert.True(curve.currentPoint == curve.Path.Length && go.GetComponent<SteerTrack.SteeringAgent>().CurrentVelocity.magnitude > 19);
+
+        TLASActConfig.load();
+        var seq = new evleren.TLAS.ActSequenceBase();
+        bool ended = false;
+        seq.ActionActEnd += () => ended = true;
+        seq.LoadBySeqId(1);
+        seq.Execute();
+        Engine.RunSeconds(0.3f);
+        Assert.False(ended);
+        Engine.RunSeconds(0.5f);
+        Assert.True(ended);
+    }
+
+    const string Icon = "Canvas_Lobby/Panel/Panel_Main/Center/Panel_Game/m_GameListParent/Icon_Fishing(Clone)";
+    static WelteRoScene Scene => WelteRoScene.Instance;
+
+    /// <summary>From the start to a fishing room of a type: the hall, the fishing icon, then what the centred room card's
+    /// click does with the room the hall listed for that type (the card itself is placeholder art).</summary>
+    static void EnterRoom(int type = 1)
+    {
+        World.ToHall();
+        Engine.RunSeconds(2);
+        World.Run("click " + Icon);
+        Assert.True(World.Until(() => Player.Instance.FindRoomList(Define.m_SceneID_Fishing) != null, 10));
+        var room = Player.Instance.FindRoomList(Define.m_SceneID_Fishing).First(r => r.wSortID == type);
+        Player.Instance.m_SceneType = 2;
+        Global.Instance.NetworkManager.m_CurIp = Define.DnsToIp(room.szUri);
+        Global.Instance.NetworkManager.m_CurPort = room.wServerPort;
+        RoomResolveData.Instance.ConnectRoom();
+        Assert.True(World.Until(() => World.InScene("Fishing") && Scene != null && Scene.fishManager.GetFishCount() > 0, 20), World.Screen());
+    }
+
+    static GameServer.Account Account => World.Server.ById(Player.Instance.dwUserID);
+
+    /// <summary>Jobs 1, 2: the hall lists a room per room type; the room takes the player to the Fishing scene: the round
+    /// reaches Gaming with its music, the room's cost table (base × the room's cell) and the fish the room makes arrive.</summary>
+    [Fact]
+    public void EnterTheFishingScene()
+    {
+        EnterRoom(2);
+        Assert.Equal(new[] { 1, 2, 3, 4, 5 }, Player.Instance.FindRoomList(Define.m_SceneID_Fishing).Select(r => (int)r.wSortID).OrderBy(t => t));
+        Assert.True(World.Until(() => Scene._welteRoGame.GetCurStateID() == WelteRoGame.State.Gaming && Scene._gAudioController != null, 5));
+        Assert.Equal(5 * 10, Scene.playerData.GetBulletCostCoinCount(3));
+        int uid = 0;
+        Scene.fishManager.TravelFishData(f => { uid = f._nUid; return true; });
+        Assert.True(FishDefineConfig.dic.ContainsKey(Scene.fishManager.GetFish(uid)._nDefineId));
+    }
+
+    /// <summary>Jobs 4, 5: a hit request naming a fish kills it; the room pays the bullet's cost × the fish's multiple.</summary>
+    [Fact]
+    public void AHitKillsTheNamedFish()
+    {
+        EnterRoom();
+        FishData fish = null;
+        Scene.fishManager.TravelFishData(f => { fish = f; return true; });
+        long gold = Account.Gold;
+        int cost = Scene.playerData.GetBulletCostCoinCount(2);
+        Scene.fishManager.Req_HitFish(2, 1, new[] { fish._nUid });
+        Assert.True(World.Until(() => Scene.fishManager.GetFish(fish._nUid) == null, 5));
+        var multiple = FishConfig.dic[FishDefineConfig.dic[fish._nDefineId].fishID[0]].multiple;
+        Assert.Equal(gold - cost + (long)(cost * multiple), Account.Gold);
+    }
+
+    /// <summary>Job 6: the cannon level goes up through the room and an out-of-range level is refused; a skill costs its
+    /// price, runs, and ends when the room says so.</summary>
+    [Fact]
+    public void CannonLevelAndSkills()
+    {
+        EnterRoom();
+        Scene.cannonData.Req_ChangetCannonLevel(3);
+        Assert.True(World.Until(() => Scene.cannonData.Level == 3, 5));
+        Scene.cannonData.Req_ChangetCannonLevel(9);
+        Engine.RunSeconds(0.5f);
+        Assert.Equal(3, Scene.cannonData.Level);
+        int coin = Scene.playerData.CoinCount;
+        Scene.skillManager.Req_CastSkill(1);
+        Assert.True(World.Until(() => Scene.skillManager.IsInCD(1), 5));
+        Assert.Equal(coin - FishingSkillConfig.dic[1].costCount, Scene.playerData.CoinCount);
+        Assert.True(World.Until(() => !Scene.skillManager.IsInCD(1), 6));
+    }
+
+    /// <summary>Job 8: the room's first task reaches the task list (which fish, how many); back to the hall leaves the room.</summary>
+    [Fact]
+    public void TaskAndBackToHall()
+    {
+        EnterRoom();
+        Assert.True(World.Until(() => FishingTaskMoudleManager.Instance.ReturnTheTaskList().Count > 0, 5));
+        var task = FishingTaskMoudleManager.Instance.GetATask(0);
+        Assert.Equal(1, task.TaskeIndex);
+        Assert.True(FishConfig.dic.ContainsKey(task.FishId) && task.FishCount > 0);
+        Scene._welteRoGame.GameBackToHall();
+        Assert.True(World.Until(World.InHall, 10));
+    }
+}

@@ -1,0 +1,143 @@
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+public class HallTests
+{
+    const string Main = "Canvas_Lobby/Panel/Panel_Main/", Btn = Main + "Bottom/Scroll/BtnList/", Top = Main + "Top/";
+    const string Dlg = "GlobalObj/Message(Clone)/Canvas/Panel_Normal/", Msg = "GlobalObj/Message(Clone)/Canvas/Panel_Msg/MsgDialog(Clone)";
+    static GameServer.Account Acc(string name) => World.Server.Accounts[name];
+    static string Do(params string[] c) { World.Run(c); World.Run("frames 20"); return World.Screen(); }
+
+    /// <summary>The hall shows each listed game with its online count; the VIP view closes again on return; the back key asks to quit.</summary>
+    [Fact]
+    public void HallWindowListsGamesClosesTheVipViewAndAsksBeforeQuitting()
+    {
+        World.ToHall();
+        Assert.True(World.Until(() => World.Screen().Contains("人在线"), 5));
+        Do("click " + Btn + "VIP");
+        Assert.True(World.Shown(Top + "ImageList/vip"));
+        Do("click " + Top + "Return");
+        Assert.False(World.Shown(Top + "ImageList"));
+        Assert.True(World.Shown(Top + "Face"));
+        Input.SetKeyDown(KeyCode.Escape);
+        Assert.Contains("是否退出游戏!", Do());
+    }
+
+    /// <summary>Profile: an empty name is refused by the dialog; a new name and a gender are saved by the server and shown.</summary>
+    [Fact]
+    public void ProfileRenamesAndChangesGender()
+    {
+        var name = World.ToHall();
+        const string P = "Canvas_Lobby/Panel/Panel_Dialog/Panel_User(Clone)/";
+        Global.Instance.m_UI_Hall.Show(DialogType.PlayerSet); // the face's button is wired in the prefab
+        Do();
+        Assert.Contains("名字不能为空", Do("click " + P + "Top/Right/Modify", "click " + P + "Top/Right/Save"));
+        Assert.Contains("修改成功", Do("type " + P + "Top/Center/NicknameContainer/ModifyInfo/InfoContainer 新名字ab", "click " + P + "Top/Right/Save"));
+        Assert.Contains("_lbNickName: \"新名字ab\"", World.Screen(Top + "Face"));
+        Do("click " + Msg + "/Know", "click " + P + "ModeFram/Image/T_Man");
+        Assert.Equal(1, Acc(name).Gender);
+        Assert.Equal("新名字ab", Acc(name).NickName);
+    }
+
+    /// <summary>A guest binds an account name and password, then changes the password (a short one is refused first).</summary>
+    [Fact]
+    public void GuestBindsAnAccountThenChangesThePassword()
+    {
+        var name = World.ToHall();
+        Acc(name).Confirmed = false;
+        World.Start(World.Data);
+        Assert.True(World.Until(World.InHall));
+        const string P = "Canvas_Lobby/Panel/Panel_Dialog/Panel_User(Clone)/BottomList/", B = Dlg + "BindingAccountDialog(Clone)/Content/";
+        Global.Instance.m_UI_Hall.Show(DialogType.PlayerSet);
+        Do("frames 10", "click " + P + "BindingAccount");
+        Assert.Contains("绑定帐号成功", Do("type " + B + "Account/InfoContainer b" + name, "type " + B + "password/InfoContainer abcdef",
+            "type " + B + "repassword/InfoContainer abcdef", "click " + B + "Btns/Confirm"));
+        Assert.True(Acc("b" + name).Confirmed);
+        Assert.Contains("b" + name, File.ReadAllText(Path.Combine(World.Data, "persistent", Define.LoginNameTXT)));
+        const string U = Dlg + "UpdatePasswordDialog(Clone)/Content/";
+        Do("click " + Msg + "/Know", "click " + P + "ModifyPassword");
+        Assert.Contains("密码长度不能小于6位", Do("type " + U + "PhoneNumber/InfoContainer 123", "type " + U + "ResetPhoneNumber/InfoContainer 123", "click " + U + "Btns/Confirm"));
+        var old = Acc("b" + name).Password;
+        Assert.Contains("密码修改成功", Do("click " + Msg + "/Know", "click " + P + "ModifyPassword", "type " + U + "PhoneNumber/InfoContainer newpass1",
+            "type " + U + "ResetPhoneNumber/InfoContainer newpass1", "click " + U + "Btns/Confirm"));
+        Assert.NotEqual(old, Acc("b" + name).Password);
+        World.Start(World.Data);
+        Assert.True(World.Until(World.InHall), "the changed password logs in at the next start");
+    }
+
+    /// <summary>Sign-in pays today's cell and shows its effect; gold run low brings the relief offer, whose claim pays out.</summary>
+    [Fact]
+    public void DailySignInPaysAndReliefGoldComesWhenGoldRunsLow()
+    {
+        var name = World.ToHall();
+        const string S = Dlg + "Panel_Sign(Clone)/";
+        Assert.Contains("Gold: \" 1250金币\"", Do("click " + Btn + "Sign"));
+        Assert.Contains("恭喜您获得1000金币", Do("click " + S + "Content/ContentList/0"));
+        Assert.Contains("GoldNumber: \"2.1w\"", World.Screen(Top + "Fram"));
+        Assert.True(World.Shown(S + "Content/ContentList/0/Mask"));
+        Acc(name).Gold = 100;
+        Do("click " + S, "click " + Btn + "Pay/PayBg");
+        Assert.Contains("当前还可免费领取3次", Do("click " + Top + "Return"));
+        Do("click " + Msg + "/Know");
+        Assert.Equal(2100, Acc(name).Gold);
+        Assert.Equal(2100, Player.Instance.lUserScore);
+    }
+
+    /// <summary>A finished task's claim pays and its row goes; the message it leaves marks the notice button until read.</summary>
+    [Fact]
+    public void TaskClaimPaysAndItsMessageIsMarkedUntilRead()
+    {
+        var name = World.ToHall();
+        const string T = "Canvas_Lobby/Panel/Panel_Dialog/Panel_Task(Clone)/Content/ContentList/", Tag = Main + "Bottom/More/Tag";
+        Assert.True(World.Until(() => !World.Shown(Tag), 5));
+        var s = Do("click " + Btn + "Task");
+        Assert.Contains("Text: \"每日登录游戏", s);
+        Assert.Contains("ProgressText: \"0 / 1\"", s);
+        s = Do("click " + T + "TaskItem(Clone)/Go");
+        Assert.Equal(20500, Acc(name).Gold);
+        Assert.DoesNotContain("每日登录游戏", s);
+        Assert.Equal(2, System.Text.RegularExpressions.Regex.Matches(s, "TaskItem").Count);
+        World.Start(World.Data);
+        Assert.True(World.Until(() => World.InHall() && Player.Instance.m_UserMsgList.Count == 1));
+        Do();
+        Assert.True(World.Shown(Tag));
+        Do("click " + Btn + "Notice");
+        Assert.False(World.Shown(Tag));
+        Assert.Equal(1, Acc(name).MsgRead);
+    }
+
+    /// <summary>Settings keep the music and sound volumes in the login file and apply them; change account clears it and shows the login screen.</summary>
+    [Fact]
+    public void SettingsAreSavedAndAppliedAndChangeAccountReturnsToLogin()
+    {
+        World.ToHall();
+        const string D = Dlg + "SetDialog(Clone)/";
+        var file = Path.Combine(World.Data, "persistent", Define.LoginNameTXT);
+        Do("click " + Top + "Fram/Set");
+        Do("slide " + D + "Content/MusicContainer/Slider 0.25", "up " + D + "Content/MusicContainer/Slider", "click " + D + "Content/SoundContainer/Mute");
+        Assert.Equal(0.25f, SoundManager.Instance.Volume_Music);
+        Assert.Equal(0f, SoundManager.Instance.Volume_Sound);
+        Do("click " + D + "Content/VibrationContainer/Toggle");
+        Assert.Equal(0, Player.Instance.m_blVibration);
+        Assert.Contains(",0.25,", File.ReadAllText(file));
+        Do("click " + D + "ReplaceContainer/Button");
+        Assert.True(World.Until(() => World.Shown(World.LoginScreen + "green")));
+        Assert.False(File.Exists(file));
+    }
+
+    /// <summary>An account still on its placeholder nickname is asked for its first name (not an empty one); the chosen one is saved and shown.</summary>
+    [Fact]
+    public void PlaceholderNicknameAsksForTheFirstName()
+    {
+        var name = World.ToHall();
+        Acc(name).NickName = "`你好`123";
+        World.Start(World.Data);
+        Assert.True(World.Until(() => World.Shown("Canvas_Lobby/NewPlayerName(Clone)/Background")));
+        const string N = "Canvas_Lobby/NewPlayerName(Clone)/Background/";
+        Assert.Contains("名字不能为空", Do("type " + N + "Name ", "click " + N + "Button"));
+        Assert.Contains("修改成功", Do("click " + Msg + "/Know", "type " + N + "Name 小明同学", "click " + N + "Button"));
+        Assert.Equal("小明同学", Acc(name).NickName);
+        Assert.Contains("_lbNickName: \"小明同学\"", World.Screen(Top + "Face"));
+    }
+}
