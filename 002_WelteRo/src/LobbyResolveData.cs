@@ -2375,10 +2375,10 @@ public class LobbyResolveData {
             if (cmdVer.bAllowConnect == 0) //强制更新
             {
                 Global.Instance.NetworkManager.Close();
-                FrameMessageBox.ShowMessageBox(UIControl_MessageBox.MessageBoxBtnMode.OKCancel, BeforeLoad.Instance.Chinese.m_haveUpdatedSVersion,
+                FrameMessageBox.ShowMessageBox(UIControl_MessageBox.MessageBoxBtnMode.OKCancel, BeforeLoad.Instance.Chinese.m_haveUpdatedVersion,
                    VersionUpdate, ExitGame);
             } else {
-                FrameMessageBox.ShowMessageBox(UIControl_MessageBox.MessageBoxBtnMode.OKCancel, BeforeLoad.Instance.Chinese.m_haveUpdatedVersion,
+                FrameMessageBox.ShowMessageBox(UIControl_MessageBox.MessageBoxBtnMode.OKCancel, BeforeLoad.Instance.Chinese.m_haveUpdatedSVersion,
                    VersionUpdate, onGoonGame);
             }
         }

@@ -31,7 +31,7 @@ namespace GameServer
     public static class DaARoom
     {
         public const int Kind = 606, MainGame = 100;
-        public static int DealMs = 11500, WaitMs = 5000, StandInMs = 300, TurnMs = 20000;
+        public static int DealMs = 15000, WaitMs = 5000, StandInMs = 300, TurnMs = 20000;
         static readonly Dictionary<Server, List<(Endpoint ep, int cell)>> rooms = new();
         static readonly Dictionary<Endpoint, Dictionary<int, DaATable>> tables = new();
         static readonly HashSet<Endpoint> friend = new();

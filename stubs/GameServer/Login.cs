@@ -70,7 +70,7 @@ namespace GameServer
         }
 
         // The client logs in with the password's hash and keeps (and changes, binds, confirms with) the hash of that: the account holds the latter.
-        static string Hash(string p) => p; static string Hash0(string p) => Convert.ToHexStringLower(System.Security.Cryptography.MD5.HashData(Encoding.UTF8.GetBytes(p)));
+        static string Hash(string p) => Convert.ToHexStringLower(System.Security.Cryptography.MD5.HashData(Encoding.UTF8.GetBytes(p)));
 
         static void Error(Session c, int code, string name, string text) => c.Send(1, 101, new Body().Int(code).Str(name, 32).Str(text, 128));
 

@@ -183,6 +183,7 @@ namespace UnityEngine
     {
         internal string file;
         List<(Type type, string name)> list;
+        readonly Dictionary<string, string[]> scripts = new Dictionary<string, string[]>(StringComparer.OrdinalIgnoreCase);
         public static AssetBundle LoadFromFile(string path)
         {
             if (!File.Exists(path)) { Debug.LogError("Unable to open archive file: " + path); return null; }
@@ -193,8 +194,9 @@ namespace UnityEngine
         public static AssetBundleCreateRequest LoadFromFileAsync(string path, uint crc, ulong offset = 0) => LoadFromFileAsync(path);
         public static AssetBundle LoadFromMemory(byte[] binary) => binary is null ? null : new AssetBundle { _name = "memory" };
         public Object mainAsset => null;
-        List<(Type type, string name)> Listed() => list ??= file is null ? new List<(Type, string)>() : File.ReadAllLines(file).Select(l => l.Trim().Split(' ', 2))
-            .Where(p => p.Length == 2).Select(p => (typeof(Object).Assembly.GetType("UnityEngine." + p[0]) ?? typeof(Object), p[1].Trim())).ToList();
+        /// A line may name, after the asset, the scripts that the real prefab carries on its root: "GameObject Panel_GameWnd DA_SceneGameUI".
+        List<(Type type, string name)> Listed() => list ??= file is null ? new List<(Type, string)>() : File.ReadAllLines(file).Select(l => l.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries))
+            .Where(p => p.Length >= 2).Select(p => { scripts[p[1]] = p.Skip(2).ToArray(); return (typeof(Object).Assembly.GetType("UnityEngine." + p[0]) ?? typeof(Object), p[1]); }).ToList();
         string Key(string n) => "bundle:" + file + "/" + n;
         public Object LoadAsset(string name) => LoadAsset(name, typeof(Object));
         public T LoadAsset<T>(string name) where T : Object => (T)LoadAsset(name, typeof(T));
@@ -216,6 +218,10 @@ namespace UnityEngine
             if (type == typeof(AssetBundleManifest)) return new AssetBundleManifest { file = file + ".manifest", _name = name };
             var o = Resources.Placeholder(Key(name), type);
             if (o is not null) o.name = name;
+            var root = o as GameObject ?? (o as Component)?.gameObject;
+            if (root is not null && scripts.TryGetValue(name, out var names))
+                foreach (var n in names)
+                    if (AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(n)).FirstOrDefault(t => t != null) is Type t && root.GetComponent(t) is null) root.AddComponent(t);
             return o;
         }
         public AssetBundleRequest LoadAssetAsync(string name) => LoadAssetAsync(name, typeof(Object));

@@ -61,9 +61,10 @@ public class FishingTests
 
     /// <summary>From the start to a fishing room of a type: the hall, the fishing icon, then what the centred room card's
     /// click does with the room the hall listed for that type (the card itself is placeholder art).</summary>
-    static void EnterRoom(int type = 1)
+    static void EnterRoom(int type = 1, System.Action inHall = null)
     {
         World.ToHall();
+        inHall?.Invoke();
         Engine.RunSeconds(2);
         World.Run("click " + Icon);
         Assert.True(World.Until(() => Player.Instance.FindRoomList(Define.m_SceneID_Fishing) != null, 10));
@@ -72,7 +73,7 @@ public class FishingTests
         Global.Instance.NetworkManager.m_CurIp = Define.DnsToIp(room.szUri);
         Global.Instance.NetworkManager.m_CurPort = room.wServerPort;
         RoomResolveData.Instance.ConnectRoom();
-        Assert.True(World.Until(() => World.InScene("Fishing") && Scene != null && Scene.fishManager.GetFishCount() > 0, 20), World.Screen());
+        Assert.True(World.Until(() => World.InScene("Fishing") && Scene != null && Scene._MainUI != null && Scene.fishManager.GetFishCount() > 0, 20), World.Screen());
     }
 
     static GameServer.Account Account => World.Server.ById(Player.Instance.dwUserID);
@@ -134,6 +135,63 @@ public class FishingTests
         Assert.Equal(1, task.TaskeIndex);
         Assert.True(FishConfig.dic.ContainsKey(task.FishId) && task.FishCount > 0);
         Scene._welteRoGame.GameBackToHall();
+        Assert.True(World.Until(World.InHall, 10));
+    }
+
+    static FireThing_BaseFish SwimmingFish()
+    {
+        FireThing_BaseFish fish = null;
+        Assert.True(World.Until(() => { Scene._fishEntityManager.TravelFishEntity(f => (fish = f).GetCurStateID() == FireThing_BaseFish.State.Normal); return fish?.GetCurStateID() == FireThing_BaseFish.State.Normal; }, 10));
+        return fish;
+    }
+
+    /// <summary>Job 5: the fish the room kills dies, its coins fly to the player, and the coin lands in the player's count.</summary>
+    [Fact]
+    public void KilledFishPaysThroughFlyingCoins()
+    {
+        EnterRoom();
+        var fish = SwimmingFish();
+        int coin = Scene.playerData.CoinCount, cost = Scene.playerData.GetBulletCostCoinCount(2);
+        Scene.fishManager.Req_HitFish(2, 1, new[] { fish.Uid });
+        Assert.True(World.Until(() => Object.FindObjectsOfType(typeof(BaseCoinEffect)).Length > 0, 5));
+        Assert.Equal(coin, Scene.playerData.CoinCount);
+        Assert.True(World.Until(() => Scene.playerData.CoinCount > coin, 5));
+        Assert.Equal(coin + (int)(cost * FishConfig.dic[fish.FishTypeId].multiple), Scene.playerData.CoinCount);
+        Assert.True(World.Until(() => Scene._fishEntityManager.GetFishEntity(fish.Uid) == null, 3));
+    }
+
+    /// <summary>Job 8: the settings window's sliders save the volume when released; the help window turns its pages.</summary>
+    [Fact]
+    public void SettingsAndHelpWindows()
+    {
+        EnterRoom();
+        SingletonMonoBehaviour<DRAVOLIN.UI.UGUIManager>.Instance.ShowUI(DRAVOLIN.UI.UGUIFrameID.ID_UIFrameFishingOptionWindow_BY, null);
+        FishingFrameSetting set = null;
+        Assert.True(World.Until(() => (set = Object.FindObjectOfType<FishingFrameSetting>()) != null, 3));
+        var t = set._sldMusic.transform;
+        var path = t.name;
+        for (var p = t.parent; p != null; p = p.parent) path = p.name + "/" + path;
+        World.Run("slide " + path + " 0.25", "up " + path);
+        Assert.Equal(0.25f, Player.Instance.m_Music);
+        Assert.Equal(0.25f, SoundManager.Instance.Volume_Music);
+        SingletonMonoBehaviour<DRAVOLIN.UI.UGUIManager>.Instance.ShowUI(DRAVOLIN.UI.UGUIFrameID.ID_UIFrameFishingHelpWindow_BY, null);
+        FishingFrameHelp help = null;
+        Assert.True(World.Until(() => (help = Object.FindObjectOfType<FishingFrameHelp>()) != null, 3));
+        help.OnToggleFish(true);
+        Assert.True(help._trPageFish.gameObject.activeSelf);
+    }
+
+    /// <summary>Job 8: a player who does nothing is warned with a countdown; a touch cancels it, and when it runs out the room sends him back to the hall.</summary>
+    [Fact]
+    public void IdlePlayerIsWarnedThenSentBack()
+    {
+        EnterRoom(1, () => GameDefine.dic[Define.GameDefineID_FishingPlayerAFKCheckDur].defineNum = new[] { 5f, 2f });
+        var afk = Scene._MainUI._frameAFK;
+        Assert.True(World.Until(() => afk.gameObject.activeSelf, 5));
+        Assert.True(World.Until(() => afk._lbMainTips.text.Contains("1"), 2));
+        afk.OnTouchFrame();
+        Assert.False(afk.gameObject.activeSelf);
+        Assert.True(World.Until(() => afk != null && afk.gameObject.activeSelf, 5));
         Assert.True(World.Until(World.InHall, 10));
     }
 }

@@ -87,6 +87,8 @@ public class LoginTests
                 World.ToLogin();
                 World.Login("old" + force, "pw");
                 Assert.False(World.Until(World.InHall, 3));
+                var c = BeforeLoad.Instance.Chinese;
+                Assert.Contains(force ? c.m_haveUpdatedVersion : c.m_haveUpdatedSVersion, World.Screen("UGUIManager"));
                 Assert.Equal(!force, World.Server.Accounts.ContainsKey("old" + force));
             }
         }
