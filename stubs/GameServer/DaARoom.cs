@@ -36,7 +36,7 @@ namespace GameServer
         static readonly Dictionary<Endpoint, Dictionary<int, DaATable>> tables = new();
         static readonly HashSet<Endpoint> friend = new();
         static int nextTable, standIns;
-        static readonly Random rnd = new Random();
+        public static Random Rnd = new Random();
 
         public static void Register(Server s)
         {
@@ -82,7 +82,7 @@ namespace GameServer
             ep.On(MainGame, 6, (ss, f) => Stage(s, T(ss), 105));
             ep.On(MainGame, 9, (ss, f) => Stage(s, T(ss), 103));
             ep.On(MainGame, 8, (ss, f) => { if (T(ss) is DaATable t) { t.Auto[t.ChairOf(ss)] = f.Body[0] != 0; t.All(MainGame, 110, new Body().Bytes(Bools(t.Auto))); } });
-            for (int port = 20000 + rnd.Next(12000); ; port = 20000 + rnd.Next(12000))
+            for (int port = 20000 + Rnd.Next(12000); ; port = 20000 + Rnd.Next(12000))
                 try { s.Start(ep, port); return ep; } catch (SocketException) { }
         }
 
@@ -217,7 +217,7 @@ namespace GameServer
         {
             var deck = new List<byte>();
             for (int d = 0; d < 2; d++) { for (int c = 0; c < 4; c++) for (int p = 1; p <= 13; p++) deck.Add((byte)(c << 4 | p)); deck.Add(0x4E); deck.Add(0x4F); }
-            deck = deck.OrderBy(_ => rnd.Next()).ToList();
+            deck = deck.OrderBy(_ => Rnd.Next()).ToList();
             t.Round++; t.State = 100; t.Shown = false; t.DaAFirst = t.DaASecond = -1; t.DaACard = 0; t.Turn.Clear(); t.WinOrder.Clear(); t.Current = t.TurnWinner = -1;
             foreach (var h in t.Hands) h.Clear();
             for (int k = 0; k < deck.Count; k++) t.Hands[(t.Header + k) % 5].Add(deck[k]);
@@ -369,6 +369,7 @@ namespace GameServer
             for (int c = 0; c < 5; c++)
                 t.All(MainGame, 122, new Body().Int(t.Seats[c].UserId).Short(rank.IndexOf(c) + 1).Short(t.Played).Int(t.Total[c]).Str(t.Seats[c].NickName, 32).Str("", 200));
             t.All(MainGame, 127, new Body().Int(1));
+            if (Rooms.ForTable(t.Ep, t.Id) is FriendRoom r) r.Closed = true; // kept for the records only
             t.Round++; t.State = 0;
         }
 

@@ -34,9 +34,6 @@ namespace GameServer
 
         public static void Register(Server s) => rooms[s] = new[] { 100, 500, 2000 }.Select(c => (Open(s, c), c)).ToList();
 
-        /// <summary>The 80-byte game-kind record for the hall's kind list.</summary>
-        public static byte[] KindRecord() => new Body().Short(Kind).Short(1).Short(Kind).Short(0).Int(0).Int(0).Str("GanDengYan", 32).Str("GanDengYan", 32).ToArray();
-
         /// <summary>The 200-byte server records of this server's GDY gold rooms (classic mode, room type 0).</summary>
         public static byte[] ServerRecords(Server s)
         {

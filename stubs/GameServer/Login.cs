@@ -96,7 +96,7 @@ namespace GameServer
             c.Send(1, 100, b.Short(0).Short(0));
             c.Send(1, 103, new Body().Int(a.Lottery).Int((int)a.Ingot).Int(a.Vip).Int(a.CardTime).Int(a.FreeLuckySeconds).Int(a.VipDays).Int(a.Horns)
                 .Int(a.VipValue).Int(Hall.LowGold).Str(a.VipGifts, 10).Byte(a.VipDays > 0 ? 1 : 0).Byte(a.VipGoldTaken ? 0 : 1).Int(a.Referrals).Int(a.ReferralTaken)
-                .Byte(0).Zero(3).Int(a.RoomCard).Byte(a.CardShared ? 1 : 0).Zero(3));
+                .Byte(0).Zero(3).Int(a.RoomCards).Byte(a.CardShared ? 1 : 0).Zero(3));
             var kinds = new Body();
             for (int i = 0; i < Games.Count; i++)
                 kinds.Short(i + 1).Short(1).Short(Games[i].Kind).Short(0).Int(0).Int(s.Hall.Sessions.Count).Str(Games[i].Name, 32).Str(Games[i].Process, 32);

@@ -14,7 +14,6 @@ namespace GameServer
         public readonly List<(int Pay, string Name, string Date)> Exchanges = new List<(int, string, string)>();
         public int FreeLuckySeconds => Math.Max(0, (int)(LuckyFreeAt - DateTime.Now).TotalSeconds);
         public bool VipGoldTaken => VipGoldDay == DateTime.Today;
-        public int RoomCard { get => RoomCards; set => RoomCards = value; } // the friend rooms' RoomCards
     }
 
     public static class Money

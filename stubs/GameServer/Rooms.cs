@@ -41,6 +41,19 @@ namespace GameServer
         public static readonly Dictionary<int, int> MatchPoints = new Dictionary<int, int>();
         public static int MatchSeconds = 1800;
 
+        /// <summary>The 2/103 records of the friend-room server (server type 1, room type 4) and the match server (server type 4)
+        /// beside the DaA gold rooms; the address is the loopback one, as the client reads it byte by byte.</summary>
+        public const int Kind = DaARoom.Kind;
+        public static byte[] ServerRecords(Server s)
+        {
+            var b = new Body();
+            int addr = BitConverter.ToInt32(IPAddress.Loopback.GetAddressBytes(), 0);
+            foreach (var (ep, i, type, room) in new[] { (Endpoints[s], 3, 1, 4), (Matches[s], 4, 4, 1) })
+                b.Short(i).Short(Kind).Short(Kind * 10 + i).Short(0).Short(ep.Port).Short(0).Int(addr).Int(ep.Sessions.Count)
+                 .Str(room == 4 ? "好友房" : "比赛场", 32).Int(0).Int(500).Int(type).Str("", 100).Str(IPAddress.Loopback.ToString(), 32).Byte(room).Zero(3);
+            return b.ToArray();
+        }
+
         public static void Register(Server s)
         {
             var ep = Endpoints[s] = DaARoom.Open(s, 1, true);

@@ -241,7 +241,16 @@ namespace UnityEngine
                     foreach (var m in t.GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                     {
                         byte[] il; try { il = m.GetMethodBody()?.GetILAsByteArray(); } catch (Exception) { continue; }
-                        for (int i = 0; il is not null && i + 4 < il.Length; i++) if (il[i] == 0x7D || il[i] == 0x7C) set.Add(BitConverter.ToInt32(il, i + 1));
+                        var saved = new Dictionary<int, int>(); // local slot -> field read into it
+                        for (int i = 0; il is not null && i + 4 < il.Length; i++)
+                        {
+                            if (il[i] == 0x7B && i + 5 < il.Length && il[i + 5] >= 0x0A && il[i + 5] <= 0x0D) saved[il[i + 5] - 0x0A] = BitConverter.ToInt32(il, i + 1);
+                            if (il[i] != 0x7D && il[i] != 0x7C) continue;
+                            int tok = BitConverter.ToInt32(il, i + 1);
+                            // A swap of two wired references (ldfld A, stloc; ldfld B, stfld A; ldloc, stfld B) leaves both wired.
+                            if (il[i] == 0x7D && (i >= 5 && il[i - 5] == 0x7B && saved.ContainsValue(tok) || i >= 1 && il[i - 1] >= 0x06 && il[i - 1] <= 0x09 && saved.TryGetValue(il[i - 1] - 0x06, out var from) && from != tok)) continue;
+                            set.Add(tok);
+                        }
                     }
             }
             return set.Contains(f.MetadataToken);

@@ -1,8 +1,19 @@
 using System.Linq;
 using Xunit;
 
-public class DaATests
+public class DaATests : System.IDisposable
 {
+    // The DaA managers are the game's Singleton<T>s, which live on past a test: a table test leaves as the game's exit
+    // does, and the next start finds the game free, as a new process would.
+    public void Dispose()
+    {
+        if (!World.InScene("DaDaA")) return;
+        RoomResolveData.Instance.Send_LeaveDesk();
+        Global.Instance.SceneManager.ToHallScene();
+        World.Until(() => !World.InScene("DaDaA"), 20);
+        D.GameStatus = 0;
+    }
+
     // Card bytes: suit << 4 | point (1 = A .. 13 = K), jokers 0x4E/0x4F. The big ace here is the ace of spades 0x31.
     static DA_GameLogic L()
     {
@@ -143,11 +154,15 @@ public class DaATests
         Assert.Equal("P4", rec._playerDataDic[4]._name);
     }
 
-    /// <summary>Job 1: a gold room from the hall's DaA room list: logon, seat with four more players, the "DaDaA" scene,
-    /// and the table's five players in the game's data. (The hall's room button sets the scene and address as below;
-    /// the DaA hall and table screens are prefabs whose scripts the placeholders don't carry yet.)</summary>
-    [Fact]
-    public void EnterAGoldRoomFromTheHallRoomList()
+    static DA_SceneDataMgr D => Singleton<DA_SceneDataMgr>.Instance;
+    static DA_SceneUIMgr UI => Singleton<DA_SceneUIMgr>.Instance;
+    const string Wnd = "UGUIManager/Panel1/Panel_GameWnd(Clone)/", Btn = Wnd + "Child9/Child", Top = Wnd + "Child11/Top_SettingModule(Clone)/Child1/Child1/Child";
+    static string PathOf(UnityEngine.Transform t) => ReferenceEquals(t.parent, null) ? t.name : PathOf(t.parent) + "/" + t.name;
+    static string Click(DA_SceneHandCardUI c) => World.Run("click " + PathOf(c.Obj.transform));
+
+    /// <summary>From a new start to a DaA gold room's table, the game window up. (The hall's room button sets the scene
+    /// and address as below; its room list needs the prefab's background images, which the placeholder lacks.)</summary>
+    static string Table()
     {
         var me = World.ToHall();
         Assert.True(World.Until(() => Player.Instance.FindRoomList(Define.m_SceneID_DA, 2)?.Count > 0, 15));
@@ -158,11 +173,147 @@ public class DaATests
         Global.Instance.NetworkManager.m_CurIp = Define.DnsToIp(room.szUri);
         Global.Instance.NetworkManager.m_CurPort = room.wServerPort;
         RoomResolveData.Instance.ConnectRoom();
-        var seats = Singleton<DA_SceneDataMgr>.Instance.PlayerList;
-        Assert.True(World.Until(() => World.InScene("DaDaA") && seats[Player.Instance.nSeatID]?.StrNickName == me), World.Screen());
+        Assert.True(World.Until(() => World.InScene("DaDaA") && D.PlayerList[Player.Instance.nSeatID]?.StrNickName == me && UI.GameMainUI != null), World.Screen());
+        Assert.True(World.Until(() => World.Shown(Wnd + "Child11/Top_SettingModule(Clone)"), 5), World.Screen());
+        return me;
+    }
+
+    /// <summary>Ready on the start panel, then the deal until the play begins on my turn (the header leads).</summary>
+    static void Dealt()
+    {
+        Ready();
+        Assert.True(World.Until(() => D.GameStatus == 106 && D.wCurrentUser == D.wMeChairID, 40), "status " + D.GameStatus + " trust " + D.bStustee + " hand " + UI.SceneCardMgrUI.HandCardList.Count);
+    }
+
+    static void Ready(int seed = 0)
+    {
+        GameServer.DaARoom.WaitMs = 1000;
+        GameServer.DaARoom.StandInMs = 20;
+        GameServer.DaARoom.Rnd = new System.Random(seed);
+        World.Run("click UGUIManager/Panel0/Child6/Child0");
+    }
+
+    /// <summary>Job 1: a gold room: logon, seat with four more players, the "DaDaA" scene, the table's five players.</summary>
+    [Fact]
+    public void EnterAGoldRoomFromTheHallRoomList()
+    {
+        var me = Table();
+        var seats = D.PlayerList;
         var others = Player.Instance.m_TableUserList.Values.ToList();
         Assert.Equal(4, others.Count);
         Assert.All(others, u => Assert.Equal(u.inhibitByNickName, seats[u.wChairID].StrNickName));
         Assert.All(others, u => Assert.True(seats[u.wChairID].lScore > 0));
+        Assert.True(World.Shown("UGUIManager/Panel0/Child6/Child0"));
+    }
+
+    /// <summary>Job 2: ready deals 108 cards; my hand fills card by card, sorted, and the face-down last card flips.</summary>
+    [Fact]
+    public void ReadyDealsASortedHandAndFlipsTheLastCard()
+    {
+        Table();
+        World.Run("click UGUIManager/Panel0/Child6/Child0");
+        Assert.True(World.Until(() => UI.SceneCardMgrUI.HandCardList.Count is > 0 and < 10, 10));
+        Dealt();
+        var hand = UI.SceneCardMgrUI.HandCardList.Select(c => c.CardValue).ToArray();
+        Assert.Equal(22, hand.Length);
+        Assert.DoesNotContain((byte)0, hand);
+        var sorted = (byte[])hand.Clone();
+        D.GameLogic.SortCardList(sorted, (byte)sorted.Length, 0);
+        Assert.Equal(sorted, hand);
+    }
+
+    /// <summary>Jobs 4-5: tap selects a card and the table tap clears it; two unmatched cards are refused; a legal play
+    /// leaves the hand for the desk, the stand-ins pass and the lead comes back.</summary>
+    [Fact]
+    public void SelectClearAndPlay()
+    {
+        Table();
+        Dealt();
+        var cards = UI.SceneCardMgrUI.HandCardList;
+        var a = cards.First();
+        var b = cards.First(c => D.GameLogic.GetCardType(new[] { a.CardValue, c.CardValue }, 2) == 0);
+        Click(a);
+        Assert.True(a.bPop);
+        World.Run("click UGUIManager/Panel0/Child0");
+        Assert.False(a.bPop);
+        Click(a); Click(b);
+        Assert.False(D.VerdictOutCard());
+        World.Run("click UGUIManager/Panel0/Child0");
+        Click(a);
+        Assert.True(Program.FindPath(Btn + "4").GetComponent<UnityEngine.UI.Button>().interactable);
+        World.Run("click " + Btn + "4");
+        Assert.Equal(21, cards.Count);
+        Assert.DoesNotContain(a, cards);
+        Assert.True(World.Until(() => D.wCurrentUser == D.wMeChairID && D.cbTurnCardCount == 0, 10));
+    }
+
+    /// <summary>Job 6: trustee from the top menu: the client plays on its own turn after turn.</summary>
+    [Fact]
+    public void TrusteePlaysForMe()
+    {
+        Table();
+        Dealt();
+        World.Run("click " + Top + "2");
+        Assert.True(D.bStustee);
+        Assert.True(World.Until(() => UI.SceneCardMgrUI.HandCardList.Count < 20, 20));
+    }
+
+    /// <summary>Job 7: a round played out to the settlement: scores shown, continue readies for the next round.</summary>
+    [Fact]
+    public void RoundEndsInTheSettlement()
+    {
+        Table();
+        Dealt();
+        var cards = UI.SceneCardMgrUI.HandCardList;
+        while (cards.Count > 0)
+        {
+            Assert.True(World.Until(() => D.wCurrentUser == D.wMeChairID && D.cbTurnCardCount == 0, 10));
+            Click(cards.Last());
+            World.Run("click " + Btn + "4");
+        }
+        const string end = "UGUIManager/Panel3/Panel_ClearingWnd(Clone)";
+        Assert.True(World.Until(() => World.Screen(end).Contains("完胜"), 10), World.Screen());
+        World.Run("click " + end + "/Child0/Child1/Child10");
+        Assert.True(World.Until(() => D.GameStatus == 100 && UI.SceneCardMgrUI.HandCardList.Count > 0, 10), "status " + D.GameStatus);
+    }
+
+    /// <summary>Job 8: back to the hall from the top menu at a free table.</summary>
+    [Fact]
+    public void BackToHallFromTheTopMenu()
+    {
+        Table();
+        World.Run("click " + Top + "0");
+        Assert.True(World.Until(World.InHall, 20), World.Screen());
+    }
+
+    /// <summary>Job 3: an ace's button lights while it is dealt to me; showing it makes me the ace's side, and I lead.</summary>
+    [Fact]
+    public void ShowAnAceWhileDealing()
+    {
+        Table();
+        Ready();
+        int ace = 0;
+        Assert.True(World.Until(() => (ace = Enumerable.Range(5, 4).FirstOrDefault(i => World.Shown(Btn + i) && UI.GameMainUI.ButtonHandle[i].interactable)) > 0, 20));
+        World.Run("click " + Btn + ace);
+        Assert.True(World.Until(() => D.wDaAWeiZi[0] == D.wMeChairID, 20));
+        Assert.Equal(1, D.cbDaACard & 0x0F);
+        Assert.True(World.Until(() => D.GameStatus == 106 && D.wCurrentUser == D.wMeChairID, 30), "status " + D.GameStatus);
+    }
+
+    /// <summary>Job 9: the card recorder stays shut without recorder time; with time bought it shows the cards still out.</summary>
+    [Fact]
+    public void CardRecorderNeedsItsTime()
+    {
+        Table();
+        Dealt();
+        const string app = Wnd + "RecordCardApp(Clone)";
+        World.Run("click " + Btn + "1");
+        World.Until(() => false, 1);
+        Assert.False(World.Shown(app));
+        Player.Instance.CalCardTime = 3600;
+        World.Run("click " + Btn + "1");
+        Assert.True(World.Until(() => World.Shown(app), 5), World.Screen(Wnd));
+        var counts = Enumerable.Range(0, 15).Select(i => Program.FindPath(app + "/Child0/Child" + i).GetComponent<UnityEngine.UI.Text>());
+        Assert.True(World.Until(() => counts.Sum(t => int.TryParse(t.text, out var n) ? n : 0) == 108 - UI.SceneCardMgrUI.HandCardList.Count, 5), World.Screen(app));
     }
 }

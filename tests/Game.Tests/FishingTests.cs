@@ -125,23 +125,35 @@ public class FishingTests
         Assert.True(World.Until(() => !Scene.skillManager.IsInCD(1), 6));
     }
 
-    /// <summary>Job 8: the room's first task reaches the task list (which fish, how many); back to the hall leaves the room.</summary>
+    /// <summary>Job 8: the room's first task reaches the task list and its panel (which fish, how many); catching its fish
+    /// moves the panel's count; the back window takes the player back to the hall.</summary>
     [Fact]
     public void TaskAndBackToHall()
     {
-        EnterRoom();
+        GameServer.Fishing.SpawnMs = 300;
+        try { EnterRoom(); } finally { GameServer.Fishing.SpawnMs = 1500; }
         Assert.True(World.Until(() => FishingTaskMoudleManager.Instance.ReturnTheTaskList().Count > 0, 5));
         var task = FishingTaskMoudleManager.Instance.GetATask(0);
         Assert.Equal(1, task.TaskeIndex);
         Assert.True(FishConfig.dic.ContainsKey(task.FishId) && task.FishCount > 0);
-        Scene._welteRoGame.GameBackToHall();
+        FishingTaskUIContiner panel = null;
+        Assert.True(World.Until(() => (panel = Object.FindObjectOfType<FishingTaskUIContiner>()) != null, 3));
+        Assert.Equal(task.FishCount.ToString(), panel._fishingProcess.text);
+        var fish = SwimmingFish(task.FishId);
+        Scene.fishManager.Req_HitFish(1, 1, new[] { fish.Uid });
+        Assert.True(World.Until(() => panel._alreadyKillFish.text == "1", 5));
+        SingletonMonoBehaviour<DRAVOLIN.UI.UGUIManager>.Instance.ShowUI(DRAVOLIN.UI.UGUIFrameID.ID_UIFrameFishingBackWindow_BY, null);
+        FishingFrameBack back = null;
+        Assert.True(World.Until(() => (back = Object.FindObjectOfType<FishingFrameBack>()) != null, 3));
+        back.OnBnClickBackToHall();
         Assert.True(World.Until(World.InHall, 10));
     }
 
-    static FireThing_BaseFish SwimmingFish()
+    static FireThing_BaseFish SwimmingFish(int type = 0)
     {
         FireThing_BaseFish fish = null;
-        Assert.True(World.Until(() => { Scene._fishEntityManager.TravelFishEntity(f => (fish = f).GetCurStateID() == FireThing_BaseFish.State.Normal); return fish?.GetCurStateID() == FireThing_BaseFish.State.Normal; }, 10));
+        bool Fits(FireThing_BaseFish f) => f.GetCurStateID() == FireThing_BaseFish.State.Normal && (type == 0 || f.FishTypeId == type);
+        Assert.True(World.Until(() => { fish = null; Scene._fishEntityManager.TravelFishEntity(f => Fits(fish = f)); return fish != null && Fits(fish); }, 20));
         return fish;
     }
 
@@ -168,9 +180,7 @@ public class FishingTests
         SingletonMonoBehaviour<DRAVOLIN.UI.UGUIManager>.Instance.ShowUI(DRAVOLIN.UI.UGUIFrameID.ID_UIFrameFishingOptionWindow_BY, null);
         FishingFrameSetting set = null;
         Assert.True(World.Until(() => (set = Object.FindObjectOfType<FishingFrameSetting>()) != null, 3));
-        var t = set._sldMusic.transform;
-        var path = t.name;
-        for (var p = t.parent; p != null; p = p.parent) path = p.name + "/" + path;
+        var path = PathOf(set._sldMusic.transform);
         World.Run("slide " + path + " 0.25", "up " + path);
         Assert.Equal(0.25f, Player.Instance.m_Music);
         Assert.Equal(0.25f, SoundManager.Instance.Volume_Music);
@@ -187,11 +197,45 @@ public class FishingTests
     {
         EnterRoom(1, () => GameDefine.dic[Define.GameDefineID_FishingPlayerAFKCheckDur].defineNum = new[] { 5f, 2f });
         var afk = Scene._MainUI._frameAFK;
-        Assert.True(World.Until(() => afk.gameObject.activeSelf, 5));
-        Assert.True(World.Until(() => afk._lbMainTips.text.Contains("1"), 2));
+        Assert.True(World.Until(() => afk.gameObject.activeSelf && afk._lbMainTips.text.Contains("1"), 6));
         afk.OnTouchFrame();
         Assert.False(afk.gameObject.activeSelf);
-        Assert.True(World.Until(() => afk != null && afk.gameObject.activeSelf, 5));
+        Assert.True(World.Until(() => afk.gameObject.activeSelf, 5));
         Assert.True(World.Until(World.InHall, 10));
+    }
+
+    static string PathOf(Transform t) => t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
+
+    /// <summary>Job 8: typed chat and a quick phrase go through the room to everyone and scroll over the screen as barrage lines with the sender's name.</summary>
+    [Fact]
+    public void ChatRunsAsBarrage()
+    {
+        EnterRoom();
+        var b = FishingBarrageManager.Instance;
+        bool Shown(string text) => b.GetBiListMethod().Any(x => x._strContent.text.Contains(Player.Instance.szNickName + "：" + text));
+        World.Run("type " + PathOf(b.fbpc._tInputStr.transform) + " hello fish");
+        b.fbpc.SendChatFromInput();
+        Assert.True(World.Until(() => Shown("hello fish"), 5));
+        b.fbpc.OnShortCuntMessageButton("2");
+        Assert.True(World.Until(() => Shown(Chator.GetContent(2)), 5));
+    }
+
+    /// <summary>Job 7: a tide the room announces clears the fish while the background wipes, brings the tide's fish, and ends back in the normal state.</summary>
+    [Fact]
+    public void FishTideComesAndGoes()
+    {
+        GameServer.Fishing.BoomEvery = 2;
+        FishBoomCtrler boom = null;
+        try
+        {
+            EnterRoom();
+            boom = Scene._fishBoomCtrler;
+            Assert.True(World.Until(() => boom.GetCurStateID() == FishBoomCtrler.State.SwitchingEnter, 10));
+        }
+        finally { GameServer.Fishing.BoomEvery = 40; }
+        Assert.True(World.Until(() => boom.GetCurStateID() == FishBoomCtrler.State.Booming, 10));
+        Assert.Equal(0, Scene.fishManager.GetFishCount());
+        Assert.True(World.Until(() => Scene.fishGroupMgr.GetFishGroupCount() > 0, 10));
+        Assert.True(World.Until(() => boom.GetCurStateID() == FishBoomCtrler.State.None, 20));
     }
 }

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using Xunit;
 
@@ -12,7 +11,7 @@ public class GdyTests : IDisposable
     // This build's hall lists DA and fishing (Define.Set_SDk_Value); a build that lists GDY adds its scene id.
     public void Dispose() => Define.m_HallSceneList.RemoveAll(id => id == Define.m_SceneID_GDY);
 
-    /// <summary>From the start to the hall of a build that lists GDY, then the GDY icon.</summary>
+    /// <summary>From the start to the hall of a build that lists GDY, then the GDY icon: the GDY hall.</summary>
     static void ToGdyHall()
     {
         World.ToLogin();
@@ -20,18 +19,16 @@ public class GdyTests : IDisposable
         World.Login("gdy" + Guid.NewGuid().ToString("N").Substring(0, 8), "secret");
         Assert.True(World.Until(() => World.InHall() && World.Shown(Icon)), World.Screen());
         World.Run("click " + Icon);
-        Assert.True(World.Until(() => Player.Instance.FindRoomList(Define.m_SceneID_GDY) != null, 10));
+        Assert.True(World.Until(() => World.Shown(Hall + "Mode/Scroll/List/Btn_0")), World.Screen());
     }
 
-    /// <summary>To the table: what the hall's room button does (GameMainWindowModule.ClickRoom) with the first room the hall
-    /// listed, the button itself being placeholder art; a seed fixes the next deal.</summary>
+    /// <summary>To the table through the classic mode and its first room; a seed fixes the next deal.</summary>
     static GDY_UI_Main ToTable(int seed = 0)
     {
         ToGdyHall();
-        var room = Player.Instance.FindRoomList(Define.m_SceneID_GDY, 2)[0];
-        Global.Instance.NetworkManager.m_CurIp = Define.DnsToIp(room.szUri);
-        Global.Instance.NetworkManager.m_CurPort = room.wServerPort;
-        RoomResolveData.Instance.ConnectRoom();
+        World.Run("click " + Hall + "Mode/Scroll/List/Btn_0");
+        Assert.True(World.Until(() => World.Shown(Hall + "Room/RoomList/Btn_0")), World.Screen());
+        World.Run("click " + Hall + "Room/RoomList/Btn_0");
         Assert.True(World.Until(() => World.Shown(Btn + "GamePlay/Play")), World.Screen());
         GameServer.GdyRoom.Rnd = new Random(seed);
         return GDY_UI_Main.Instance;
@@ -115,10 +112,9 @@ public class GdyTests : IDisposable
     public void HallPanelShowsDownloadedModesAndRooms()
     {
         ToGdyHall();
-        Assert.True(World.Until(() => World.Shown(Hall + "Mode/Scroll/List/Btn_0")), World.Screen());
         Assert.True(World.Shown(Hall + "Mode/Scroll/List/Btn_1/Mask"));
         Assert.False(World.Shown(Hall + "Mode/Scroll/List/Btn_0/Mask"));
-        Assert.Contains("火拼模式\"|false", File.ReadAllText(Path.Combine(World.Data, "persistent", "localGdySet.txt")));
+        Assert.Equal(new[] { "true", "false", "false" }, Sing_SK<GDY_Data>.Instance.m_MaskList.Select(f => f.Trim()));
         World.Run("click " + Hall + "Mode/Scroll/List/Btn_1");
         World.Until(() => false, 1);
         Assert.False(World.Shown(Hall + "Room"));
@@ -215,17 +211,7 @@ public class GdyTests : IDisposable
         Assert.True(World.Until(() => MyHand().Contains("Card_25") && World.Shown(Btn + "OutCard/OutCard"), 15), World.Screen());
         Tap(6, 39, 8, 25, 10);
         World.Run("click " + Btn + "OutCard/OutCard");
-        Assert.True(World.Until(() => World.Shown(End + "Panel")), Diag());
-    }
-    static string Diag()
-    {
-        var bf = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public;
-        var cos = (System.Collections.IEnumerable)typeof(UnityEngine.MonoBehaviour).Assembly.GetType("UnityEngine.Engine").GetField("cos", bf).GetValue(null);
-        var cm = typeof(GDY_Prefab).Assembly.GetType("Core.Cache.CacheManager").GetProperty("Instance").GetValue(null);
-        var tl = (System.Collections.IList)typeof(Core.Cache.Base).GetField("taskList", bf).GetValue(cm);
-        return "DIAG handler=" + typeof(GDY_UI_Main).GetField("m_winDiaLogHandler", bf).GetValue(GDY_UI_Main.Instance) + " m_End=" + typeof(GDY_Prefab).GetField("m_End", bf).GetValue(GDY_Prefab.Instance)
-            + " spring=" + Sing_SK<GDY_Data>.Instance.m_ForceOut.Count + " cos=" + string.Join(",", cos.Cast<object>().Select(c => c.GetType().GetField("method", bf)?.GetValue(c) + "@" + c.GetType().GetField("owner", bf)?.GetValue(c)))
-            + " tasks=" + string.Join(",", tl.Cast<object>().Select(t => t.GetType().GetProperty("RelativePath").GetValue(t)));
+        Assert.True(World.Until(() => World.Shown(End + "Panel")), World.Screen());
     }
 
     /// <summary>Playing the last cards ends the game: the losers' cards show, the settlement scores, change table twice.</summary>

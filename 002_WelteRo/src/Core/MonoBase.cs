@@ -38,11 +38,12 @@ namespace Core
         }
 
         /// <summary>
-        /// Destroys only this component, not its GameObject.
+        /// Destroys only this component, not its GameObject, at once: a deferred destroy would also take a handler
+        /// that is attached again later in the same frame (Cache's loader reuses this component).
         /// </summary>
         protected void DestroyWhenNullEvent()
         {
-            Destroy(this);
+            DestroyImmediate(this);
         }
     }
 }
