@@ -224,11 +224,12 @@ public class FishingTests
     [Fact]
     public void FishTideComesAndGoes()
     {
-        GameServer.Fishing.BoomEvery = 2;
         FishBoomCtrler boom = null;
         try
         {
             EnterRoom();
+            Assert.True(World.Until(() => Scene._elemCannon != null, 10)); // the tide pauses the cannon
+            GameServer.Fishing.BoomEvery = 2;
             boom = Scene._fishBoomCtrler;
             Assert.True(World.Until(() => boom.GetCurStateID() == FishBoomCtrler.State.SwitchingEnter, 10));
         }
