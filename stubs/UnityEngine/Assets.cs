@@ -221,7 +221,7 @@ namespace UnityEngine
             var root = o as GameObject ?? (o as Component)?.gameObject;
             if (root is not null && scripts.TryGetValue(name, out var names))
                 foreach (var n in names)
-                    if (AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(n)).FirstOrDefault(t => t != null) is Type t && root.GetComponent(t) is null) root.AddComponent(t);
+                    if (AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(n)).FirstOrDefault(t => t != null) is Type t && root.Get(t) is null) root.AddComponent(t);
             return o;
         }
         public AssetBundleRequest LoadAssetAsync(string name) => LoadAssetAsync(name, typeof(Object));
