@@ -147,6 +147,7 @@ public class MoneyTests
         Click(Hall + "Bottom/Scroll/BtnList/VIP");
         Assert.True(World.Until(() => World.Shown(Vip + "Title/DaySign/new")));
         Assert.Equal("VIP2", Text(Vip + "Title/VIPTo"));
+        Wait(1f); // the money refresh after the purchase settles first
         long gold = Player.Instance.lUserScore;
         Click(Vip + "Title/DaySign");
         Assert.True(World.Until(() => Player.Instance.lUserScore == gold + 2000));
