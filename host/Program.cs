@@ -32,15 +32,14 @@ public static class Program
         Directory.CreateDirectory(Path.Combine(dataFolder, "StreamingAssets"));
         Engine.RegisterScene("PreLoad", Root("GamePreLoad", "GamePreLoad"));
         Engine.RegisterScene("Login", Root("GlobalObj", "Global", "NumList", "Core.Main"), Root("Canvas_main"), Root("PlayMovie", "PlayMovie"), new SceneRoot("SDKManager", T("SDK_WM"), typeof(cn.sharesdk.unity3d.ShareSDK), T("ShareManager"), T("SDKManager"), T("DonotDestroy")),
-            new SceneRoot("UGUIManager", typeof(RectTransform), typeof(Camera), typeof(DRAVOLIN.UI.UGUIManager), T("DonotDestroy"))); // the kept UI root: frames, and game scenes' objects, go on its panels
-        Engine.RegisterScene("Lobby", Root("Canvas_Lobby"));
+            new SceneRoot("UGUIManager", typeof(RectTransform), typeof(Camera), typeof(DRAVOLIN.UI.UGUIManager), T("DonotDestroy")) { Inside = new[] { ". _Pannels=Panel0,Panel1,Panel2,Panel3" } }); // the kept UI root: frames, and game scenes' objects, go on its panels
+        Engine.RegisterScene("Lobby", new SceneRoot("Canvas_Lobby") { Inside = new[] { "Panel/Panel_Main/Center/Panel_Game Elem_PannelGame m_GameListParent=Panel/Panel_Main/Center/Panel_Game/GameList" } });
         Engine.RegisterScene("DaDaA", new SceneRoot("Main Camera", typeof(Camera)), Root("DaASceneCtrl", "DaASceneCtrl"));
         Engine.RegisterScene("Scene_GDY", Root("Canvas_Sk"), Root("FinshCanvas"), Root("TopCanvas"));
         Engine.RegisterScene("Fishing", Root("WelteRoScene", "WelteRo.WelteRoScene"), Root("FishingInitNewUI", "FishingInitNewUI"), Root("FishingBarrageManager", "FishingBarrageManager"),
             Root("WelteRoSendNetMsgCtrler", "WelteRo.WelteRoSendNetMsgCtrler"), Root("FishCombinedContainerNoCombine", "WelteRo.FishCombinedContainerNoCombine"), new SceneRoot("Main Camera", typeof(Camera)));
         LayerMask.DefineLayer(10, "Fish"); LayerMask.DefineLayer(11, "Bullet"); LayerMask.DefineLayer(12, "FishSprite"); LayerMask.DefineLayer(13, "AutoAimFish");
         UnityEngine.SceneManagement.SceneManager.sceneLoaded += (s, m) => { var c = GameObject.Find("Main Camera"); if (c != null) c.tag = "MainCamera"; };
-        UnityEngine.SceneManagement.SceneManager.sceneLoaded += (s, m) => { foreach (DRAVOLIN.UI.UGUIManager u in UnityEngine.Object.FindObjectsOfType(typeof(DRAVOLIN.UI.UGUIManager))) if (u._Pannels.Length == 0) u._Pannels = Enumerable.Range(0, 4).Select(i => u.transform.Find("Panel" + i)).ToArray(); };
     }
 
     static string FindRepo([System.Runtime.CompilerServices.CallerFilePath] string me = "")

@@ -195,8 +195,27 @@ namespace UnityEngine
         public static AssetBundle LoadFromMemory(byte[] binary) => binary is null ? null : new AssetBundle { _name = "memory" };
         public Object mainAsset => null;
         /// A line may name, after the asset, the scripts that the real prefab carries on its root: "GameObject Panel_GameWnd DA_SceneGameUI".
-        List<(Type type, string name)> Listed() => list ??= file is null ? new List<(Type, string)>() : File.ReadAllLines(file).Select(l => l.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries))
-            .Where(p => p.Length >= 2).Select(p => { scripts[p[1]] = p.Skip(2).ToArray(); return (typeof(Object).Assembly.GetType("UnityEngine." + p[0]) ?? typeof(Object), p[1]); }).ToList();
+        /// Indented lines under it hold what the real prefab sets up inside, one object a line: "PATH [Script ...] [field=value ...]".
+        /// PATH and every value that names an object are paths from the prefab's root ("." is the root); a list is comma-separated;
+        /// a UnityEvent's value lists persistent calls "PATH:Method"; other assets are blank ones of that name; plain values are parsed.
+        readonly Dictionary<string, List<string[]>> inside = new Dictionary<string, List<string[]>>(StringComparer.OrdinalIgnoreCase);
+        List<(Type type, string name)> Listed()
+        {
+            if (list is not null || file is null) return list ??= new List<(Type, string)>();
+            list = new List<(Type, string)>();
+            foreach (var line in File.ReadAllLines(file))
+            {
+                var p = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+                if (p.Length == 0) continue;
+                if (char.IsWhiteSpace(line[0])) { if (list.Count > 0) inside[list[^1].name].Add(p); continue; }
+                if (p.Length < 2) continue;
+                scripts[p[1]] = p.Skip(2).ToArray(); inside[p[1]] = new List<string[]>();
+                list.Add((typeof(Object).Assembly.GetType("UnityEngine." + p[0]) ?? typeof(Object), p[1]));
+            }
+            return list;
+        }
+        static readonly HashSet<GameObject> made = new HashSet<GameObject>();
+        static Type Script(string n) => AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(n)).FirstOrDefault(t => t != null);
         string Key(string n) => "bundle:" + file + "/" + n;
         public Object LoadAsset(string name) => LoadAsset(name, typeof(Object));
         public T LoadAsset<T>(string name) where T : Object => (T)LoadAsset(name, typeof(T));
@@ -219,10 +238,56 @@ namespace UnityEngine
             var o = Resources.Placeholder(Key(name), type);
             if (o is not null) o.name = name;
             var root = o as GameObject ?? (o as Component)?.gameObject;
-            if (root is not null && scripts.TryGetValue(name, out var names))
-                foreach (var n in names)
-                    if (AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(n)).FirstOrDefault(t => t != null) is Type t && root.Get(t) is null) root.AddComponent(t);
+            if (root is null || !scripts.TryGetValue(name, out var names) || !made.Add(root)) return o;
+            var added = new List<Component>(); // wired once the lines have set their fields
+            foreach (var n in names) if (Script(n) is Type t && root.Get(t) is null) added.Add(root.Add(t, false, true));
+            Inside(root, inside[name], added);
+            foreach (var c in added) Engine.Wire(c);
             return o;
+        }
+        /// Sets up the inside of a prefab or scene root from its lines (see Listed); scripts it adds go to added, unwired.
+        internal static void Inside(GameObject root, IEnumerable<string[]> lines, List<Component> added)
+        {
+            foreach (var p in lines)
+            {
+                var g = p[0] == "." ? root : root.tr.Find(p[0]).go;
+                foreach (var w in p.Skip(1))
+                {
+                    int eq = w.IndexOf('=');
+                    if (eq < 0) { if (Script(w) is Type t && g.Get(t) is null) added.Add(g.Add(t, false, true)); continue; }
+                    var key = w.Substring(0, eq);
+                    var hit = g.comps.Select(c => (c, f: Field(c.GetType(), key))).FirstOrDefault(x => x.f is not null);
+                    if (hit.f is null) { Debug.LogError(root.name + ": no field " + key + " on " + p[0]); continue; }
+                    hit.f.SetValue(hit.c, Value(hit.f.FieldType, w.Substring(eq + 1), root, hit.f.GetValue(hit.c)));
+                }
+            }
+        }
+        static System.Reflection.FieldInfo Field(Type t, string n)
+        {
+            for (; t is not null; t = t.BaseType)
+                if (t.GetField(n, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly) is { } f) return f;
+            return null;
+        }
+        static object Value(Type ft, string v, GameObject root, object old)
+        {
+            GameObject At(string path) => path == "." ? root : root.tr.Find(path).go;
+            if (old is Events.UnityEventBase e)
+            {
+                foreach (var call in v.Split(',')) { var i = call.LastIndexOf(':'); e.persistent.Add(new Events.PersistentCall { target = At(call.Substring(0, i)), method = call.Substring(i + 1) }); }
+                return e;
+            }
+            var et = ft.IsArray ? ft.GetElementType() : ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) ? ft.GetGenericArguments()[0] : null;
+            if (et is not null)
+            {
+                var items = v.Split(',').Select(x => Value(et, x, root, null)).ToArray();
+                var a = Array.CreateInstance(et, items.Length); Array.Copy(items, a, items.Length);
+                return ft.IsArray ? a : Activator.CreateInstance(ft, a);
+            }
+            if (ft == typeof(GameObject)) return At(v);
+            if (typeof(Component).IsAssignableFrom(ft)) return At(v).GetComponent(ft);
+            if (typeof(Object).IsAssignableFrom(ft)) return Resources.Placeholder("blank:" + v, ft);
+            if (ft.IsEnum) return Enum.Parse(ft, v);
+            return Convert.ChangeType(v, ft, System.Globalization.CultureInfo.InvariantCulture);
         }
         public AssetBundleRequest LoadAssetAsync(string name) => LoadAssetAsync(name, typeof(Object));
         public AssetBundleRequest LoadAssetAsync<T>(string name) where T : Object => LoadAssetAsync(name, typeof(T));

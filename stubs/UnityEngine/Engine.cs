@@ -12,6 +12,8 @@ namespace UnityEngine
     public class SceneRoot
     {
         public string Name; public Type[] Components;
+        /// What the scene sets up inside the root, in a prefab bundle's indented-line form ("PATH [Script ...] [field=value ...]").
+        public string[] Inside = new string[0];
         public SceneRoot(string name, params Type[] components) { Name = name; Components = components; }
     }
 

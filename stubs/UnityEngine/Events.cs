@@ -1,6 +1,7 @@
 // Stand-in for UnityEngine.Events: UnityAction delegates and UnityEvent with runtime listeners.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 namespace UnityEngine.Events
 {
     public delegate void UnityAction();
@@ -13,40 +14,56 @@ namespace UnityEngine.Events
     public abstract class UnityEventBase
     {
         internal readonly List<Delegate> calls = new List<Delegate>();
+        // Calls set up in the prefab (a method by name on a target object), copied with it; they run before the runtime listeners.
+        [SerializeField] internal List<PersistentCall> persistent = new List<PersistentCall>();
+        protected void Persistent(object[] args)
+        {
+            foreach (var p in persistent.ToArray())
+            {
+                var flags = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic;
+                var hit = (p.target is GameObject g ? g.GetComponents<Component>() : new[] { p.target }).Select(c => (c, m: c?.GetType().GetMethods(flags).FirstOrDefault(m => m.Name == p.method && m.GetParameters().Length <= args.Length)))
+                    .FirstOrDefault(x => x.m is not null);
+                if (hit.m is null) { Debug.LogError("Persistent call: no method " + p.method + " on " + p.target); continue; }
+                try { hit.m.Invoke(hit.c, args.Take(hit.m.GetParameters().Length).ToArray()); }
+                catch (System.Reflection.TargetInvocationException e) { System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw(); }
+            }
+        }
         protected void Add(Delegate d) { if (d != null) calls.Add(d); }
         protected void Remove(Delegate d) { int i = calls.LastIndexOf(d); if (i >= 0) calls.RemoveAt(i); }
         // Listeners run on a copy, so one may add or remove listeners while the event runs.
         protected Delegate[] Snapshot() => calls.ToArray();
         public void RemoveAllListeners() => calls.Clear();
-        public int GetPersistentEventCount() => 0;
+        public int GetPersistentEventCount() => persistent.Count;
         public override string ToString() => base.ToString() + " " + GetType().FullName;
     }
+    [Serializable]
+    public class PersistentCall { public Object target; public string method; }
     [Serializable]
     public class UnityEvent : UnityEventBase
     {
         public void AddListener(UnityAction call) => Add(call);
         public void RemoveListener(UnityAction call) => Remove(call);
-        public void Invoke() { foreach (UnityAction a in Snapshot()) a(); }
+        public void Invoke() { Persistent(new object[0]); foreach (UnityAction a in Snapshot()) a(); }
     }
     [Serializable]
     public class UnityEvent<T0> : UnityEventBase
     {
         public void AddListener(UnityAction<T0> call) => Add(call);
         public void RemoveListener(UnityAction<T0> call) => Remove(call);
-        public void Invoke(T0 arg0) { foreach (UnityAction<T0> a in Snapshot()) a(arg0); }
+        public void Invoke(T0 arg0) { Persistent(new object[] { arg0 }); foreach (UnityAction<T0> a in Snapshot()) a(arg0); }
     }
     [Serializable]
     public class UnityEvent<T0, T1> : UnityEventBase
     {
         public void AddListener(UnityAction<T0, T1> call) => Add(call);
         public void RemoveListener(UnityAction<T0, T1> call) => Remove(call);
-        public void Invoke(T0 arg0, T1 arg1) { foreach (UnityAction<T0, T1> a in Snapshot()) a(arg0, arg1); }
+        public void Invoke(T0 arg0, T1 arg1) { Persistent(new object[] { arg0, arg1 }); foreach (UnityAction<T0, T1> a in Snapshot()) a(arg0, arg1); }
     }
     [Serializable]
     public class UnityEvent<T0, T1, T2> : UnityEventBase
     {
         public void AddListener(UnityAction<T0, T1, T2> call) => Add(call);
         public void RemoveListener(UnityAction<T0, T1, T2> call) => Remove(call);
-        public void Invoke(T0 arg0, T1 arg1, T2 arg2) { foreach (UnityAction<T0, T1, T2> a in Snapshot()) a(arg0, arg1, arg2); }
+        public void Invoke(T0 arg0, T1 arg1, T2 arg2) { Persistent(new object[] { arg0, arg1, arg2 }); foreach (UnityAction<T0, T1, T2> a in Snapshot()) a(arg0, arg1, arg2); }
     }
 }

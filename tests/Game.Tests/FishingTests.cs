@@ -56,7 +56,7 @@ public class FishingTests
         Assert.True(ended);
     }
 
-    const string Icon = "Canvas_Lobby/Panel/Panel_Main/Center/Panel_Game/m_GameListParent/Icon_Fishing(Clone)";
+    const string Icon = "Canvas_Lobby/Panel/Panel_Main/Center/Panel_Game/GameList/Icon_Fishing(Clone)";
     static WelteRoScene Scene => WelteRoScene.Instance;
 
     /// <summary>From the start to a fishing room of a type: the hall, the fishing icon, then what the centred room card's

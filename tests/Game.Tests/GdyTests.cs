@@ -5,7 +5,7 @@ using Xunit;
 
 public class GdyTests : IDisposable
 {
-    const string Lobby = "Canvas_Lobby/Panel/Panel_Main/", Icon = Lobby + "Center/Panel_Game/m_GameListParent/Icon_GDY(Clone)", Hall = Lobby + "Hall_GDY(Clone)/";
+    const string Lobby = "Canvas_Lobby/Panel/Panel_Main/", Icon = Lobby + "Center/Panel_Game/GameList/Icon_GDY(Clone)", Hall = Lobby + "Hall_GDY(Clone)/";
     const string Table = "Canvas_Sk/", Btn = Table + "BottomModule/Center/", Hand = Table + "CardModule/BottomCard/BottomCards/", End = "FinshCanvas/Pos_End/Account_GDY(Clone)(Clone)/";
 
     // This build's hall lists DA and fishing (Define.Set_SDk_Value); a build that lists GDY adds its scene id.

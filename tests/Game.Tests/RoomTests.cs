@@ -141,8 +141,8 @@ public class RoomTests
     static void DaAMode(string button)
     {
         const string game = "Canvas_Lobby/Panel/Panel_Main/Center/Panel_Game/";
-        string icon = null; // the list's parent as the placeholder wires it
-        Assert.True(World.Until(() => World.Shown(icon = game + "m_GameListParent/Icon_DaA(Clone)") || World.Shown(icon = game + "GameList/Icon_DaA(Clone)"), 10), World.Screen());
+        const string icon = game + "GameList/Icon_DaA(Clone)";
+        Assert.True(World.Until(() => World.Shown(icon), 10), World.Screen());
         World.Run("click " + icon);
         Assert.True(World.Until(() => World.Shown(DaAHall + "Mode/" + button), 10), World.Screen());
         World.Run("click " + DaAHall + "Mode/" + button);
