@@ -435,7 +435,7 @@ public class DA_SceneCardMgrUI
     /// </summary>
     void LastFanCard()
     {
-        m_HandCardList[m_cbCardCount-1].SetCardImage(m_bLastCard);
+        m_HandCardList[m_cbCardCount-1].SetCardImage(m_CardItemArray[m_cbCardCount-1]);
 
         Tweener tweenr = m_HandCardList[m_cbCardCount-1].Obj.transform.DOLocalRotate(new Vector3(0, 0, 0), 0.5f);
         tweenr.SetEase(Ease.InOutQuad);

@@ -87,6 +87,7 @@ namespace GameServer
         }
 
         public static DaATable T(Session ss) => ss.Tag as DaATable;
+        public static IEnumerable<Endpoint> Endpoints(Server s) => rooms[s].Select(r => r.ep);
 
         /// <summary>The table with this id on the endpoint (made when first used); id -1 makes a new one.</summary>
         public static DaATable Table(Endpoint ep, int id, int cell)
@@ -285,7 +286,7 @@ namespace GameServer
             int from = t.TurnWinner;
             t.Turn = cards.ToList(); t.TurnWinner = c;
             if (hand.Count == 0) t.WinOrder.Add(c);
-            bool end = Enumerable.Range(0, 5).Where(x => t.Who[x] != null).All(t.WinOrder.Contains) || Next(t, c) < 0;
+            bool end = Enumerable.Range(0, 5).Where(x => s.ById(t.Seats[x].UserId) != null).All(t.WinOrder.Contains) || Next(t, c) < 0;
             t.Current = end ? -1 : Next(t, c);
             if (take) t.All(MainGame, 118, new Body().Byte(cards.Length).Byte(taken.Length).Short(from).Short(t.Current).Short(c).Bytes(Pad(cards, 26)).Bytes(Pad(taken, 26)));
             else t.All(MainGame, 104, new Body().Byte(cards.Length).Byte(0).Short(t.Current).Short(c).Bytes(Pad(cards, 26)));

@@ -164,13 +164,12 @@ namespace GameServer
                 if (yes) { sit?.Invoke(t, new Frame { Main = 2, Sub = 1, Body = req }); scene?.Invoke(t, new Frame { Main = 101, Sub = 1, Body = new byte[1] }); }
                 else t.Send(2, 103, new Body().Str("房主拒绝了你的入座请求", 256));
             });
-            ep.On(14, 105, (c, f) =>
+            ep.On(14, 105, (c, f) => { if (Of(c) is FriendRoom r && r.Owner == c.UserId) Dissolve(s, r); });
+            // The owner's leave request (100/11) before the first round dissolves the room at once; later it opens the table's vote.
+            ep.Handlers.TryGetValue(DaARoom.MainGame << 16 | 11, out var leave);
+            ep.On(DaARoom.MainGame, 11, (c, f) =>
             {
-                var r = Of(c);
-                if (r == null || r.Owner != c.UserId) return;
-                foreach (var t in Members(r)) t.Send(14, 105, new Body().Int(2).Str("房主解散了房间", 128));
-                r.Closed = true;
-                if (r.Rounds.Count == 0 && s.ById(r.Owner) is Account a) a.RoomCards += r.Cards; // not played yet: the cards go back
+                if (Of(c) is FriendRoom r && r.Owner == c.UserId && r.Rounds.Count == 0 && DaARoom.T(c)?.State == 0) Dissolve(s, r); else leave?.Invoke(c, f);
             });
             ep.On(14, 106, (c, f) =>
             {
@@ -190,7 +189,7 @@ namespace GameServer
                 {
                     var b = new Body();
                     for (int k = 0; k < Players; k++) b.Int(r.Rounds[i][k]);
-                    b.Int(i + 1);
+                    b.Int(i);
                     for (int k = 0; k < Players; k++) b.Int(r.Rounds[i][Players + k]);
                     c.Send(100, 121, b);
                 }
@@ -207,6 +206,13 @@ namespace GameServer
                 rd.ReadInt16();
                 AskOwner(s, c, r, rd.ReadInt16());
             });
+        }
+
+        static void Dissolve(Server s, FriendRoom r)
+        {
+            foreach (var t in Members(r)) t.Send(14, 105, new Body().Int(2).Str("房主解散了房间", 128));
+            r.Closed = true;
+            if (r.Rounds.Count == 0 && s.ById(r.Owner) is Account a) a.RoomCards += r.Cards; // not played yet: the cards go back
         }
 
         static int Free(FriendRoom r) => Array.FindIndex(DaARoom.Table(r.Ep, r.Table, 1).Seats, a => a == null);

@@ -197,7 +197,9 @@ namespace UnityEngine
         /// A line may name, after the asset, the scripts that the real prefab carries on its root: "GameObject Panel_GameWnd DA_SceneGameUI".
         /// Indented lines under it hold what the real prefab sets up inside, one object a line: "PATH [Script ...] [field=value ...]".
         /// PATH and every value that names an object are paths from the prefab's root ("." is the root); a list is comma-separated;
-        /// a UnityEvent's value lists persistent calls "PATH:Method"; other assets are blank ones of that name; plain values are parsed.
+        /// a UnityEvent's value lists persistent calls "PATH:Method"; a plain record (an EventTrigger entry) reads "first:rest" into its
+        /// first two fields; other assets are blank ones of that name; vectors read "x;y;z"; plain values are parsed. Where no field of
+        /// that name exists, a settable property of a component or of the GameObject is set (localPosition, orthographic, active).
         readonly Dictionary<string, List<string[]>> inside = new Dictionary<string, List<string[]>>(StringComparer.OrdinalIgnoreCase);
         List<(Type type, string name)> Listed()
         {
@@ -257,8 +259,11 @@ namespace UnityEngine
                     if (eq < 0) { if (Script(w) is Type t && g.Get(t) is null) added.Add(g.Add(t, false, true)); continue; }
                     var key = w.Substring(0, eq);
                     var hit = g.comps.Select(c => (c, f: Field(c.GetType(), key))).FirstOrDefault(x => x.f is not null);
-                    if (hit.f is null) { Debug.LogError(root.name + ": no field " + key + " on " + p[0]); continue; }
-                    hit.f.SetValue(hit.c, Value(hit.f.FieldType, w.Substring(eq + 1), root, hit.f.GetValue(hit.c)));
+                    if (hit.f is not null) { hit.f.SetValue(hit.c, Value(hit.f.FieldType, w.Substring(eq + 1), root, hit.f.GetValue(hit.c))); continue; }
+                    // else a settable property of a component or of the object itself (localPosition, orthographic, active)
+                    var prop = g.comps.Cast<object>().Append(g).Select(c => (c, p: c.GetType().GetProperty(key))).FirstOrDefault(x => x.p?.CanWrite == true);
+                    if (prop.p is null) { Debug.LogError(root.name + ": no field " + key + " on " + p[0]); continue; }
+                    prop.p.SetValue(prop.c, Value(prop.p.PropertyType, w.Substring(eq + 1), root, prop.p.GetValue(prop.c)));
                 }
             }
         }
@@ -283,10 +288,18 @@ namespace UnityEngine
                 var a = Array.CreateInstance(et, items.Length); Array.Copy(items, a, items.Length);
                 return ft.IsArray ? a : Activator.CreateInstance(ft, a);
             }
+            if (ft.IsClass && ft != typeof(string) && !typeof(Object).IsAssignableFrom(ft)) // a plain record (an EventTrigger entry): "first:rest" to its first two fields
+            {
+                var r = Activator.CreateInstance(ft, true); var fs = ft.GetFields(); int i = v.IndexOf(':');
+                fs[0].SetValue(r, Value(fs[0].FieldType, v.Substring(0, i), root, fs[0].GetValue(r)));
+                fs[1].SetValue(r, Value(fs[1].FieldType, v.Substring(i + 1), root, fs[1].GetValue(r)));
+                return r;
+            }
             if (ft == typeof(GameObject)) return At(v);
             if (typeof(Component).IsAssignableFrom(ft)) return At(v).GetComponent(ft);
             if (typeof(Object).IsAssignableFrom(ft)) return Resources.Placeholder("blank:" + v, ft);
             if (ft.IsEnum) return Enum.Parse(ft, v);
+            if (ft == typeof(Vector3) || ft == typeof(Vector2)) { var n = v.Split(';').Select(x => float.Parse(x, System.Globalization.CultureInfo.InvariantCulture)).Append(0f).ToArray(); return ft == typeof(Vector2) ? new Vector2(n[0], n[1]) : (object)new Vector3(n[0], n[1], n[2]); }
             return Convert.ChangeType(v, ft, System.Globalization.CultureInfo.InvariantCulture);
         }
         public AssetBundleRequest LoadAssetAsync(string name) => LoadAssetAsync(name, typeof(Object));

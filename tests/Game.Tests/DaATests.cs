@@ -157,22 +157,21 @@ public class DaATests : System.IDisposable
     static DA_SceneDataMgr D => Singleton<DA_SceneDataMgr>.Instance;
     static DA_SceneUIMgr UI => Singleton<DA_SceneUIMgr>.Instance;
     const string Wnd = "UGUIManager/Panel1/Panel_GameWnd(Clone)/", Btn = Wnd + "Child9/Child", Top = Wnd + "Child11/Top_SettingModule(Clone)/Child1/Child1/Child";
-    static string PathOf(UnityEngine.Transform t) => ReferenceEquals(t.parent, null) ? t.name : PathOf(t.parent) + "/" + t.name;
-    static string Click(DA_SceneHandCardUI c) => World.Run("click " + PathOf(c.Obj.transform));
+    // A hand card by its place among the same-named cards ("name#k").
+    static string Card(DA_SceneHandCardUI c) { var t = c.Obj.transform; return Wnd + "Child10/" + t.name + "#" + Enumerable.Range(0, t.GetSiblingIndex() + 1).Count(i => t.parent.GetChild(i).name == t.name); }
+    static string Click(DA_SceneHandCardUI c) => World.Run("click " + Card(c));
 
-    /// <summary>From a new start to a DaA gold room's table, the game window up. (The hall's room button sets the scene
-    /// and address as below; its room list needs the prefab's background images, which the placeholder lacks.)</summary>
+    /// <summary>From a new start to a DaA gold room's table through the DaA hall's room list, the game window up.</summary>
     static string Table()
     {
         var me = World.ToHall();
-        Assert.True(World.Until(() => Player.Instance.FindRoomList(Define.m_SceneID_DA, 2)?.Count > 0, 15));
-        var room = Player.Instance.FindRoomList(Define.m_SceneID_DA, 2).First(r => r.cbRoomType == 0);
-        Player.Instance.m_SceneID = Define.m_SceneID_DA;
-        Player.Instance.m_SceneType = 2;
-        RoomResolveData.Instance.LoadScene(null);
-        Global.Instance.NetworkManager.m_CurIp = Define.DnsToIp(room.szUri);
-        Global.Instance.NetworkManager.m_CurPort = room.wServerPort;
-        RoomResolveData.Instance.ConnectRoom();
+        const string icon = "Canvas_Lobby/Panel/Panel_Main/Center/Panel_Game/GameList/Icon_DaA(Clone)", hall = "Canvas_Lobby/Panel/Panel_Main/Hall_DA(Clone)/";
+        Assert.True(World.Until(() => World.Shown(icon) && Player.Instance.FindRoomList(Define.m_SceneID_DA, 2)?.Count > 0, 15), World.Screen());
+        World.Run("click " + icon);
+        Assert.True(World.Until(() => World.Shown(hall + "Mode/Button_1"), 10), World.Screen());
+        World.Run("click " + hall + "Mode/Button_1");
+        Assert.True(World.Until(() => World.Shown(hall + "Room/List/Panel/0"), 10), World.Screen());
+        World.Run("click " + hall + "Room/List/Panel/0");
         Assert.True(World.Until(() => World.InScene("DaDaA") && D.PlayerList[Player.Instance.nSeatID]?.StrNickName == me && UI.GameMainUI != null), World.Screen());
         Assert.True(World.Until(() => World.Shown(Wnd + "Child11/Top_SettingModule(Clone)"), 5), World.Screen());
         return me;
@@ -214,15 +213,18 @@ public class DaATests : System.IDisposable
         World.Run("click UGUIManager/Panel0/Child6/Child0");
         Assert.True(World.Until(() => UI.SceneCardMgrUI.HandCardList.Count is > 0 and < 10, 10));
         Dealt();
+        World.Until(() => false, 1.5f); // the last card's flip (two 0.5 s turns) is over
         var hand = UI.SceneCardMgrUI.HandCardList.Select(c => c.CardValue).ToArray();
         Assert.Equal(22, hand.Length);
         Assert.DoesNotContain((byte)0, hand);
         var sorted = (byte[])hand.Clone();
         D.GameLogic.SortCardList(sorted, (byte)sorted.Length, 0);
         Assert.Equal(sorted, hand);
+        Assert.Equal(D.cbHandCardData.Take(22), hand);
     }
 
-    /// <summary>Jobs 4-5: tap selects a card and the table tap clears it; two unmatched cards are refused; a legal play
+    /// <summary>Jobs 4-5: tap selects a card and the table tap clears it; two unmatched cards are refused; a drag selects a
+    /// run; a legal play
     /// leaves the hand for the desk, the stand-ins pass and the lead comes back.</summary>
     [Fact]
     public void SelectClearAndPlay()
@@ -237,7 +239,10 @@ public class DaATests : System.IDisposable
         World.Run("click UGUIManager/Panel0/Child0");
         Assert.False(a.bPop);
         Click(a); Click(b);
+        Assert.True(a.bPop && b.bPop);
         Assert.False(D.VerdictOutCard());
+        World.Run("click UGUIManager/Panel0/Child0", "down " + Card(cards[0]), "enter " + Card(cards[3]), "up " + Card(cards[3]));
+        Assert.Equal(4, cards.Count(c => c.bPop));
         World.Run("click UGUIManager/Panel0/Child0");
         Click(a);
         Assert.True(Program.FindPath(Btn + "4").GetComponent<UnityEngine.UI.Button>().interactable);
@@ -247,15 +252,16 @@ public class DaATests : System.IDisposable
         Assert.True(World.Until(() => D.wCurrentUser == D.wMeChairID && D.cbTurnCardCount == 0, 10));
     }
 
-    /// <summary>Job 6: trustee from the top menu: the client plays on its own turn after turn.</summary>
+    /// <summary>Job 6: my turn's timer runs out and the client plays for me; trustee from the top menu then plays turn after turn.</summary>
     [Fact]
-    public void TrusteePlaysForMe()
+    public void TimeoutAndTrusteePlayForMe()
     {
         Table();
         Dealt();
+        Assert.True(World.Until(() => UI.SceneCardMgrUI.HandCardList.Count == 21, 30));
         World.Run("click " + Top + "2");
         Assert.True(D.bStustee);
-        Assert.True(World.Until(() => UI.SceneCardMgrUI.HandCardList.Count < 20, 20));
+        Assert.True(World.Until(() => UI.SceneCardMgrUI.HandCardList.Count < 19, 20));
     }
 
     /// <summary>Job 7: a round played out to the settlement: scores shown, continue readies for the next round.</summary>
@@ -277,16 +283,22 @@ public class DaATests : System.IDisposable
         Assert.True(World.Until(() => D.GameStatus == 100 && UI.SceneCardMgrUI.HandCardList.Count > 0, 10), "status " + D.GameStatus);
     }
 
-    /// <summary>Job 8: back to the hall from the top menu at a free table.</summary>
+    /// <summary>Job 8: switch table from the start panel seats me with new players; back to the hall from the top menu.</summary>
     [Fact]
-    public void BackToHallFromTheTopMenu()
+    public void SwitchTableThenBackToHall()
     {
         Table();
+        int table = Player.Instance.nTableID;
+        var others = Player.Instance.m_TableUserList.Values.Select(u => u.dwUserID).ToList();
+        World.Run("click UGUIManager/Panel0/Child6/Child1");
+        Assert.True(World.Until(() => Player.Instance.nTableID != table && World.Shown("UGUIManager/Panel0/Child6/Child0"), 20), World.Screen());
+        Assert.All(D.PlayerList.Where(p => p != null && p.wChairID != D.wMeChairID), p => Assert.DoesNotContain(p.dwUserID, others));
         World.Run("click " + Top + "0");
         Assert.True(World.Until(World.InHall, 20), World.Screen());
     }
 
-    /// <summary>Job 3: an ace's button lights while it is dealt to me; showing it makes me the ace's side, and I lead.</summary>
+    /// <summary>Job 3: an ace's button lights while it is dealt to me; showing it makes me the ace's side; passing on the
+    /// second ace starts the play, and I lead.</summary>
     [Fact]
     public void ShowAnAceWhileDealing()
     {
@@ -297,7 +309,11 @@ public class DaATests : System.IDisposable
         World.Run("click " + Btn + ace);
         Assert.True(World.Until(() => D.wDaAWeiZi[0] == D.wMeChairID, 20));
         Assert.Equal(1, D.cbDaACard & 0x0F);
-        Assert.True(World.Until(() => D.GameStatus == 106 && D.wCurrentUser == D.wMeChairID, 30), "status " + D.GameStatus);
+        Assert.True(World.Until(() => D.GameStatus == 103, 30), "status " + D.GameStatus);
+        GameServer.DaARoom.WaitMs = 60000;
+        Assert.True(World.Until(() => D.GameStatus == 105 && World.Shown(Btn + "10"), 10), "status " + D.GameStatus);
+        World.Run("click " + Btn + "10");
+        Assert.True(World.Until(() => D.GameStatus == 106 && D.wCurrentUser == D.wMeChairID, 5), "status " + D.GameStatus);
     }
 
     /// <summary>Job 9: the card recorder stays shut without recorder time; with time bought it shows the cards still out.</summary>
@@ -315,5 +331,24 @@ public class DaATests : System.IDisposable
         Assert.True(World.Until(() => World.Shown(app), 5), World.Screen(Wnd));
         var counts = Enumerable.Range(0, 15).Select(i => Program.FindPath(app + "/Child0/Child" + i).GetComponent<UnityEngine.UI.Text>());
         Assert.True(World.Until(() => counts.Sum(t => int.TryParse(t.text, out var n) ? n : 0) == 108 - UI.SceneCardMgrUI.HandCardList.Count, 5), World.Screen(app));
+    }
+
+    /// <summary>Job 10: a dropped room line mid-game: the retry logs on again and the table comes back with my hand and the turn.</summary>
+    [Fact]
+    public void ReconnectRestoresTheTable()
+    {
+        Table();
+        Dealt();
+        var hand = UI.SceneCardMgrUI.HandCardList.Select(c => c.CardValue).ToArray();
+        GameServer.DaARoom.StandInMs = 60000; // no stand-in plays for me while I am away
+        lock (World.Server.Lock) foreach (var ss in GameServer.DaARoom.Endpoints(World.Server).SelectMany(e => e.Sessions).ToList()) ss.Close();
+        const string sure = "GlobalObj/Message(Clone)/Canvas/Panel_Msg/MsgDialog(Clone)/Sure";
+        Assert.True(World.Until(() => World.Shown(sure)), World.Screen());
+        var old = UI.GameMainUI;
+        World.Run("click " + sure);
+        Assert.True(World.Until(() => UI.GameMainUI != old && D.GameStatus == 106 && UI.SceneCardMgrUI.HandCardList.Count == 22, 20), World.Screen());
+        Assert.Equal(hand, UI.SceneCardMgrUI.HandCardList.Select(c => c.CardValue));
+        Assert.Equal(D.wMeChairID, D.wCurrentUser);
+        Assert.True(World.Until(() => World.Shown(Wnd + "Child11/Top_SettingModule(Clone)"), 5), World.Screen());
     }
 }

@@ -115,6 +115,9 @@ public class GdyTests : IDisposable
         Assert.True(World.Shown(Hall + "Mode/Scroll/List/Btn_1/Mask"));
         Assert.False(World.Shown(Hall + "Mode/Scroll/List/Btn_0/Mask"));
         Assert.Equal(new[] { "true", "false", "false" }, Sing_SK<GDY_Data>.Instance.m_MaskList.Select(f => f.Trim()));
+        const string rule = "GlobalObj/Message(Clone)/Canvas/Panel_Normal/RuleDialog(Clone)/";
+        World.Run("click " + Hall + "Top/Fram/Help", "click " + rule + "Scroll View/Viewport/Content/609");
+        Assert.True(World.Until(() => World.Screen(rule + "Content").Contains("干瞪眼 游戏规则")), World.Screen(rule));
         World.Run("click " + Hall + "Mode/Scroll/List/Btn_1");
         World.Until(() => false, 1);
         Assert.False(World.Shown(Hall + "Room"));
@@ -125,6 +128,17 @@ public class GdyTests : IDisposable
         Assert.True(World.Shown(Hall + "Mode") && !World.Shown(Hall + "Room"));
         World.Run("click " + Hall + "Top/Return");
         Assert.False(World.Shown(Hall.TrimEnd('/')));
+    }
+
+    /// <summary>Quick start seats the player in the richest room the gold affords (the second room for 20000).</summary>
+    [Fact]
+    public void QuickStartPicksTheRichestAffordableRoom()
+    {
+        ToGdyHall();
+        World.Run("click " + Hall + "Button");
+        Assert.True(World.Until(() => World.Shown(Btn + "GamePlay/Play")), World.Screen());
+        Assert.Equal(1, Sing_SK<GDY_Data>.Instance.m_RoomLev);
+        Assert.Contains(GameServer.GdyRoom.Rooms(World.Server).ElementAt(1).Sessions, ss => ss.UserId == Player.Instance.dwUserID);
     }
 
     /// <summary>A room opens the table: its modules, the player and four seated stand-ins.</summary>
@@ -161,7 +175,7 @@ public class GdyTests : IDisposable
         Assert.True(World.Until(() => Player.Instance.nTableID == -1, 3));
     }
 
-    /// <summary>A tapped card that cannot beat leaves play disabled; the hint raises the beating card, play sends it.</summary>
+    /// <summary>A tapped card that cannot beat leaves play disabled, a tap on the table lowers it; the hint raises the beating card, play sends it.</summary>
     [Fact]
     public void SelectionEnablesPlayOnlyWhenLegalAndHintFindsTheBeat()
     {
@@ -170,7 +184,8 @@ public class GdyTests : IDisposable
         Tap(8);
         Assert.Equal("Card_10 Card_8^ Card_39 Card_6 Card_4", MyHand());
         Assert.False(PlayEnabled());
-        Tap(8);
+        World.Run("click " + Table + "Bg");
+        Assert.DoesNotContain("^", MyHand());
         World.Run("click " + Btn + "OutCard/Prompt");
         Assert.EndsWith("Card_4^", MyHand());
         Assert.True(PlayEnabled());
@@ -233,6 +248,17 @@ public class GdyTests : IDisposable
         Assert.True(World.Until(() => GDY_UI_Main.Instance != second && World.Shown(Btn + "GamePlay/Play")), World.Screen());
     }
 
+    /// <summary>Left alone, the settlement counts 20 s down, leaves the desk, hides replay and shows the timed-out mark.</summary>
+    [Fact]
+    public void SettlementCountdownLeavesTheDesk()
+    {
+        ToTable(73);
+        PlayToEnd();
+        Assert.True(World.Until(() => World.Shown(End + "Panel/Image"), 25), World.Screen(End));
+        Assert.False(World.Shown(End + "Panel/Play"));
+        Assert.True(World.Until(() => Player.Instance.nTableID == -1, 3));
+    }
+
     /// <summary>Replay after a win deals the winner six cards; a drag over them all picks the straight A..10 and leaves the 7.</summary>
     [Fact]
     public void ReplayAndDragPicksTheStraightWithTheAce()
@@ -247,7 +273,7 @@ public class GdyTests : IDisposable
         Assert.True(PlayEnabled());
     }
 
-    /// <summary>The top bar's rules and settings open their panels, chat opens and sends, exit returns to the hall.</summary>
+    /// <summary>The top bar's rules and settings open their panels, chat sends a phrase and shows it in the own bubble, exit returns to the hall.</summary>
     [Fact]
     public void RulesSettingsChatAndExit()
     {
@@ -259,6 +285,8 @@ public class GdyTests : IDisposable
         RoomResolveData.Instance.ReceiveChatEvent += m => said = m.szContent.TrimEnd('\0');
         World.Run("click FinshCanvas/Pos_Chat/Chat_GDY(Clone)(Clone)/Right/List/Panel/0");
         Assert.True(World.Until(() => said == "s:0", 5));
+        var bubble = Program.FindPath(Table + "EffectMoudule/Chat_Down/ChatShow_GDY(Clone)(Clone)/right/Icon/Text");
+        Assert.True(bubble.activeInHierarchy && bubble.GetComponent<UnityEngine.UI.Text>().text == Chator_GDY.GetContent(0), World.Screen(Table + "EffectMoudule"));
         World.Run("click TopCanvas/Exit");
         Assert.True(World.Until(World.InHall));
     }

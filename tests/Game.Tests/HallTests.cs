@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -9,12 +10,13 @@ public class HallTests
     static GameServer.Account Acc(string name) => World.Server.Accounts[name];
     static string Do(params string[] c) { World.Run(c); World.Run("frames 20"); return World.Screen(); }
 
-    /// <summary>The hall shows each listed game with its online count; the VIP view closes again on return; the back key asks to quit.</summary>
+    /// <summary>The hall shows each listed game with its online count, the fly-in ends with the sign-in; the VIP view closes again on return; the back key asks to quit.</summary>
     [Fact]
     public void HallWindowListsGamesClosesTheVipViewAndAsksBeforeQuitting()
     {
         World.ToHall();
         Assert.True(World.Until(() => World.Screen().Contains("人在线"), 5));
+        Assert.True(World.Until(() => World.Shown(Dlg + "Panel_Sign(Clone)"), 5));
         Do("click " + Btn + "VIP");
         Assert.True(World.Shown(Top + "ImageList/vip"));
         Do("click " + Top + "Return");
@@ -30,14 +32,13 @@ public class HallTests
     {
         var name = World.ToHall();
         const string P = "Canvas_Lobby/Panel/Panel_Dialog/Panel_User(Clone)/";
-        Global.Instance.m_UI_Hall.Show(DialogType.PlayerSet); // the face's button is wired in the prefab
-        Do();
+        Do("click " + Top + "Face");
         Assert.Contains("名字不能为空", Do("click " + P + "Top/Right/Modify", "click " + P + "Top/Right/Save"));
         Assert.Contains("修改成功", Do("type " + P + "Top/Center/NicknameContainer/ModifyInfo/InfoContainer 新名字ab", "click " + P + "Top/Right/Save"));
-        Assert.Contains("_lbNickName: \"新名字ab\"", World.Screen(Top + "Face"));
         Do("click " + Msg + "/Know", "click " + P + "ModeFram/Image/T_Man");
         Assert.Equal(1, Acc(name).Gender);
         Assert.Equal("新名字ab", Acc(name).NickName);
+        Assert.Contains("_lbNickName: \"新名字ab\"", Do("click " + Top + "Return"));
     }
 
     /// <summary>A guest binds an account name and password, then changes the password (a short one is refused first).</summary>
@@ -49,8 +50,7 @@ public class HallTests
         World.Start(World.Data);
         Assert.True(World.Until(World.InHall));
         const string P = "Canvas_Lobby/Panel/Panel_Dialog/Panel_User(Clone)/BottomList/", B = Dlg + "BindingAccountDialog(Clone)/Content/";
-        Global.Instance.m_UI_Hall.Show(DialogType.PlayerSet);
-        Do("frames 10", "click " + P + "BindingAccount");
+        Do("click " + Top + "Face", "click " + P + "BindingAccount");
         Assert.Contains("绑定帐号成功", Do("type " + B + "Account/InfoContainer b" + name, "type " + B + "password/InfoContainer abcdef",
             "type " + B + "repassword/InfoContainer abcdef", "click " + B + "Btns/Confirm"));
         Assert.True(Acc("b" + name).Confirmed);
@@ -139,5 +139,42 @@ public class HallTests
         Assert.Contains("修改成功", Do("click " + Msg + "/Know", "type " + N + "Name 小明同学", "click " + N + "Button"));
         Assert.Equal("小明同学", Acc(name).NickName);
         Assert.Contains("_lbNickName: \"小明同学\"", World.Screen(Top + "Face"));
+    }
+
+    /// <summary>The DaA hall lists its rooms with their entry gold; short gold is refused (room and quick start); with enough,
+    /// quick start takes the highest room the gold allows.</summary>
+    [Fact]
+    public void GameHallListsRoomsAndQuickStartTakesTheHighestRoomTheGoldAllows()
+    {
+        var name = World.ToHall();
+        const string Icon = Main + "Center/Panel_Game/GameList/Icon_DaA(Clone)", H = Main + "Hall_DA(Clone)/";
+        Acc(name).Gold = 500;
+        Do("click " + Btn + "Pay/PayBg");
+        Do("click " + Top + "Return");
+        Assert.True(World.Until(() => Player.Instance.lUserScore == 500), World.Screen());
+        Do("click " + Icon);
+        Assert.Contains("Text: \"中级场\"", Do("click " + H + "Mode/Button_1"));
+        var rooms = Program.FindPath(H + "Room/List/Panel").transform;
+        Assert.Equal(new[] { 1000, 10000, 50000 }, Enumerable.Range(0, rooms.childCount).Select(i => rooms.GetChild(i).GetComponent<BaseValue>().BaseInt));
+        Assert.Contains("您的游戏金币低于50000", Do("click " + H + "Room/List/Panel/2"));
+        Assert.Contains(BeforeLoad.Instance.Chinese.m_noRoomEnter, Do("click " + H + "Room/QuikStart"));
+        Acc(name).Gold = 20000;
+        World.Start(World.Data);
+        Assert.True(World.Until(World.InHall));
+        Do("click " + Icon);
+        Do("click " + H + "Mode/Button_0");
+        Assert.Equal(10000, Player.Instance.m_RoomGoldCondition);
+        Assert.True(World.Until(() => World.InScene("DaDaA")));
+    }
+
+    /// <summary>Help shows the contact notice and a game's rules, the notice button the activity notice, each downloaded from the server.</summary>
+    [Fact]
+    public void RulesAndNoticesAreDownloadedAndShown()
+    {
+        World.ToHall();
+        const string R = Dlg + "RuleDialog(Clone)/";
+        Assert.Contains("客服邮箱", Do("click " + Top + "Fram/Help"));
+        Assert.Contains("打大A 游戏规则", Do("click " + R + "Scroll View/Viewport/Content/" + Define.m_SceneID_DA));
+        Assert.Contains("救济金：金币不足时每天可领取三次", Do("click " + R + "Close", "click " + Btn + "Notice"));
     }
 }

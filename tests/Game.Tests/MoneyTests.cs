@@ -300,7 +300,7 @@ public class MoneyTests
     }
 
     [Fact]
-    public void NeedGoldLeadsBackToTheHall()
+    public void NeedGoldLeadsBackToTheHallsShop()
     {
         ToHall();
         Global.Instance.Dialog.Show(DialogType.NeedGold, 0);
@@ -309,6 +309,7 @@ public class MoneyTests
         var hall = Global.Instance.m_UI_Hall;
         Click(Need);
         Assert.True(World.Until(() => World.InHall() && Global.Instance.m_UI_Hall != hall));
+        Assert.True(World.Until(() => World.Shown(Shop + "Content /RmbList/1")), World.Screen()); // the hall's fly-in opens the shop
     }
 
     [Fact]

@@ -11,18 +11,25 @@ public class RoomTests
     /// <summary>A second player on its own socket: logs on to the friend-room server and creates a room; returns its code.</summary>
     static int CreateByOther(out TcpClient tcp, bool ownerAgrees = false)
     {
-        var s = World.Server;
-        var bob = new Account { UserId = 50000 + new Random().Next(9999), Name = "bob", NickName = "bob", RoomCards = 1 };
-        lock (s.Lock) s.Accounts["bob" + bob.UserId] = bob;
-        tcp = new TcpClient("127.0.0.1", Rooms.Endpoints[s].Port) { ReceiveTimeout = 10000 };
+        var bob = Logon(out tcp);
         var st = tcp.GetStream();
-        Send(st, 1, 4, new Body().Int(0).Int(0).Int(0).Int(bob.UserId).Str("", 33).Zero(3));
         Send(st, 14, 100, new Body().Byte(1).Zero(3).Int(1).Int(4).Int(0).Byte(0).Zero(3).Byte(ownerAgrees ? 1 : 0).Zero(3));
         var body = Await(st, 14, 100);
         Assert.Equal(1, body.ReadInt32());
         body.ReadBytes(128);
         Assert.Equal(0, bob.RoomCards);
         return body.ReadInt32();
+    }
+
+    /// <summary>A new player "bob" with one room card, logged on to the friend-room server on its own socket.</summary>
+    static Account Logon(out TcpClient tcp)
+    {
+        var s = World.Server;
+        var bob = new Account { UserId = 50000 + new Random().Next(9999), Name = "bob", NickName = "bob", RoomCards = 1 };
+        lock (s.Lock) s.Accounts["bob" + bob.UserId] = bob;
+        tcp = new TcpClient("127.0.0.1", Rooms.Endpoints[s].Port) { ReceiveTimeout = 10000 };
+        Send(tcp.GetStream(), 1, 4, new Body().Int(0).Int(0).Int(0).Int(bob.UserId).Str("", 33).Zero(3));
+        return bob;
     }
 
     static BinaryReader Await(NetworkStream st, int main, int sub)
@@ -59,11 +66,10 @@ public class RoomTests
         int code = CreateByOther(out var bob);
         using (bob)
         {
-            OpenHub().OnBnClickJoinRoom();
-            const string pad = "UGUIManager/Panel2/FrameInputRoomNum(Clone)/_elemKeyboard/_lstKeys";
-            Assert.True(World.Until(() => World.Shown(pad), 10), World.Screen());
-            var keys = Program.FindPath(pad).GetComponentsInChildren<Elem_KeyboardKey>(); // 1-9, clear, 0, backspace (their buttons' inspector wiring)
-            void Press(string s) { foreach (var c in s) keys[c == 'C' ? 9 : c == 'B' ? 11 : c == '0' ? 10 : c - '1'].OnBnClick(); }
+            OpenHub("JoinRoom");
+            const string pad = "UGUIManager/Panel2/FrameInputRoomNum(Clone)/_elemKeyboard/_lstKeys/_prefabKey(Clone)#";
+            Assert.True(World.Until(() => World.Shown(pad + 12), 10), World.Screen());
+            void Press(string s) { foreach (var c in s) World.Run("click " + pad + (c == 'C' ? 10 : c == 'B' ? 12 : c == '0' ? 11 : c - '0')); } // 1-9, clear, 0, backspace
             var res = new System.Collections.Generic.List<EnterGameByRoomCodeCtrl.EnterRoomRusult>();
             Global.Instance.enterRoomCtrl._event._eventOnResult += res.Add;
             var wrong = Enumerable.Range(1, 9).Select(d => (99999990 + d).ToString()).First(c => Rooms.ByCode(int.Parse(c)) == null);
@@ -123,12 +129,12 @@ public class RoomTests
         {
             Assert.Equal(EnterGameByRoomCodeCtrl.EnterRoomRusult.Success, Join(code));
             World.ToHall(name);
+            OpenHub("MyRoomInfo");
+            const string line = "UGUIManager/Panel2/FrameMyRoomInfo(Clone)/_content/_lstMineJoinedInfo/_lstLine/RoomInfoLine_DaA(Clone)(Clone)";
+            Assert.True(World.Until(() => World.Shown(line), 10), World.Screen());
+            Assert.Contains(code.ToString(), World.Screen(line));
+            World.Run("click " + line);
             var data = Player.Instance.personalRoomData;
-            Global.Instance.NetworkManager.SendConnect(SceneEnum.Scene_Hall, NetDetailType.FriendRoomJoinedRecord);
-            Assert.True(World.Until(() => data.DictRecordJoined.ContainsKey(code), 10));
-            var rec = data.DictRecordJoined[code];
-            data.CurRoomCode = code;
-            Global.Instance.enterRoomCtrl.EnterRoom(rec.szLogonUri, rec.dwRoomPort, rec.dwKindID);
             Assert.True(World.Until(() => World.InScene("DaDaA") && data.IsInPersonalRoom(), 20), World.Screen());
         }
     }
@@ -148,21 +154,21 @@ public class RoomTests
         World.Run("click " + DaAHall + "Mode/" + button);
     }
 
-    /// <summary>The personal hub through the DaA hall's room button.</summary>
-    static FramePersonalHall OpenHub()
+    /// <summary>The personal hub through the DaA hall's room button, then one of its buttons.</summary>
+    static void OpenHub(string button = null)
     {
         DaAMode("Button_2");
         Assert.True(World.Until(() => World.Shown(Hub), 10), World.Screen());
-        return Program.FindPath(Hub).GetComponent<FramePersonalHall>();
+        if (button != null) World.Run("click " + Hub + "/" + button);
     }
 
     /// <summary>Share for a room card from the share-or-buy box: the share succeeds, the server grants a card (1/611).</summary>
-    static void ShareForCard(Action open)
+    static void ShareForCard(string button)
     {
         cn.sharesdk.unity3d.ShareSDK.Given = cn.sharesdk.unity3d.ResponseState.Success;
         try
         {
-            open();
+            World.Run("click " + button);
             Assert.True(World.Until(() => World.Shown(Box) && World.Screen(Box).Contains("分享得房卡"), 10), World.Screen());
             World.Run("click " + Box + "/_btnConfirm");
             Assert.True(World.Until(() => Player.Instance.currency[CurrencyType.RoomCard] == 1, 10));
@@ -175,10 +181,10 @@ public class RoomTests
     public void PersonalHubShowsCardsAndSharesForOne()
     {
         var me = World.ToHall();
-        var hub = OpenHub();
+        OpenHub();
         Assert.Contains(me, World.Screen(Hub + "/_elemPlayerFace"));
         Assert.Contains("\"0\"", World.Screen(Hub + "/_elemRoomCardCount"));
-        ShareForCard(hub.OnBnClickCardAdd);
+        ShareForCard(Hub + "/CardAdd");
         Assert.True(World.Until(() => World.Screen(Hub + "/_elemRoomCardCount").Contains("\"1\""), 5), World.Screen(Hub));
     }
 
@@ -188,14 +194,11 @@ public class RoomTests
     public void CreateRoomNeedsACardThenReachesTheTable()
     {
         World.ToHall();
-        OpenHub().OnBnClickCreateRoom();
+        OpenHub("CreateRoom");
         const string path = "UGUIManager/Panel2/FrameCreateRoom(Clone)";
-        Assert.True(World.Until(() => World.Shown(path + "/_lstToggle/_prefabToggle(Clone)"), 10), World.Screen());
-        Program.FindPath(path + "/_lstToggle/_prefabToggle(Clone)").GetComponent<Elem_RoomCreateToggle>().OnToggleValueChanged(); // the toggle's inspector wiring
-        Assert.True(World.Until(() => World.Shown(path + "/_contentRoot/PersonalContent_DaA(Clone)"), 10), World.Screen());
-        var create = Program.FindPath(path).GetComponent<FrameCreateRoom>();
-        ShareForCard(create.OnBnClickCreate);
-        create.OnBnClickCreate();
+        Assert.True(World.Until(() => World.Shown(path + "/_contentRoot/PersonalContent_DaA(Clone)"), 10), World.Screen()); // the first toggle starts on
+        ShareForCard(path + "/Create");
+        World.Run("click " + path + "/Create");
         var data = Player.Instance.personalRoomData;
         Assert.True(World.Until(() => World.InScene("DaDaA") && data.IsInPersonalRoom(), 20), World.Screen());
         var room = Rooms.ByCode(data.CurRoomCode);
@@ -217,13 +220,14 @@ public class RoomTests
             OpenHub();
             const string item = Hub + "/_frameLog/_lstContent/LogItem_DaA(Clone)(Clone)";
             Assert.True(World.Until(() => World.Shown(item), 10), World.Screen(Hub));
-            Program.FindPath(item).GetComponent<Elem_MineLogFrameItem>().OnBnClick();
+            World.Run("click " + item);
             const string log = "UGUIManager/Panel2/FrameRoomLog(Clone)";
             var detail = Player.Instance.personalRoomData.lstRecordDetail;
             Assert.True(World.Until(() => World.Shown(log) && detail.Count == 2, 10), World.Screen());
             Assert.Equal(new[] { 7, -7 }, detail.OrderBy(d => d.dwUserID != room.Owner).Select(d => d.dwExScore));
             cn.sharesdk.unity3d.ShareSDK.LastShared = null;
-            Program.FindPath(log).GetComponent<FrameRoomLog>().OnBnClickShare();
+            Assert.Contains("-7", World.Screen(log + "/_lstLog"));
+            World.Run("click " + log + "/Share");
             Assert.True(World.Until(() => cn.sharesdk.unity3d.ShareSDK.LastShared != null, 5));
         }
     }
@@ -243,5 +247,88 @@ public class RoomTests
         Assert.True(Rooms.MatchPoints.ContainsKey(Player.Instance.dwUserID));
         var clock = match.transform.FindChild("MatchFram/Time/Text").GetComponent<UnityEngine.UI.Text>();
         Assert.True(World.Until(() => clock.text.StartsWith((Rooms.MatchSeconds / 60 - 1).ToString()) || clock.text.StartsWith((Rooms.MatchSeconds / 60).ToString()), 10), clock.text);
+    }
+
+    const string Panel = "UGUIManager/Panel1/Panel_GameWnd(Clone)/_roomLoad/DaAPersonalRoomContent(Clone)";
+
+    /// <summary>A new user creates a room from the hub (sharing for the card) and reaches its DaA table with the in-room panel.</summary>
+    static string CreateAtTable()
+    {
+        var me = World.ToHall();
+        OpenHub("CreateRoom");
+        const string create = "UGUIManager/Panel2/FrameCreateRoom(Clone)";
+        Assert.True(World.Until(() => World.Shown(create + "/_contentRoot/PersonalContent_DaA(Clone)"), 10), World.Screen());
+        ShareForCard(create + "/Create");
+        World.Run("click " + create + "/Create");
+        Assert.True(World.Until(() => World.Shown(Panel + "/_roomInfo/_currentRound") && Player.Instance.personalRoomData.IsInPersonalRoom(), 20), World.Screen());
+        World.Until(() => false, 0.5f); // the panel hooks its menu up in Start
+        return me;
+    }
+
+    /// <summary>Issue 7 job 11: the creator's DaA friend table: the in-room panel shows the room code, owner and round of total
+    /// (rule 126); the owner's menu dissolves the room before its first round (confirm window), the card goes back and the
+    /// dismissal notice leads to the hall.</summary>
+    [Fact]
+    public void FriendTableShowsTheRoomAndTheOwnerDissolvesIt()
+    {
+        var me = CreateAtTable();
+        var data = Player.Instance.personalRoomData;
+        var info = World.Screen(Panel + "/_roomInfo");
+        Assert.Contains(data.CurRoomCode.ToString(), info);
+        Assert.Contains(me, info);
+        Assert.Contains("\"1/4\"", info);
+        cn.sharesdk.unity3d.ShareSDK.LastShared = null;
+        World.Run("click " + Panel + "/_trBtnShare");
+        Assert.True(World.Until(() => cn.sharesdk.unity3d.ShareSDK.LastShared != null, 5));
+        Assert.Contains(data.CurRoomCode.ToString(), string.Join(" ", cn.sharesdk.unity3d.ShareSDK.LastShared.content.Values.Cast<object>()));
+        // Hold-to-talk: the voice stand-in has no microphone, so the upload fails and nothing is sent (the mic's pointer
+        // down/up are EventTrigger entries, which bundle lines can't describe).
+        var rec = Program.FindPath(Panel + "/_voiceRecordFrame/_recordItem").GetComponent<Elem_VoiceRecord>();
+        int? upload = null;
+        VoiceRecordPlayMgr.VoiceRecordPlayMgrEvent.OnUploadVoiceEnd up = (r, u, i) => upload = r;
+        VoiceRecordPlayMgr.Instance._event._eventOnUploadVoiceEnd += up;
+        rec.OnBnDownSmallIcon();
+        World.Until(() => false, 2.2f);
+        rec.OnBnUpSmallIcon();
+        Assert.True(World.Until(() => upload != null, 5));
+        VoiceRecordPlayMgr.Instance._event._eventOnUploadVoiceEnd -= up;
+        Assert.NotEqual(0, upload);
+        Assert.False(rec.IsRecording);
+        World.Run("click " + Panel + "/_RoomNum/_returnObject");
+        const string win = "UGUIManager/Panel3/FrameDaARoomMessageWindow(Clone)";
+        Assert.True(World.Until(() => World.Shown(win + "/_dissButton"), 10), World.Screen());
+        World.Run("click " + win + "/_dissButton");
+        Assert.True(World.Until(() => World.Screen(Box).Contains("房主解散了房间"), 10), World.Screen());
+        Assert.Equal(1, World.Server.ById(Player.Instance.dwUserID).RoomCards);
+        World.Run("click " + Box + "/_btnConfirm");
+        Assert.True(World.Until(World.InHall, 20), World.Screen());
+    }
+
+    /// <summary>Issue 7 job 11: with the table full the owner starts the game; during the round the owner asks to dissolve,
+    /// the vote panel (124) shows, every player agrees (125) and the room ends with each seat's total record (122).</summary>
+    [Fact]
+    public void StartedRoomIsDissolvedByVote()
+    {
+        CreateAtTable();
+        var code = Player.Instance.personalRoomData.CurRoomCode;
+        var others = Enumerable.Range(0, 4).Select(_ => { Logon(out var t); Send(t.GetStream(), 14, 101, new Body().Int(code)); return t; }).ToList();
+        try
+        {
+            Assert.True(World.Until(() => World.Shown(Panel + "/BtnStartGame"), 10), World.Screen(Panel));
+            foreach (var t in others) Send(t.GetStream(), 101, 2, new Body().Byte(0));
+            World.Run("click " + Panel + "/BtnStartGame");
+            Assert.True(World.Until(() => World.Shown(Panel + "/_RoomNum/_dissmissObject") && Singleton<DA_SceneDataMgr>.Instance.GameStatus != 0, 10), World.Screen(Panel));
+            World.Run("click " + Panel + "/_RoomNum/_dissmissObject");
+            const string win = "UGUIManager/Panel3/FrameDaARoomMessageWindow(Clone)/_yesButton";
+            Assert.True(World.Until(() => World.Shown(win), 10), World.Screen());
+            World.Run("click " + win);
+            Assert.True(World.Until(() => World.Shown("UGUIManager/Panel3/FrameDaARoomDissMissGame(Clone)/Player4"), 10), World.Screen());
+            var totals = Singleton<DaARecodDataManager>.Instance.dataTotalDic;
+            int before = totals.Count;
+            for (int i = 0; i < others.Count; i++) Send(others[i].GetStream(), 100, 12, new Body().Int(i + 1).Int(1));
+            Assert.True(World.Until(() => totals.Count == before + 5, 10), World.Screen());
+            Assert.Null(Rooms.ByCode(code));
+        }
+        finally { others.ForEach(t => t.Dispose()); }
     }
 }
