@@ -32,13 +32,14 @@ public static class Program
         Directory.CreateDirectory(Path.Combine(dataFolder, "StreamingAssets"));
         Engine.RegisterScene("PreLoad", Root("GamePreLoad", "GamePreLoad"));
         Engine.RegisterScene("Login", Root("GlobalObj", "Global", "NumList", "Core.Main"), Root("Canvas_main"), Root("PlayMovie", "PlayMovie"), new SceneRoot("SDKManager", T("SDK_WM"), typeof(cn.sharesdk.unity3d.ShareSDK), T("ShareManager"), T("SDKManager"), T("DonotDestroy")),
-            new SceneRoot("UGUIManager", typeof(RectTransform), typeof(Camera), typeof(DRAVOLIN.UI.UGUIManager), T("DonotDestroy")) { Inside = new[] { ". _Pannels=Panel0,Panel1,Panel2,Panel3" } }); // the kept UI root: frames, and game scenes' objects, go on its panels
+            new SceneRoot("UGUIManager", typeof(RectTransform), typeof(Camera), typeof(DRAVOLIN.UI.UGUIManager), T("DonotDestroy")) { Inside = new[] { ". _Pannels=Panel0,Panel1,Panel2,Panel3 orthographic=true orthographicSize=360" } }); // the kept UI root: frames, and game scenes' objects, go on its panels
         Engine.RegisterScene("Lobby", new SceneRoot("Canvas_Lobby") { Inside = new[] { "Panel/Panel_Main/Center/Panel_Game Elem_PannelGame m_GameListParent=Panel/Panel_Main/Center/Panel_Game/GameList",
             "Panel/Panel_Main/Top/Face Elem_PlayerFace UnityEngine.UI.Button m_OnClick=Panel/Panel_Main/Top/Face:OnBnClickFace" } });
         Engine.RegisterScene("DaDaA", new SceneRoot("Main Camera", typeof(Camera)), Root("DaASceneCtrl", "DaASceneCtrl"));
         Engine.RegisterScene("Scene_GDY", Root("Canvas_Sk"), Root("FinshCanvas"), Root("TopCanvas"));
-        Engine.RegisterScene("Fishing", Root("WelteRoScene", "WelteRo.WelteRoScene"), Root("FishingInitNewUI", "FishingInitNewUI"), Root("FishingBarrageManager", "FishingBarrageManager"),
-            Root("WelteRoSendNetMsgCtrler", "WelteRo.WelteRoSendNetMsgCtrler"), Root("FishCombinedContainerNoCombine", "WelteRo.FishCombinedContainerNoCombine"), new SceneRoot("Main Camera", typeof(Camera)));
+        Engine.RegisterScene("Fishing", new SceneRoot("WelteRoScene", T("WelteRo.WelteRoScene")) { Inside = new[] { "_fishingTank/Top UnityEngine.BoxCollider", "_fishingTank/Right UnityEngine.BoxCollider",
+            "_fishingTank/Bottom UnityEngine.BoxCollider", "_fishingTank/Left UnityEngine.BoxCollider", "_fishingTank _Sides=_fishingTank/Top,_fishingTank/Right,_fishingTank/Bottom,_fishingTank/Left _cam=_cam2DWorld", "_cam2DWorld orthographic=true orthographicSize=360" } }, Root("FishingInitNewUI", "FishingInitNewUI"), Root("FishingBarrageManager", "FishingBarrageManager"),
+            Root("WelteRoSendNetMsgCtrler", "WelteRo.WelteRoSendNetMsgCtrler"), Root("FishCombinedContainerNoCombine", "WelteRo.FishCombinedContainerNoCombine"), new SceneRoot("Main Camera", typeof(Camera)) { Inside = new[] { ". localPosition=0;0;-100" } });
         LayerMask.DefineLayer(10, "Fish"); LayerMask.DefineLayer(11, "Bullet"); LayerMask.DefineLayer(12, "FishSprite"); LayerMask.DefineLayer(13, "AutoAimFish");
         UnityEngine.SceneManagement.SceneManager.sceneLoaded += (s, m) => { var c = GameObject.Find("Main Camera"); if (c != null) c.tag = "MainCamera"; };
     }

@@ -54,7 +54,7 @@ public static class ObjectPoolController
     public static GameObject Instantiate(GameObject prefab)
     {
         var go = Take(prefab);
-        if (go == null) return Object.Instantiate(prefab);
+        if (go == null) return Made(Object.Instantiate(prefab), prefab);
         go.SetActive(prefab.activeSelf);
         return go;
     }
@@ -62,12 +62,20 @@ public static class ObjectPoolController
     public static GameObject Instantiate(GameObject prefab, Vector3 position, Quaternion rotation)
     {
         var go = Take(prefab);
-        if (go == null) return Object.Instantiate(prefab, position, rotation);
+        if (go == null) return Made(Object.Instantiate(prefab, position, rotation), prefab);
         go.transform.position = position;
         go.transform.rotation = rotation;
         go.SetActive(prefab.activeSelf);
         return go;
     }
 
-    public static void Destroy(GameObject obj) => Object.Destroy(obj);
+    static readonly Dictionary<GameObject, GameObject> made = new Dictionary<GameObject, GameObject>();
+    static GameObject Made(GameObject go, GameObject prefab) { made[go] = prefab; return go; }
+    public static void Destroy(GameObject obj)
+    {
+        if (!made.TryGetValue(obj, out var prefab)) { Object.Destroy(obj); return; }
+        obj.SetActive(false);
+        if (!pool.TryGetValue(prefab, out var s)) pool[prefab] = s = new Stack<GameObject>();
+        s.Push(obj);
+    }
 }

@@ -146,9 +146,20 @@ namespace Spine.Unity
         public SkeletonData skeletonData;
         public SkeletonData GetSkeletonData(bool quiet) => skeletonData ??= new SkeletonData();
 
-        internal static void Build(SkeletonDataAsset asset, out Skeleton skeleton, out AnimationState state)
+        // animations: what the exported skeleton data holds and a placeholder lacks, from bundle lines: "fire@0.06" (a duration) or
+        // "fire:Bullet@0.03" (an event at that time).
+        internal static void Build(SkeletonDataAsset asset, out Skeleton skeleton, out AnimationState state, string[] animations = null)
         {
             var data = asset != null ? asset.GetSkeletonData(true) : new SkeletonData();
+            foreach (var e in animations ?? new string[0])
+            {
+                var p = e.Split(':', '@');
+                var a = data.FindAnimation(p[0]);
+                if (a == null) data.Animations.Add(a = new Animation(p[0], 1));
+                float t = float.Parse(p[^1], System.Globalization.CultureInfo.InvariantCulture);
+                if (p.Length == 2) a.Duration = t;
+                else if (!a.Events.Exists(x => x.Data.Name == p[1] && x.Time == t)) a.Events.Add(new Event(t, new EventData(p[1])));
+            }
             skeleton = new Skeleton(data);
             state = new AnimationState(data);
         }
@@ -194,6 +205,7 @@ namespace Spine.Unity
         public SkeletonDataAsset skeletonDataAsset;
         public string startingAnimation;
         public bool startingLoop;
+        public string[] animations; // stand-in only: see SkeletonDataAsset.Build
         AnimationState state;
         Skeleton skeleton;
         public AnimationState AnimationState { get { Initialize(false); return state; } }
@@ -202,7 +214,7 @@ namespace Spine.Unity
         public void Initialize(bool overwrite)
         {
             if (state != null && !overwrite) return;
-            SkeletonDataAsset.Build(skeletonDataAsset, out skeleton, out state);
+            SkeletonDataAsset.Build(skeletonDataAsset, out skeleton, out state, animations);
             if (!string.IsNullOrEmpty(startingAnimation)) state.SetAnimation(0, startingAnimation, startingLoop);
         }
 

@@ -59,32 +59,51 @@ public class FishingTests
     const string Icon = "Canvas_Lobby/Panel/Panel_Main/Center/Panel_Game/GameList/Icon_Fishing(Clone)";
     static WelteRoScene Scene => WelteRoScene.Instance;
 
-    /// <summary>From the start to a fishing room of a type: the hall, the fishing icon, then what the centred room card's
-    /// click does with the room the hall listed for that type (the card itself is placeholder art).</summary>
-    static void EnterRoom(int type = 1, System.Action inHall = null)
+    const string Card = "Canvas_Lobby/Panel/Panel_Main/Hall_Fishing(Clone)/RoomList/Viewport/Content/Room";
+
+    /// <summary>From the start to the fishing hall: the hall, the fishing icon, the room cards.</summary>
+    static void ToFishingHall(System.Action inHall = null)
     {
         World.ToHall();
         inHall?.Invoke();
         Engine.RunSeconds(2);
         World.Run("click " + Icon);
-        Assert.True(World.Until(() => Player.Instance.FindRoomList(Define.m_SceneID_Fishing) != null, 10));
-        var room = Player.Instance.FindRoomList(Define.m_SceneID_Fishing).First(r => r.wSortID == type);
-        Player.Instance.m_SceneType = 2;
-        Global.Instance.NetworkManager.m_CurIp = Define.DnsToIp(room.szUri);
-        Global.Instance.NetworkManager.m_CurPort = room.wServerPort;
-        RoomResolveData.Instance.ConnectRoom();
+        Assert.True(World.Until(() => World.Shown(Card + "5"), 10), World.Screen());
+        Engine.RunFrames(2);
+    }
+
+    /// <summary>Clicks a room type's card: an off-centre card is centred by the first click, the centred one joins.</summary>
+    static void ClickCard(int type)
+    {
+        if (Program.FindPath(Card + type).GetComponent<Elem_FishingRoomItem>().GetCurStateID() != Elem_FishingRoomItem.State.OnCenter) World.Run("click " + Card + type);
+        World.Run("click " + Card + type);
+    }
+
+    static void EnterRoom(int type = 1, System.Action inHall = null)
+    {
+        ToFishingHall(inHall);
+        ClickCard(type);
         Assert.True(World.Until(() => World.InScene("Fishing") && Scene != null && Scene._MainUI != null && Scene.fishManager.GetFishCount() > 0, 20), World.Screen());
     }
 
     static GameServer.Account Account => World.Server.ById(Player.Instance.dwUserID);
 
-    /// <summary>Jobs 1, 2: the hall lists a room per room type; the room takes the player to the Fishing scene: the round
-    /// reaches Gaming with its music, the room's cost table (base × the room's cell) and the fish the room makes arrive.</summary>
+    /// <summary>Jobs 1, 2: the fishing hall shows a card per room type; a room above the player's gold is refused; a click
+    /// centres another card and quick start takes its room, which brings the Fishing scene: the round reaches Gaming with its music, the room's cost table (base × the room's cell)
+    /// and the fish the room makes arrive.</summary>
     [Fact]
     public void EnterTheFishingScene()
     {
-        EnterRoom(2);
-        Assert.Equal(new[] { 1, 2, 3, 4, 5 }, Player.Instance.FindRoomList(Define.m_SceneID_Fishing).Select(r => (int)r.wSortID).OrderBy(t => t));
+        ToFishingHall();
+        ClickCard(4);
+        Assert.True(World.Until(() => World.Shown("GlobalObj/Message(Clone)/Canvas/Panel_Msg/MsgDialog(Clone)"), 3));
+        Assert.Equal(Elem_FishingRoomItem.State.OnCenter, Program.FindPath(Card + 4).GetComponent<Elem_FishingRoomItem>().GetCurStateID());
+        Engine.RunSeconds(1);
+        Assert.True(World.InScene("Lobby"));
+        World.Run("click " + Card + 2); // centres it; quick start takes the centred room
+        Assert.Equal(Elem_FishingRoomItem.State.NotOnCenter, Program.FindPath(Card + 4).GetComponent<Elem_FishingRoomItem>().GetCurStateID());
+        World.Run("click Canvas_Lobby/Panel/Panel_Main/Hall_Fishing(Clone)/QuickStart");
+        Assert.True(World.Until(() => World.InScene("Fishing") && Scene != null && Scene.fishManager.GetFishCount() > 0, 20), World.Screen());
         Assert.True(World.Until(() => Scene._welteRoGame.GetCurStateID() == WelteRoGame.State.Gaming && Scene._gAudioController != null, 5));
         Assert.Equal(5 * 10, Scene.playerData.GetBulletCostCoinCount(3));
         int uid = 0;
@@ -206,18 +225,24 @@ public class FishingTests
 
     static string PathOf(Transform t) => t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
 
-    /// <summary>Job 8: typed chat and a quick phrase go through the room to everyone and scroll over the screen as barrage lines with the sender's name.</summary>
+    /// <summary>Job 8: typed chat and a quick phrase go through the room to everyone, scroll over the screen as barrage lines
+    /// with the sender's name and stay in the history panel as rows.</summary>
     [Fact]
     public void ChatRunsAsBarrage()
     {
         EnterRoom();
         var b = FishingBarrageManager.Instance;
         bool Shown(string text) => b.GetBiListMethod().Any(x => x._strContent.text.Contains(Player.Instance.szNickName + "：" + text));
-        World.Run("type " + PathOf(b.fbpc._tInputStr.transform) + " hello fish");
-        b.fbpc.SendChatFromInput();
+        World.Run("type " + PathOf(b.fbpc._tInputStr.transform) + " hello fish", "click " + PathOf(b.fbpc.chatPanel.transform) + "/SendButton");
         Assert.True(World.Until(() => Shown("hello fish"), 5));
         b.fbpc.OnShortCuntMessageButton("2");
         Assert.True(World.Until(() => Shown(Chator.GetContent(2)), 5));
+        var rows = b.fbpc._tranContent; // the history panel's rows, own lines on the right
+        Assert.True(World.Until(() => rows.childCount == 2, 3));
+        var row = rows.GetChild(0).GetComponent<FishingHistoryTalkPre>();
+        Assert.Equal(BubbleType.Me, row.fcb._tType);
+        Assert.Equal(Player.Instance.szNickName, row.nickName.text);
+        Assert.Contains("hello fish", row.fcb.content.text);
     }
 
     /// <summary>Job 7: a tide the room announces clears the fish while the background wipes, brings the tide's fish, and ends back in the normal state.</summary>
@@ -238,5 +263,44 @@ public class FishingTests
         Assert.Equal(0, Scene.fishManager.GetFishCount());
         Assert.True(World.Until(() => Scene.fishGroupMgr.GetFishGroupCount() > 0, 10));
         Assert.True(World.Until(() => boom.GetCurStateID() == FishBoomCtrler.State.None, 20));
+    }
+
+    /// <summary>Job 4: holding a touch on a fish turns the cannon to it and fires shot after shot: each fire animation raises the
+    /// cannon body's "Bullet" event, a bullet leaves the muzzle the way the cannon points and its cost leaves the player's coin;
+    /// the bullet flies until its ray from the game camera meets a fish, its net names that fish to the room, which kills it for
+    /// the bullet's cost × the fish's multiple; letting go stops the fire.</summary>
+    [Fact]
+    public void HoldingTheTouchFires()
+    {
+        EnterRoom();
+        Assert.True(World.Until(() => Scene._TouchArea._actionOnTouchDown != null, 5));
+        var touch = PathOf(Scene._TouchArea._triggerArea.transform);
+        var cannon = Scene._elemCannon.transform;
+        int coin = Scene.playerData.CoinCount, cost = Scene.playerData.GetBulletCostCoinCount(Scene.cannonData.Level), fired = 0, gain = 0, type = 0;
+        Scene.cannonData._event._eventOnFire += () => fired++;
+        Scene.fishManager._event._eventOnFishDead += (u, c) => { gain = c; type = FishDefineConfig.dic[Scene.fishManager.GetFish(u)._nDefineId].fishID[0]; };
+        Vector3 aim = default;
+        Assert.True(World.Until(() => { aim = Scene._camGame.WorldToScreenPoint(SwimmingFish().transform.position); return aim.x > 400 && aim.x < 880 && aim.y > 200; }, 20)); // a fish in front of the cannon
+        Input.mousePosition = aim;
+        World.Run("down " + touch);
+        var toAim = Scene._uIRootCamera.ScreenToWorldPoint(aim) - cannon.position;
+        Assert.True(Vector3.Angle(cannon.up, new Vector3(toAim.x, toAim.y)) < 1, cannon.up + " " + toAim);
+        Object[] Bullets() => Object.FindObjectsOfType(typeof(FireThing_Bullet_RayCastMode));
+        Assert.True(World.Until(() => Bullets().Length > 0, 5));
+        Assert.Equal(coin - cost, Scene.playerData.CoinCount);
+        var bullet = ((Component)Bullets()[0]).transform;
+        var from = bullet.position;
+        Engine.RunFrames(2);
+        Assert.True(Vector3.Angle(cannon.up, bullet.position - from) < 1, bullet.position + " " + from);
+        Assert.True(World.Until(() => type != 0, 10), World.Screen());
+        World.Run("up " + touch);
+        Assert.Equal((int)(cost * FishConfig.dic[type].multiple), gain);
+        int shots = fired;
+        Engine.RunSeconds(1);
+        Assert.Equal(shots, fired);
+        var up = cannon.up;
+        Input.mousePosition = new Vector3(0, 100); // beyond the cannon's turn limit
+        World.Run("down " + touch, "up " + touch);
+        Assert.Equal(up, cannon.up);
     }
 }
