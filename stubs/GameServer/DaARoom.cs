@@ -63,6 +63,7 @@ namespace GameServer
             var ep = new Endpoint("daa" + cell);
             tables[ep] = new Dictionary<int, DaATable>();
             if (byRequest) friend.Add(ep);
+            Rooms.RoomLayer(s, ep);
             ep.On(MainGame, 11, (ss, f) => Dismiss(s, ss));
             ep.On(MainGame, 12, (ss, f) => Vote(s, ss, BitConverter.ToInt32(f.Body, 4)));
             ep.On(1, 4, (ss, f) => Logon(s, ss, f, byRequest, cell));
@@ -286,7 +287,8 @@ namespace GameServer
             int from = t.TurnWinner;
             t.Turn = cards.ToList(); t.TurnWinner = c;
             if (hand.Count == 0) t.WinOrder.Add(c);
-            bool end = Enumerable.Range(0, 5).Where(x => s.ById(t.Seats[x].UserId) != null).All(t.WinOrder.Contains) || Next(t, c) < 0;
+            var live = Enumerable.Range(0, 5).Where(x => t.Who[x] != null).ToList(); // players who left don't hold the round; a table with no one on line waits for a reconnect
+            bool end = live.Count > 0 && live.All(t.WinOrder.Contains) || Next(t, c) < 0;
             t.Current = end ? -1 : Next(t, c);
             if (take) t.All(MainGame, 118, new Body().Byte(cards.Length).Byte(taken.Length).Short(from).Short(t.Current).Short(c).Bytes(Pad(cards, 26)).Bytes(Pad(taken, 26)));
             else t.All(MainGame, 104, new Body().Byte(cards.Length).Byte(0).Short(t.Current).Short(c).Bytes(Pad(cards, 26)));
@@ -363,13 +365,14 @@ namespace GameServer
 
         static Body Rule(DaATable t, FriendRoom r) => new Body().Int(t.Id).Short(r.Times).Short(0).Int(t.Played + 1);
 
-        /// <summary>The room's end: each seat's total record (122), ranked by total, then the dissolve notice (127).</summary>
+        /// <summary>The room's end: each seat's total record (122), ranked by total, then the dissolve notice (127) and the room-over notice (14/105 type 1) that sends the members to the hall.</summary>
         static void Finish(DaATable t)
         {
             var rank = Enumerable.Range(0, 5).OrderByDescending(c => t.Total[c]).ToList();
-            for (int c = 0; c < 5; c++)
+            foreach (int c in Enumerable.Range(0, 5).Where(c => t.Seats[c] != null))
                 t.All(MainGame, 122, new Body().Int(t.Seats[c].UserId).Short(rank.IndexOf(c) + 1).Short(t.Played).Int(t.Total[c]).Str(t.Seats[c].NickName, 32).Str("", 200));
             t.All(MainGame, 127, new Body().Int(1));
+            t.All(14, 105, new Body().Int(1).Str("房间已结束", 128));
             if (Rooms.ForTable(t.Ep, t.Id) is FriendRoom r) r.Closed = true; // kept for the records only
             t.Round++; t.State = 0;
         }

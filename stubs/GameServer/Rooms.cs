@@ -59,7 +59,6 @@ namespace GameServer
             var ep = Endpoints[s] = DaARoom.Open(s, 1, true);
             Attach(s, ep, () => DaARoom.Table(ep, -1, 1).Id);
             Match(s, Matches[s] = DaARoom.Open(s, 1, true));
-            RoomLayer(s, ep); RoomLayer(s, Matches[s]);
             var h = s.Hall;
             h.On(1, 602, (c, f) =>
             {

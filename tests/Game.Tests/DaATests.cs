@@ -162,9 +162,9 @@ public class DaATests : System.IDisposable
     static string Click(DA_SceneHandCardUI c) => World.Run("click " + Card(c));
 
     /// <summary>From a new start to a DaA gold room's table through the DaA hall's room list, the game window up.</summary>
-    static string Table()
+    internal static string Table(string account = null)
     {
-        var me = World.ToHall();
+        var me = World.ToHall(account);
         const string icon = "Canvas_Lobby/Panel/Panel_Main/Center/Panel_Game/GameList/Icon_DaA(Clone)", hall = "Canvas_Lobby/Panel/Panel_Main/Hall_DA(Clone)/";
         Assert.True(World.Until(() => World.Shown(icon) && Player.Instance.FindRoomList(Define.m_SceneID_DA, 2)?.Count > 0, 15), World.Screen());
         World.Run("click " + icon);
@@ -350,5 +350,73 @@ public class DaATests : System.IDisposable
         Assert.Equal(hand, UI.SceneCardMgrUI.HandCardList.Select(c => c.CardValue));
         Assert.Equal(D.wMeChairID, D.wCurrentUser);
         Assert.True(World.Until(() => World.Shown(Wnd + "Child11/Top_SettingModule(Clone)"), 5), World.Screen());
+    }
+
+    // Socket players on the friend-room server, as in RoomTests: log on (1/4) and send frames.
+    static System.Net.Sockets.NetworkStream Sock(int id)
+    {
+        lock (World.Server.Lock) World.Server.Accounts["p" + id] = new GameServer.Account { UserId = id, Name = "p" + id, NickName = "p" + id, RoomCards = 1 };
+        var st = new System.Net.Sockets.TcpClient("127.0.0.1", GameServer.Rooms.Endpoints[World.Server].Port).GetStream();
+        return Send(st, 1, 4, new GameServer.Body().Int(0).Int(0).Int(0).Int(id).Str("", 33).Zero(3));
+    }
+    static System.Net.Sockets.NetworkStream Send(System.Net.Sockets.NetworkStream st, int main, int sub, GameServer.Body b) { RoomTests.Send(st, main, sub, b); return st; }
+    // The stand-in server's deal for a seed (two decks shuffled, dealt round from chair 0).
+    static byte[][] Deal(int seed)
+    {
+        var r = new System.Random(seed);
+        var deck = Enumerable.Range(0, 108).Select(i => i % 54 < 52 ? (byte)(i % 54 / 13 << 4 | i % 54 % 13 + 1) : (byte)(0x4E + i % 54 - 52)).OrderBy(_ => r.Next()).ToList();
+        return Enumerable.Range(0, 5).Select(h => deck.Where((c, k) => k % 5 == h).ToArray()).ToArray();
+    }
+
+    /// <summary>Job 5 pass and take: at a friend table with real players, the owner (chair 0, a socket player) leads a triple; I pass,
+    /// the table passes round; he leads another triple and I take it with a pair of fours: the triple joins my hand.
+    /// Then a dissolve vote the owner agrees to ends the room and sends me to the hall.</summary>
+    [Fact]
+    public void PassTakeThenDissolveAtAFriendTable()
+    {
+        World.ToHall();
+        int id = 60000 + new System.Random().Next(30000), seed = 0;
+        System.Func<byte[], byte[][]> triples = h => h.Where(c => c < 0x4E && (c & 15) is not 1 and not 4).GroupBy(c => c & 15).Where(g => g.Count() >= 3).Select(g => g.Take(3).ToArray()).ToArray();
+        while (triples(Deal(seed)[0]).Length < 2 || Deal(seed)[1].Count(c => c < 0x4E && (c & 15) == 4) < 2) seed++;
+        var owner = Send(Sock(id), 14, 100, new GameServer.Body().Byte(1).Zero(3).Int(1).Int(4).Int(0).Byte(0).Zero(3).Byte(0).Zero(3));
+        Assert.True(World.Until(() => GameServer.Rooms.All.Any(r => r.Owner == id), 5));
+        int code = GameServer.Rooms.All.First(r => r.Owner == id).Code, turnMs = GameServer.DaARoom.TurnMs;
+        const string P = "UGUIManager/Panel1/Panel_GameWnd(Clone)/_roomLoad/DaAPersonalRoomContent(Clone)/";
+        Global.Instance.enterRoomCtrl.EnterRoom(code);
+        Assert.True(World.Until(() => World.Shown(P + "_roomInfo/_currentRound") && Player.Instance.nSeatID == 1, 20), World.Screen());
+        var others = Enumerable.Range(1, 3).Select(i => Send(Sock(id + i), 14, 101, new GameServer.Body().Int(code))).Append(owner).ToList();
+        try
+        {
+            Assert.True(World.Until(() => World.Shown(P + "BtnStartGame"), 10), World.Screen(P));
+            others.ForEach(st => Send(st, 101, 2, new GameServer.Body().Byte(0)));
+            (GameServer.DaARoom.WaitMs, GameServer.DaARoom.StandInMs, GameServer.DaARoom.TurnMs, GameServer.DaARoom.Rnd) = (1000, 20, 60000, new System.Random(seed));
+            World.Run("click " + P + "BtnStartGame");
+            Assert.True(World.Until(() => D.GameStatus != 0, 10));
+            others.Take(3).ToList().ForEach(st => st.Dispose());
+            var t = triples(Deal(seed)[0]);
+            var cards = UI.SceneCardMgrUI.HandCardList;
+            for (int k = 0; k < 2; k++)
+            {
+                Assert.True(World.Until(() => D.GameStatus == 106 && D.wCurrentUser == 0 && D.cbTurnCardCount == 0, 40), "status " + D.GameStatus);
+                Send(owner, 100, 1, new GameServer.Body().Byte(3).Bytes(t[k]));
+                Assert.True(World.Until(() => D.wCurrentUser == D.wMeChairID && D.cbTurnCardCount == 3, 10));
+                if (k == 0) World.Run("click " + Btn + "2");
+            }
+            foreach (var c in cards.Where(c => (c.CardValue & 15) == 4).Take(2).ToList()) Click(c);
+            Assert.True(Program.FindPath(Btn + "4").GetComponent<UnityEngine.UI.Button>().interactable);
+            World.Run("click " + Btn + "4");
+            Assert.Equal(23, cards.Count);
+            Assert.Equal(Deal(seed)[1].Count(t[1].Contains) + 3, cards.Count(c => t[1].Contains(c.CardValue)));
+            Assert.True(World.Until(() => D.wCurrentUser == 2, 5));
+            // Job 11: I ask to dissolve, the owner agrees: the room is over (127, then 14/105 type 1) and its box leads to the hall.
+            World.Run("click " + P + "_RoomNum/_dissmissObject", "click UGUIManager/Panel3/FrameDaARoomMessageWindow(Clone)/_yesButton");
+            Assert.True(World.Until(() => World.Shown("UGUIManager/Panel3/FrameDaARoomDissMissGame(Clone)"), 10), World.Screen());
+            Send(owner, 100, 12, new GameServer.Body().Int(0).Int(1));
+            const string box = "UGUIManager/Panel3/FrameMessageBox(Clone)/_msgbox";
+            Assert.True(World.Until(() => World.Screen(box).Contains("房间已结束"), 10), World.Screen());
+            World.Run("click " + box + "/_btnConfirm");
+            Assert.True(World.Until(World.InHall, 20), World.Screen());
+        }
+        finally { others.ForEach(st => st.Dispose()); GameServer.DaARoom.TurnMs = turnMs; }
     }
 }

@@ -177,4 +177,21 @@ public class HallTests
         Assert.Contains("打大A 游戏规则", Do("click " + R + "Scroll View/Viewport/Content/" + Define.m_SceneID_DA));
         Assert.Contains("救济金：金币不足时每天可领取三次", Do("click " + R + "Close", "click " + Btn + "Notice"));
     }
+
+    /// <summary>Horn at a DaA gold table: the marquee's button opens the horn dialog; the sent message runs in the marquee and spends a horn.</summary>
+    [Fact]
+    public void HornAtAGoldTableShowsInTheMarquee()
+    {
+        using var leave = new DaATests();
+        var me = World.ToHall();
+        Acc(me).Horns = 2;
+        DaATests.Table(me);
+        const string B = "UGUIManager/Panel0/Child8/Broadcastor(Clone)/", T = Dlg + "TalkDialog(Clone)/BackGround/";
+        Assert.True(World.Until(() => World.Shown(B + "Btn"), 5), World.Screen());
+        World.Run("click " + B + "Btn");
+        Assert.True(World.Until(() => World.Shown(T + "btn_Send"), 5), World.Screen());
+        World.Run("type " + T + "InputBK/InputField 大家好", "click " + T + "btn_Send");
+        Assert.True(World.Until(() => World.Screen(B + "Content").Contains("大家好"), 5), World.Screen());
+        Assert.Equal((1, 1), (Acc(me).Horns, Player.Instance.lHornCount));
+    }
 }

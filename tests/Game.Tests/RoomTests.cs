@@ -42,17 +42,25 @@ public class RoomTests
         }
     }
 
-    static void Send(NetworkStream st, int main, int sub, Body b)
+    internal static void Send(NetworkStream st, int main, int sub, Body b)
     {
         var w = new BinaryWriter(st);
         w.Write((ushort)(8 + b.Length)); w.Write((byte)0); w.Write((byte)65); w.Write((short)main); w.Write((short)sub); w.Write(b.ToArray());
     }
 
+    const string Pad = "UGUIManager/Panel2/FrameInputRoomNum(Clone)/_elemKeyboard/_lstKeys/_prefabKey(Clone)#";
+
+    /// <summary>Keys of the join screen's keypad: digits, C clear, B backspace.</summary>
+    static void Press(string s) { foreach (var c in s) World.Run("click " + Pad + (c == 'C' ? 10 : c == 'B' ? 12 : c == '0' ? 11 : c - '0')); }
+
+    /// <summary>From the hall, the room code typed on the join screen's keypad; the join result.</summary>
     static EnterGameByRoomCodeCtrl.EnterRoomRusult? Join(int code)
     {
+        OpenHub("JoinRoom");
+        Assert.True(World.Until(() => World.Shown(Pad + 12), 10), World.Screen());
         EnterGameByRoomCodeCtrl.EnterRoomRusult? res = null;
         Global.Instance.enterRoomCtrl._event._eventOnResult += r => res = r;
-        Global.Instance.enterRoomCtrl.EnterRoom(code);
+        Press(code.ToString());
         World.Until(() => res != null, 15);
         return res;
     }
@@ -67,9 +75,7 @@ public class RoomTests
         using (bob)
         {
             OpenHub("JoinRoom");
-            const string pad = "UGUIManager/Panel2/FrameInputRoomNum(Clone)/_elemKeyboard/_lstKeys/_prefabKey(Clone)#";
-            Assert.True(World.Until(() => World.Shown(pad + 12), 10), World.Screen());
-            void Press(string s) { foreach (var c in s) World.Run("click " + pad + (c == 'C' ? 10 : c == 'B' ? 12 : c == '0' ? 11 : c - '0')); } // 1-9, clear, 0, backspace
+            Assert.True(World.Until(() => World.Shown(Pad + 12), 10), World.Screen());
             var res = new System.Collections.Generic.List<EnterGameByRoomCodeCtrl.EnterRoomRusult>();
             Global.Instance.enterRoomCtrl._event._eventOnResult += res.Add;
             var wrong = Enumerable.Range(1, 9).Select(d => (99999990 + d).ToString()).First(c => Rooms.ByCode(int.Parse(c)) == null);
@@ -281,15 +287,14 @@ public class RoomTests
         World.Run("click " + Panel + "/_trBtnShare");
         Assert.True(World.Until(() => cn.sharesdk.unity3d.ShareSDK.LastShared != null, 5));
         Assert.Contains(data.CurRoomCode.ToString(), string.Join(" ", cn.sharesdk.unity3d.ShareSDK.LastShared.content.Values.Cast<object>()));
-        // Hold-to-talk: the voice stand-in has no microphone, so the upload fails and nothing is sent (the mic's pointer
-        // down/up are EventTrigger entries, which bundle lines can't describe).
+        // Hold-to-talk on the mic: the voice stand-in has no microphone, so the upload fails and nothing is sent.
         var rec = Program.FindPath(Panel + "/_voiceRecordFrame/_recordItem").GetComponent<Elem_VoiceRecord>();
         int? upload = null;
         VoiceRecordPlayMgr.VoiceRecordPlayMgrEvent.OnUploadVoiceEnd up = (r, u, i) => upload = r;
         VoiceRecordPlayMgr.Instance._event._eventOnUploadVoiceEnd += up;
-        rec.OnBnDownSmallIcon();
+        World.Run("down " + Panel + "/_voiceRecordFrame/_recordItem/_smallMic");
         World.Until(() => false, 2.2f);
-        rec.OnBnUpSmallIcon();
+        World.Run("up " + Panel + "/_voiceRecordFrame/_recordItem/_smallMic");
         Assert.True(World.Until(() => upload != null, 5));
         VoiceRecordPlayMgr.Instance._event._eventOnUploadVoiceEnd -= up;
         Assert.NotEqual(0, upload);
@@ -304,31 +309,51 @@ public class RoomTests
         Assert.True(World.Until(World.InHall, 20), World.Screen());
     }
 
-    /// <summary>Issue 7 job 11: with the table full the owner starts the game; during the round the owner asks to dissolve,
-    /// the vote panel (124) shows, every player agrees (125) and the room ends with each seat's total record (122).</summary>
+    /// <summary>Issue 7 job 11: with the table full the owner starts the game; the others leave their seats to stand-ins; my turn
+    /// left running brings my timeout tip (123); I lead every card and the round ends in the friend end panel with my score; continue
+    /// deals the second round (rule 126: 2/4); the owner asks to dissolve, the vote panel (124) shows, the stand-ins agree (125) and
+    /// the room ends with each seat's total record (122).</summary>
     [Fact]
     public void StartedRoomIsDissolvedByVote()
     {
-        CreateAtTable();
+        var me = CreateAtTable();
         var code = Player.Instance.personalRoomData.CurRoomCode;
         var others = Enumerable.Range(0, 4).Select(_ => { Logon(out var t); Send(t.GetStream(), 14, 101, new Body().Int(code)); return t; }).ToList();
+        var D = Singleton<DA_SceneDataMgr>.Instance;
+        int turnMs = DaARoom.TurnMs;
         try
         {
             Assert.True(World.Until(() => World.Shown(Panel + "/BtnStartGame"), 10), World.Screen(Panel));
             foreach (var t in others) Send(t.GetStream(), 101, 2, new Body().Byte(0));
+            (DaARoom.WaitMs, DaARoom.StandInMs, DaARoom.TurnMs) = (1000, 20, 500);
             World.Run("click " + Panel + "/BtnStartGame");
-            Assert.True(World.Until(() => World.Shown(Panel + "/_RoomNum/_dissmissObject") && Singleton<DA_SceneDataMgr>.Instance.GameStatus != 0, 10), World.Screen(Panel));
+            Assert.True(World.Until(() => D.GameStatus == 106 && D.wCurrentUser == D.wMeChairID, 40), World.Screen(Panel));
+            others.ForEach(t => t.Dispose());
+            Assert.True(World.Until(() => World.Shown(Panel + "/_timeOverTips/_myTimeOverTips"), 5), World.Screen(Panel));
+            const string wnd = "UGUIManager/Panel1/Panel_GameWnd(Clone)/";
+            var cards = Singleton<DA_SceneUIMgr>.Instance.SceneCardMgrUI.HandCardList;
+            Assert.True(World.Until(() => cards.Count > 20, 30));
+            while (cards.Count > 0)
+            {
+                Assert.True(World.Until(() => D.wCurrentUser == D.wMeChairID && D.cbTurnCardCount == 0, 10));
+                var c = cards.Last().Obj.transform;
+                World.Run("click " + wnd + "Child10/" + c.name + "#" + Enumerable.Range(0, c.GetSiblingIndex() + 1).Count(i => c.parent.GetChild(i).name == c.name));
+                World.Run("click " + wnd + "Child9/Child4");
+            }
+            const string end = "UGUIManager/Panel3/FrameFriendGameEndPlane(Clone)/Child0/Child1/";
+            Assert.True(World.Until(() => World.Screen(end + "Child5").Contains(me) && World.Shown(end + "Child10"), 60), World.Screen());
+            World.Run("click " + end + "Child10");
+            Assert.True(World.Until(() => World.Screen(Panel + "/_roomInfo").Contains("\"2/4\"") && D.GameStatus != 0, 20), World.Screen(Panel));
             World.Run("click " + Panel + "/_RoomNum/_dissmissObject");
             const string win = "UGUIManager/Panel3/FrameDaARoomMessageWindow(Clone)/_yesButton";
             Assert.True(World.Until(() => World.Shown(win), 10), World.Screen());
-            World.Run("click " + win);
-            Assert.True(World.Until(() => World.Shown("UGUIManager/Panel3/FrameDaARoomDissMissGame(Clone)/Player4"), 10), World.Screen());
             var totals = Singleton<DaARecodDataManager>.Instance.dataTotalDic;
             int before = totals.Count;
-            for (int i = 0; i < others.Count; i++) Send(others[i].GetStream(), 100, 12, new Body().Int(i + 1).Int(1));
+            World.Run("click " + win);
+            Assert.True(World.Until(() => World.Shown("UGUIManager/Panel3/FrameDaARoomDissMissGame(Clone)/Player4"), 10), World.Screen());
             Assert.True(World.Until(() => totals.Count == before + 5, 10), World.Screen());
             Assert.Null(Rooms.ByCode(code));
         }
-        finally { others.ForEach(t => t.Dispose()); }
+        finally { others.ForEach(t => t.Dispose()); DaARoom.TurnMs = turnMs; }
     }
 }
