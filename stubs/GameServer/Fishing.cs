@@ -34,6 +34,7 @@ namespace GameServer
     {
         public const int Kind = 605, Game = 100, Tasks = 5, CornRatio = 5;
         public static int SpawnMs = 1500, BoomEvery = 40, BoomPrepareMs = 4000, PowerEvery = 30, ShootMs = 200;
+        public static float LifeScale = 1;
         static readonly int[] Cells = { 1, 10, 100, 1000, 3000 }, CostBase = { 1, 2, 3, 5, 8, 10 };
         static readonly Dictionary<Server, List<FishRoom>> rooms = new();
         static readonly Random rnd = new Random();
@@ -180,7 +181,7 @@ namespace GameServer
             var st = Seat(c);
             if (st == null) return;
             var a = s.ById(c.UserId);
-            int cost = skills.TryGetValue(id, out var k) && k[6] != "1" ? int.Parse(k[1]) : 0;
+            int cost = skills.TryGetValue(id, out var k) && k[6] != "1" ? Cost(st.Room, 5) * 2 : 0; // the price the skill button shows
             int err = k == null ? 2 : a.Gold < cost ? 5 : 0;
             c.Send(Game, 102, new Body().Int(err).Int(id).Int(err == 0 ? cost : 0));
             if (err != 0) return;
@@ -224,11 +225,11 @@ namespace GameServer
             return b;
         }
 
-        /// <summary>A fish (500) or a group (502) of a define: uids in order, one per fish of fishCountInGroup; it lives lifeDur seconds.</summary>
+        /// <summary>A fish (500) or a group (502) of a define: uids in order, one per fish of fishCountInGroup; it lives lifeDur (× LifeScale, for tests) seconds.</summary>
         static void Create(FishRoom r, int def)
         {
             var d = defines[def];
-            var end = DateTime.Now.AddSeconds(Num(d[6]));
+            var end = DateTime.Now.AddSeconds(Num(d[6]) * LifeScale);
             int[] fish = Ints(d[1]);
             if (d[3] != "1")
             {

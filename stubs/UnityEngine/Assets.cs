@@ -197,7 +197,7 @@ namespace UnityEngine
         /// A line may name, after the asset, the scripts that the real prefab carries on its root: "GameObject Panel_GameWnd DA_SceneGameUI".
         /// Indented lines under it hold what the real prefab sets up inside, one object a line: "PATH [Script ...] [field=value ...]".
         /// PATH and every value that names an object are paths from the prefab's root ("." is the root); a list is comma-separated;
-        /// a UnityEvent's value lists persistent calls "PATH:Method"; a plain record (an EventTrigger entry) reads "first:rest" into its
+        /// a UnityEvent's value lists persistent calls "PATH:Method" or "PATH:Method(fixed argument)"; a plain record (an EventTrigger entry) reads "first:rest" into its
         /// first two fields; other assets are blank ones of that name; vectors read "x;y;z"; plain values are parsed. Where no field of
         /// that name exists, a settable property of a component or of the GameObject is set (localPosition, orthographic, active).
         readonly Dictionary<string, List<string[]>> inside = new Dictionary<string, List<string[]>>(StringComparer.OrdinalIgnoreCase);
@@ -278,7 +278,11 @@ namespace UnityEngine
             GameObject At(string path) => path == "." ? root : root.tr.Find(path).go;
             if (old is Events.UnityEventBase e)
             {
-                foreach (var call in v.Split(',')) { var i = call.LastIndexOf(':'); e.persistent.Add(new Events.PersistentCall { target = At(call.Substring(0, i)), method = call.Substring(i + 1) }); }
+                foreach (var call in v.Split(','))
+                {
+                    var i = call.LastIndexOf(':'); var m = call.Substring(i + 1); var a = m.IndexOf('('); // "PATH:Method" or "PATH:Method(arg)"
+                    e.persistent.Add(new Events.PersistentCall { target = At(call.Substring(0, i)), method = a < 0 ? m : m.Substring(0, a), arg = a < 0 ? null : m.Substring(a + 1, m.Length - a - 2) });
+                }
                 return e;
             }
             var et = ft.IsArray ? ft.GetElementType() : ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>) ? ft.GetGenericArguments()[0] : null;

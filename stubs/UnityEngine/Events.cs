@@ -21,10 +21,12 @@ namespace UnityEngine.Events
             foreach (var p in persistent.ToArray())
             {
                 var flags = System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic;
-                var hit = (p.target is GameObject g ? g.GetComponents<Component>() : new[] { p.target }).Select(c => (c, m: c?.GetType().GetMethods(flags).FirstOrDefault(m => m.Name == p.method && m.GetParameters().Length <= args.Length)))
+                var use = p.arg is not null ? new object[] { p.arg } : args;
+                var hit = (p.target is GameObject g ? g.GetComponents<Component>() : new[] { p.target }).Select(c => (c, m: c?.GetType().GetMethods(flags).FirstOrDefault(m => m.Name == p.method && m.GetParameters().Length <= use.Length)))
                     .FirstOrDefault(x => x.m is not null);
                 if (hit.m is null) { Debug.LogError("Persistent call: no method " + p.method + " on " + p.target); continue; }
-                try { hit.m.Invoke(hit.c, args.Take(hit.m.GetParameters().Length).ToArray()); }
+                var ps = hit.m.GetParameters();
+                try { hit.m.Invoke(hit.c, use.Take(ps.Length).Select((a, i) => a is string t && ps[i].ParameterType != typeof(string) ? Convert.ChangeType(t, ps[i].ParameterType, System.Globalization.CultureInfo.InvariantCulture) : a).ToArray()); }
                 catch (System.Reflection.TargetInvocationException e) { System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw(); }
             }
         }
@@ -37,7 +39,7 @@ namespace UnityEngine.Events
         public override string ToString() => base.ToString() + " " + GetType().FullName;
     }
     [Serializable]
-    public class PersistentCall { public Object target; public string method; }
+    public class PersistentCall { public Object target; public string method; public string arg; } // arg: the call's fixed argument, if it has one
     [Serializable]
     public class UnityEvent : UnityEventBase
     {

@@ -269,6 +269,15 @@ public class DaATests : System.IDisposable
     public void RoundEndsInTheSettlement()
     {
         Table();
+        PlayOut();
+        World.Run("click " + End + "10");
+        Assert.True(World.Until(() => D.GameStatus == 100 && UI.SceneCardMgrUI.HandCardList.Count > 0, 10), "status " + D.GameStatus);
+    }
+
+    const string End = "UGUIManager/Panel3/Panel_ClearingWnd(Clone)/Child0/Child1/Child";
+    /// <summary>Deals and plays my whole hand a card a lead (the stand-ins pass) until the settlement shows my full win.</summary>
+    static void PlayOut()
+    {
         Dealt();
         var cards = UI.SceneCardMgrUI.HandCardList;
         while (cards.Count > 0)
@@ -277,10 +286,23 @@ public class DaATests : System.IDisposable
             Click(cards.Last());
             World.Run("click " + Btn + "4");
         }
-        const string end = "UGUIManager/Panel3/Panel_ClearingWnd(Clone)";
-        Assert.True(World.Until(() => World.Screen(end).Contains("完胜"), 10), World.Screen());
-        World.Run("click " + end + "/Child0/Child1/Child10");
-        Assert.True(World.Until(() => D.GameStatus == 100 && UI.SceneCardMgrUI.HandCardList.Count > 0, 10), "status " + D.GameStatus);
+        Assert.True(World.Until(() => World.Screen(End + "2").Contains("完胜") && World.Screen(End + "5").Contains(D.PlayerList[D.wMeChairID].StrNickName), 10), World.Screen());
+    }
+
+    /// <summary>Job 7: switch table from the settlement seats me at a new table whose round ends in a settlement again;
+    /// left alone, its 15 s timer stands me up, and back to hall leaves the game.</summary>
+    [Fact]
+    public void SettlementSwitchTableTimeoutBackToHall()
+    {
+        Table();
+        PlayOut();
+        int table = Player.Instance.nTableID;
+        World.Run("click " + End + "11");
+        Assert.True(World.Until(() => Player.Instance.nTableID > table && UI.PlayerUIList.All(p => p != null) && World.Shown("UGUIManager/Panel0/Child6/Child0"), 20), World.Screen());
+        PlayOut();
+        Assert.True(World.Until(() => Player.Instance.nTableID == -1, 20), World.Screen());
+        World.Run("click " + End + "12");
+        Assert.True(World.Until(World.InHall, 20), World.Screen());
     }
 
     /// <summary>Job 8: switch table from the start panel seats me with new players; back to the hall from the top menu.</summary>
@@ -368,6 +390,25 @@ public class DaATests : System.IDisposable
         return Enumerable.Range(0, 5).Select(h => deck.Where((c, k) => k % 5 == h).ToArray()).ToArray();
     }
 
+    const string P = "UGUIManager/Panel1/Panel_GameWnd(Clone)/_roomLoad/DaAPersonalRoomContent(Clone)/";
+    /// <summary>A friend table of four socket players, the owner (chair 0) first, and me at chair 1, started on the given deal.</summary>
+    static System.Collections.Generic.List<System.Net.Sockets.NetworkStream> FriendTable(int seed)
+    {
+        int id = 60000 + new System.Random().Next(30000);
+        var owner = Send(Sock(id), 14, 100, new GameServer.Body().Byte(1).Zero(3).Int(1).Int(4).Int(0).Byte(0).Zero(3).Byte(0).Zero(3));
+        Assert.True(World.Until(() => GameServer.Rooms.All.Any(r => r.Owner == id), 5));
+        int code = GameServer.Rooms.All.First(r => r.Owner == id).Code;
+        Global.Instance.enterRoomCtrl.EnterRoom(code);
+        Assert.True(World.Until(() => World.Shown(P + "_roomInfo/_currentRound") && Player.Instance.nSeatID == 1, 20), World.Screen());
+        var all = Enumerable.Range(1, 3).Select(i => Send(Sock(id + i), 14, 101, new GameServer.Body().Int(code))).Prepend(owner).ToList();
+        Assert.True(World.Until(() => World.Shown(P + "BtnStartGame"), 10), World.Screen(P));
+        all.ForEach(st => Send(st, 101, 2, new GameServer.Body().Byte(0)));
+        (GameServer.DaARoom.WaitMs, GameServer.DaARoom.StandInMs, GameServer.DaARoom.TurnMs, GameServer.DaARoom.Rnd) = (1000, 20, 60000, new System.Random(seed));
+        World.Run("click " + P + "BtnStartGame");
+        Assert.True(World.Until(() => D.GameStatus != 0, 10));
+        return all;
+    }
+
     /// <summary>Job 5 pass and take: at a friend table with real players, the owner (chair 0, a socket player) leads a triple; I pass,
     /// the table passes round; he leads another triple and I take it with a pair of fours: the triple joins my hand.
     /// Then a dissolve vote the owner agrees to ends the room and sends me to the hall.</summary>
@@ -375,24 +416,14 @@ public class DaATests : System.IDisposable
     public void PassTakeThenDissolveAtAFriendTable()
     {
         World.ToHall();
-        int id = 60000 + new System.Random().Next(30000), seed = 0;
+        int seed = 0, turnMs = GameServer.DaARoom.TurnMs;
         System.Func<byte[], byte[][]> triples = h => h.Where(c => c < 0x4E && (c & 15) is not 1 and not 4).GroupBy(c => c & 15).Where(g => g.Count() >= 3).Select(g => g.Take(3).ToArray()).ToArray();
         while (triples(Deal(seed)[0]).Length < 2 || Deal(seed)[1].Count(c => c < 0x4E && (c & 15) == 4) < 2) seed++;
-        var owner = Send(Sock(id), 14, 100, new GameServer.Body().Byte(1).Zero(3).Int(1).Int(4).Int(0).Byte(0).Zero(3).Byte(0).Zero(3));
-        Assert.True(World.Until(() => GameServer.Rooms.All.Any(r => r.Owner == id), 5));
-        int code = GameServer.Rooms.All.First(r => r.Owner == id).Code, turnMs = GameServer.DaARoom.TurnMs;
-        const string P = "UGUIManager/Panel1/Panel_GameWnd(Clone)/_roomLoad/DaAPersonalRoomContent(Clone)/";
-        Global.Instance.enterRoomCtrl.EnterRoom(code);
-        Assert.True(World.Until(() => World.Shown(P + "_roomInfo/_currentRound") && Player.Instance.nSeatID == 1, 20), World.Screen());
-        var others = Enumerable.Range(1, 3).Select(i => Send(Sock(id + i), 14, 101, new GameServer.Body().Int(code))).Append(owner).ToList();
+        var others = FriendTable(seed);
+        var owner = others[0];
         try
         {
-            Assert.True(World.Until(() => World.Shown(P + "BtnStartGame"), 10), World.Screen(P));
-            others.ForEach(st => Send(st, 101, 2, new GameServer.Body().Byte(0)));
-            (GameServer.DaARoom.WaitMs, GameServer.DaARoom.StandInMs, GameServer.DaARoom.TurnMs, GameServer.DaARoom.Rnd) = (1000, 20, 60000, new System.Random(seed));
-            World.Run("click " + P + "BtnStartGame");
-            Assert.True(World.Until(() => D.GameStatus != 0, 10));
-            others.Take(3).ToList().ForEach(st => st.Dispose());
+            others.Skip(1).ToList().ForEach(st => st.Dispose());
             var t = triples(Deal(seed)[0]);
             var cards = UI.SceneCardMgrUI.HandCardList;
             for (int k = 0; k < 2; k++)
@@ -407,7 +438,7 @@ public class DaATests : System.IDisposable
             World.Run("click " + Btn + "4");
             Assert.Equal(23, cards.Count);
             Assert.Equal(Deal(seed)[1].Count(t[1].Contains) + 3, cards.Count(c => t[1].Contains(c.CardValue)));
-            Assert.True(World.Until(() => D.wCurrentUser == 2, 5));
+            Assert.True(World.Until(() => D.wCurrentUser == 0, 5)); // the stand-ins pass round to the owner
             // Job 11: I ask to dissolve, the owner agrees: the room is over (127, then 14/105 type 1) and its box leads to the hall.
             World.Run("click " + P + "_RoomNum/_dissmissObject", "click UGUIManager/Panel3/FrameDaARoomMessageWindow(Clone)/_yesButton");
             Assert.True(World.Until(() => World.Shown("UGUIManager/Panel3/FrameDaARoomDissMissGame(Clone)"), 10), World.Screen());
@@ -418,5 +449,29 @@ public class DaATests : System.IDisposable
             Assert.True(World.Until(World.InHall, 20), World.Screen());
         }
         finally { others.ForEach(st => st.Dispose()); GameServer.DaARoom.TurnMs = turnMs; }
+    }
+
+    /// <summary>Job 3 counter ace: the owner shows an ace while dealing; holding both aces of another suit, I counter it
+    /// (button 11): both ace seats are mine, solo at base 16, and I lead.</summary>
+    [Fact]
+    public void CounterTheOwnersAceAtAFriendTable()
+    {
+        World.ToHall();
+        int seed = 0, turnMs = GameServer.DaARoom.TurnMs;
+        System.Func<byte[], int[]> aces = h => h.Where(c => c < 0x4E && (c & 15) == 1).GroupBy(c => c).Where(g => g.Count() == 2).Select(g => (int)g.Key).ToArray();
+        while (!aces(Deal(seed)[1].SkipLast(1).ToArray()).Any(a => Deal(seed)[0].Any(c => c < 0x4E && (c & 15) == 1 && c >> 4 != a >> 4))) seed++;
+        var all = FriendTable(seed);
+        try
+        {
+            GameServer.DaARoom.WaitMs = 5000;
+            byte shown = Deal(seed)[0].First(c => c < 0x4E && (c & 15) == 1 && aces(Deal(seed)[1].SkipLast(1).ToArray()).Any(a => c >> 4 != a >> 4));
+            Send(all[0], 100, 3, new GameServer.Body().Byte(shown));
+            Assert.True(World.Until(() => D.wDaAWeiZi[0] == 0 && World.Shown(Btn + "11"), 30), "status " + D.GameStatus);
+            World.Run("click " + Btn + "11");
+            Assert.True(World.Until(() => D.GameStatus == 106 && D.wCurrentUser == D.wMeChairID, 10), "status " + D.GameStatus);
+            Assert.Equal(new[] { D.wMeChairID, D.wMeChairID }, D.wDaAWeiZi.Select(x => (int)x));
+            Assert.True(D.bDuDa && D.cbDaACard != shown && (D.cbDaACard & 15) == 1);
+        }
+        finally { all.ForEach(st => st.Dispose()); GameServer.DaARoom.TurnMs = turnMs; }
     }
 }

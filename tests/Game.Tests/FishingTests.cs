@@ -88,13 +88,18 @@ public class FishingTests
 
     static GameServer.Account Account => World.Server.ById(Player.Instance.dwUserID);
 
-    /// <summary>Jobs 1, 2: the fishing hall shows a card per room type; a room above the player's gold is refused; a click
-    /// centres another card and quick start takes its room, which brings the Fishing scene: the round reaches Gaming with its music, the room's cost table (base × the room's cell)
+    /// <summary>Jobs 1, 2: the fishing hall shows a card per room type and its back button returns to the game list; a room above the player's gold is refused; a click
+    /// centres another card and quick start takes its room, which brings the Fishing scene, whose fish swim and leave at their life's end: the round reaches Gaming with its music, the room's cost table (base × the room's cell)
     /// and the fish the room makes arrive.</summary>
     [Fact]
     public void EnterTheFishingScene()
     {
         ToFishingHall();
+        World.Run("click Canvas_Lobby/Panel/Panel_Main/Hall_Fishing(Clone)/Back");
+        Assert.True(World.Until(() => !World.Shown(Card + "5") && World.Shown(Icon), 5), World.Screen());
+        World.Run("click " + Icon);
+        Assert.True(World.Until(() => World.Shown(Card + "5"), 10));
+        Engine.RunFrames(2);
         ClickCard(4);
         Assert.True(World.Until(() => World.Shown("GlobalObj/Message(Clone)/Canvas/Panel_Msg/MsgDialog(Clone)"), 3));
         Assert.Equal(Elem_FishingRoomItem.State.OnCenter, Program.FindPath(Card + 4).GetComponent<Elem_FishingRoomItem>().GetCurStateID());
@@ -102,8 +107,18 @@ public class FishingTests
         Assert.True(World.InScene("Lobby"));
         World.Run("click " + Card + 2); // centres it; quick start takes the centred room
         Assert.Equal(Elem_FishingRoomItem.State.NotOnCenter, Program.FindPath(Card + 4).GetComponent<Elem_FishingRoomItem>().GetCurStateID());
-        World.Run("click Canvas_Lobby/Panel/Panel_Main/Hall_Fishing(Clone)/QuickStart");
-        Assert.True(World.Until(() => World.InScene("Fishing") && Scene != null && Scene.fishManager.GetFishCount() > 0, 20), World.Screen());
+        GameServer.Fishing.LifeScale = 0.25f;
+        try
+        {
+            World.Run("click Canvas_Lobby/Panel/Panel_Main/Hall_Fishing(Clone)/QuickStart");
+            Assert.True(World.Until(() => World.InScene("Fishing") && Scene != null && Scene.fishManager.GetFishCount() > 0, 20), World.Screen());
+            var swim = SwimmingFish(); // it moves along its path and leaves when the room ends its life
+            var at = swim.transform.position; int fuid = swim.Uid;
+            Engine.RunFrames(3);
+            Assert.NotEqual(at, swim.transform.position);
+            Assert.True(World.Until(() => Scene._fishEntityManager.GetFishEntity(fuid) == null, 10));
+        }
+        finally { GameServer.Fishing.LifeScale = 1; }
         Assert.True(World.Until(() => Scene._welteRoGame.GetCurStateID() == WelteRoGame.State.Gaming && Scene._gAudioController != null, 5));
         Assert.Equal(5 * 10, Scene.playerData.GetBulletCostCoinCount(3));
         int uid = 0;
@@ -126,26 +141,42 @@ public class FishingTests
         Assert.Equal(gold - cost + (long)(cost * multiple), Account.Gold);
     }
 
-    /// <summary>Job 6: the cannon level goes up through the room and an out-of-range level is refused; a skill costs its
-    /// price, runs, and ends when the room says so.</summary>
+    /// <summary>Job 6: the cannon's buttons take the level up and down through the room and an out-of-range level is refused;
+    /// a skill button opens its dialog, whose cast costs the shown price: auto fire fires by itself until the room ends it,
+    /// auto aim turns the cannon by itself, shoot faster doubles the fire rate.</summary>
     [Fact]
     public void CannonLevelAndSkills()
     {
         EnterRoom();
-        Scene.cannonData.Req_ChangetCannonLevel(3);
-        Assert.True(World.Until(() => Scene.cannonData.Level == 3, 5));
+        Assert.True(World.Until(() => Scene._elemCannon != null, 10));
+        var UI = PathOf(Scene._MainUI.transform) + "/";
+        World.Run("click " + UI + "Cannon/AddLv");
+        Assert.True(World.Until(() => Scene.cannonData.Level == 1, 5));
+        World.Run("click " + UI + "Cannon/AddLv");
+        Assert.True(World.Until(() => Scene.cannonData.Level == 2, 5));
+        World.Run("click " + UI + "Cannon/SubLv");
+        Assert.True(World.Until(() => Scene.cannonData.Level == 1, 5));
         Scene.cannonData.Req_ChangetCannonLevel(9);
         Engine.RunSeconds(0.5f);
-        Assert.Equal(3, Scene.cannonData.Level);
-        int coin = Scene.playerData.CoinCount;
-        Scene.skillManager.Req_CastSkill(1);
+        Assert.Equal(1, Scene.cannonData.Level);
+        int coin = Scene.playerData.CoinCount, paid = 0;
+        Scene.skillManager.GetSkill(1)._event._eventOnCast += _ => paid = coin - Scene.playerData.CoinCount;
+        World.Run("click " + UI + "SkillBar/Bar/Skill1");
+        Assert.True(World.Shown(UI + "SkillDialog"));
+        World.Run("click " + UI + "SkillDialog/Cast");
         Assert.True(World.Until(() => Scene.skillManager.IsInCD(1), 5));
-        Assert.Equal(coin - FishingSkillConfig.dic[1].costCount, Scene.playerData.CoinCount);
-        Assert.True(World.Until(() => !Scene.skillManager.IsInCD(1), 6));
+        Assert.Equal(FishingSkillConfig.dic[1].costCount, paid);
+        Assert.True(Scene._elemCannon.fireCtrl.CheckIsAutoFiring());
+        Assert.True(World.Until(() => !Scene._elemCannon.fireCtrl.CheckIsAutoFiring(), 6));
+        World.Run("click " + UI + "SkillBar/Bar/Skill4", "click " + UI + "SkillDialog/Cast");
+        Assert.True(World.Until(() => Scene._elemCannon.rotateCtrl.GetCurStateID() == CannonRotateController.State.AutoAim, 5));
+        float scale = Scene.playerData.ShootTimeScale;
+        World.Run("click " + UI + "SkillBar/Bar/Skill2", "click " + UI + "SkillDialog/Cast");
+        Assert.True(World.Until(() => Scene.playerData.ShootTimeScale == scale * 2, 5));
     }
 
     /// <summary>Job 8: the room's first task reaches the task list and its panel (which fish, how many); catching its fish
-    /// moves the panel's count; the back window takes the player back to the hall.</summary>
+    /// moves the panel's count and the last one plays the completion effect and brings the next task; the corner menu's back window takes the player back to the hall.</summary>
     [Fact]
     public void TaskAndBackToHall()
     {
@@ -158,14 +189,31 @@ public class FishingTests
         FishingTaskUIContiner panel = null;
         Assert.True(World.Until(() => (panel = Object.FindObjectOfType<FishingTaskUIContiner>()) != null, 3));
         Assert.Equal(task.FishCount.ToString(), panel._fishingProcess.text);
-        var fish = SwimmingFish(task.FishId);
+        GameServer.Fishing.SpawnMs = 300;
+        FireThing_BaseFish fish;
+        try { fish = SwimmingFish(task.FishId); } finally { GameServer.Fishing.SpawnMs = 1500; }
         Scene.fishManager.Req_HitFish(1, 1, new[] { fish.Uid });
         Assert.True(World.Until(() => panel._alreadyKillFish.text == "1", 5));
-        SingletonMonoBehaviour<DRAVOLIN.UI.UGUIManager>.Instance.ShowUI(DRAVOLIN.UI.UGUIFrameID.ID_UIFrameFishingBackWindow_BY, null);
+        GameServer.Fishing.SpawnMs = 300;
+        try { fish = SwimmingFish(task.FishId); } finally { GameServer.Fishing.SpawnMs = 1500; }
+        Scene.fishManager.Req_HitFish(1, 1, new[] { fish.Uid }); // the second one completes it: the effect plays and task 2 comes
+        Assert.True(World.Until(() => Scene._MainUI.completetaskEffect.activeSelf && panel._fishingProcess.text == "3", 5));
+        Menu("Back");
         FishingFrameBack back = null;
         Assert.True(World.Until(() => (back = Object.FindObjectOfType<FishingFrameBack>()) != null, 3));
-        back.OnBnClickBackToHall();
+        World.Run("click " + PathOf(back.transform) + "/BackToHall");
         Assert.True(World.Until(World.InHall, 10));
+        Engine.RunSeconds(1);
+        Assert.True(Object.FindObjectOfType<FishingMainUI>() == null, World.Screen("UGUIManager"));
+    }
+
+    /// <summary>Opens the corner menu of the main UI and clicks one of its buttons.</summary>
+    static void Menu(string button)
+    {
+        var m = PathOf(Scene._MainUI.transform) + "/RightBottom/";
+        World.Run("click " + m + "Tri");
+        Assert.True(World.Shown(m + "Btns/" + button));
+        World.Run("click " + m + "Btns/" + button);
     }
 
     static FireThing_BaseFish SwimmingFish(int type = 0)
@@ -176,7 +224,7 @@ public class FishingTests
         return fish;
     }
 
-    /// <summary>Job 5: the fish the room kills dies, its coins fly to the player, and the coin lands in the player's count.</summary>
+    /// <summary>Job 5: the fish the room kills dies, its coins fly to the player, and the coin lands in the player's count and the bottom bar.</summary>
     [Fact]
     public void KilledFishPaysThroughFlyingCoins()
     {
@@ -188,25 +236,26 @@ public class FishingTests
         Assert.Equal(coin, Scene.playerData.CoinCount);
         Assert.True(World.Until(() => Scene.playerData.CoinCount > coin, 5));
         Assert.Equal(coin + (int)(cost * FishConfig.dic[fish.FishTypeId].multiple), Scene.playerData.CoinCount);
+        Assert.Equal(Define.GetFontText(Scene.playerData.CoinCount, true, false), Scene._elemBottom._lbCoinValue.text);
         Assert.True(World.Until(() => Scene._fishEntityManager.GetFishEntity(fish.Uid) == null, 3));
     }
 
-    /// <summary>Job 8: the settings window's sliders save the volume when released; the help window turns its pages.</summary>
+    /// <summary>Job 8: from the corner menu, the settings window's sliders save the volume when released; the help window turns its pages.</summary>
     [Fact]
     public void SettingsAndHelpWindows()
     {
         EnterRoom();
-        SingletonMonoBehaviour<DRAVOLIN.UI.UGUIManager>.Instance.ShowUI(DRAVOLIN.UI.UGUIFrameID.ID_UIFrameFishingOptionWindow_BY, null);
+        Menu("Setting");
         FishingFrameSetting set = null;
         Assert.True(World.Until(() => (set = Object.FindObjectOfType<FishingFrameSetting>()) != null, 3));
         var path = PathOf(set._sldMusic.transform);
         World.Run("slide " + path + " 0.25", "up " + path);
         Assert.Equal(0.25f, Player.Instance.m_Music);
         Assert.Equal(0.25f, SoundManager.Instance.Volume_Music);
-        SingletonMonoBehaviour<DRAVOLIN.UI.UGUIManager>.Instance.ShowUI(DRAVOLIN.UI.UGUIFrameID.ID_UIFrameFishingHelpWindow_BY, null);
+        Menu("Help");
         FishingFrameHelp help = null;
         Assert.True(World.Until(() => (help = Object.FindObjectOfType<FishingFrameHelp>()) != null, 3));
-        help.OnToggleFish(true);
+        World.Run("toggle " + PathOf(help.transform) + "/Fish on");
         Assert.True(help._trPageFish.gameObject.activeSelf);
     }
 
@@ -217,16 +266,23 @@ public class FishingTests
         EnterRoom(1, () => GameDefine.dic[Define.GameDefineID_FishingPlayerAFKCheckDur].defineNum = new[] { 5f, 2f });
         var afk = Scene._MainUI._frameAFK;
         Assert.True(World.Until(() => afk.gameObject.activeSelf && afk._lbMainTips.text.Contains("1"), 6));
-        afk.OnTouchFrame();
+        World.Run("click " + PathOf(afk.transform));
         Assert.False(afk.gameObject.activeSelf);
         Assert.True(World.Until(() => afk.gameObject.activeSelf, 5));
         Assert.True(World.Until(World.InHall, 10));
     }
 
-    static string PathOf(Transform t) => t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
+    /// <summary>The host path of an object ("name#k" where earlier siblings share its name).</summary>
+    static string PathOf(Transform t)
+    {
+        if (t.parent == null) return t.name;
+        int k = 1;
+        for (int i = 0; i < t.GetSiblingIndex(); i++) if (t.parent.GetChild(i).name == t.name) k++;
+        return PathOf(t.parent) + "/" + t.name + (k > 1 ? "#" + k : "");
+    }
 
     /// <summary>Job 8: typed chat and a quick phrase go through the room to everyone, scroll over the screen as barrage lines
-    /// with the sender's name and stay in the history panel as rows.</summary>
+    /// with the sender's name and stay in the history panel as rows; voice-to-text (no microphone) leaves only its tag; another player's row silences him.</summary>
     [Fact]
     public void ChatRunsAsBarrage()
     {
@@ -235,7 +291,7 @@ public class FishingTests
         bool Shown(string text) => b.GetBiListMethod().Any(x => x._strContent.text.Contains(Player.Instance.szNickName + "：" + text));
         World.Run("type " + PathOf(b.fbpc._tInputStr.transform) + " hello fish", "click " + PathOf(b.fbpc.chatPanel.transform) + "/SendButton");
         Assert.True(World.Until(() => Shown("hello fish"), 5));
-        b.fbpc.OnShortCuntMessageButton("2");
+        World.Run("click " + PathOf(b.fbpc.chatPanel.transform) + "/Phrases/2");
         Assert.True(World.Until(() => Shown(Chator.GetContent(2)), 5));
         var rows = b.fbpc._tranContent; // the history panel's rows, own lines on the right
         Assert.True(World.Until(() => rows.childCount == 2, 3));
@@ -243,6 +299,19 @@ public class FishingTests
         Assert.Equal(BubbleType.Me, row.fcb._tType);
         Assert.Equal(Player.Instance.szNickName, row.nickName.text);
         Assert.Contains("hello fish", row.fcb.content.text);
+        var voice = PathOf(b.fbpc.chatPanel.transform) + "/VoiceButton"; // held to talk; with no microphone only the tag comes back
+        World.Run("down " + voice);
+        Assert.True(World.Shown(PathOf(b.fbpc.chatPanel.transform) + "/VoiceIcon"));
+        World.Run("up " + voice);
+        Assert.True(World.Until(() => b.fbpc._tInputStr.text == "(语音转)", 3));
+        lock (World.Server.Lock) World.Server.Accounts["bob7777"] = new GameServer.Account { UserId = 7777, Name = "bob", NickName = "bob" };
+        using var bob = new System.Net.Sockets.TcpClient("127.0.0.1", Global.Instance.NetworkManager.m_CurPort);
+        var text = System.Text.Encoding.UTF8.GetBytes("hi all");
+        RoomTests.Send(bob.GetStream(), 2, 200, new GameServer.Body().Short(text.Length).Short(0).Int(1).Int(7777).Int(0).Int(0).Int(0).Bytes(text));
+        Assert.True(World.Until(() => rows.childCount == 3, 5));
+        var his = PathOf(rows.GetChild(2)); // another player's row opens its buttons; silencing him goes through the room
+        World.Run("click " + his, "click " + his + "/TwoButton/Silence");
+        Assert.True(World.Until(() => Scene._MainUI._notice._text.text.StartsWith("bob silenced"), 5));
     }
 
     /// <summary>Job 7: a tide the room announces clears the fish while the background wipes, brings the tide's fish, and ends back in the normal state.</summary>
@@ -265,7 +334,7 @@ public class FishingTests
         Assert.True(World.Until(() => boom.GetCurStateID() == FishBoomCtrler.State.None, 20));
     }
 
-    /// <summary>Job 4: holding a touch on a fish turns the cannon to it and fires shot after shot: each fire animation raises the
+    /// <summary>Job 4: a touch turns the cannon to it and dragging while held follows the point; holding fires shot after shot: each fire animation raises the
     /// cannon body's "Bullet" event, a bullet leaves the muzzle the way the cannon points and its cost leaves the player's coin;
     /// the bullet flies until its ray from the game camera meets a fish, its net names that fish to the room, which kills it for
     /// the bullet's cost × the fish's multiple; letting go stops the fire.</summary>
@@ -281,10 +350,13 @@ public class FishingTests
         Scene.fishManager._event._eventOnFishDead += (u, c) => { gain = c; type = FishDefineConfig.dic[Scene.fishManager.GetFish(u)._nDefineId].fishID[0]; };
         Vector3 aim = default;
         Assert.True(World.Until(() => { aim = Scene._camGame.WorldToScreenPoint(SwimmingFish().transform.position); return aim.x > 400 && aim.x < 880 && aim.y > 200; }, 20)); // a fish in front of the cannon
-        Input.mousePosition = aim;
+        void AimedAt(Vector3 p) { var to = Scene._uIRootCamera.ScreenToWorldPoint(p) - cannon.position; Assert.True(Vector3.Angle(cannon.up, new Vector3(to.x, to.y)) < 1, cannon.up + " " + to); }
+        Input.mousePosition = Scene._uIRootCamera.WorldToScreenPoint(cannon.position) + new Vector3(0, 300); // straight up
         World.Run("down " + touch);
-        var toAim = Scene._uIRootCamera.ScreenToWorldPoint(aim) - cannon.position;
-        Assert.True(Vector3.Angle(cannon.up, new Vector3(toAim.x, toAim.y)) < 1, cannon.up + " " + toAim);
+        AimedAt(Input.mousePosition);
+        Input.mousePosition = aim; // dragged onto the fish while held
+        UnityEngine.EventSystems.ExecuteEvents.Execute(Program.FindPath(touch), new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current), UnityEngine.EventSystems.ExecuteEvents.dragHandler);
+        AimedAt(aim);
         Object[] Bullets() => Object.FindObjectsOfType(typeof(FireThing_Bullet_RayCastMode));
         Assert.True(World.Until(() => Bullets().Length > 0, 5));
         Assert.Equal(coin - cost, Scene.playerData.CoinCount);
