@@ -229,15 +229,15 @@ public class FishingTests
     public void KilledFishPaysThroughFlyingCoins()
     {
         EnterRoom();
-        var fish = SwimmingFish();
-        int coin = Scene.playerData.CoinCount, cost = Scene.playerData.GetBulletCostCoinCount(2);
-        Scene.fishManager.Req_HitFish(2, 1, new[] { fish.Uid });
+        var fish = SwimmingFish(); // its object goes back to the pool when it dies and may come back as another fish
+        int uid = fish.Uid, type = fish.FishTypeId, coin = Scene.playerData.CoinCount, cost = Scene.playerData.GetBulletCostCoinCount(2);
+        Scene.fishManager.Req_HitFish(2, 1, new[] { uid });
         Assert.True(World.Until(() => Object.FindObjectsOfType(typeof(BaseCoinEffect)).Length > 0, 5));
         Assert.Equal(coin, Scene.playerData.CoinCount);
         Assert.True(World.Until(() => Scene.playerData.CoinCount > coin, 5));
-        Assert.Equal(coin + (int)(cost * FishConfig.dic[fish.FishTypeId].multiple), Scene.playerData.CoinCount);
+        Assert.Equal(coin + (int)(cost * FishConfig.dic[type].multiple), Scene.playerData.CoinCount);
         Assert.Equal(Define.GetFontText(Scene.playerData.CoinCount, true, false), Scene._elemBottom._lbCoinValue.text);
-        Assert.True(World.Until(() => Scene._fishEntityManager.GetFishEntity(fish.Uid) == null, 3));
+        Assert.True(World.Until(() => Scene._fishEntityManager.GetFishEntity(uid) == null, 3));
     }
 
     /// <summary>Job 8: from the corner menu, the settings window's sliders save the volume when released; the help window turns its pages.</summary>
