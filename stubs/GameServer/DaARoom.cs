@@ -217,9 +217,7 @@ namespace GameServer
         /// <summary>Two shuffled decks (108 cards) dealt round from the header; each seat's last card stays face down until 103.</summary>
         static void Deal(Server s, DaATable t)
         {
-            var deck = new List<byte>();
-            for (int d = 0; d < 2; d++) { for (int c = 0; c < 4; c++) for (int p = 1; p <= 13; p++) deck.Add((byte)(c << 4 | p)); deck.Add(0x4E); deck.Add(0x4F); }
-            deck = deck.OrderBy(_ => Rnd.Next()).ToList();
+            var deck = Shuffled(Rnd);
             t.Round++; t.State = 100; t.Shown = false; t.DaAFirst = t.DaASecond = -1; t.DaACard = 0; t.Turn.Clear(); t.WinOrder.Clear(); t.Current = t.TurnWinner = -1;
             foreach (var h in t.Hands) h.Clear();
             for (int k = 0; k < deck.Count; k++) t.Hands[(t.Header + k) % 5].Add(deck[k]);
@@ -230,6 +228,14 @@ namespace GameServer
                 t.Who[c]?.Send(MainGame, 100, new Body().Int(t.Cell).Short(0).Short(-1).Short(t.Header).Bytes(counts)
                     .Bytes(Pad(t.Hands[c].Take(t.Hands[c].Count - 1).Append((byte)0).ToArray(), 26)));
             After(s, t, DealMs, () => { t.State = 102; if (t.Shown) Stage(s, t, 102); else Wait(s, t, 102, 108); });
+        }
+
+        /// <summary>Two decks (four suits of 1..13, then the two jokers, each) in the order the given random source shuffles them.</summary>
+        public static List<byte> Shuffled(Random rnd)
+        {
+            var deck = new List<byte>();
+            for (int d = 0; d < 2; d++) { for (int c = 0; c < 4; c++) for (int p = 1; p <= 13; p++) deck.Add((byte)(c << 4 | p)); deck.Add(0x4E); deck.Add(0x4F); }
+            return deck.OrderBy(_ => rnd.Next()).ToList();
         }
 
         /// <summary>Ends the wait stage `from` (102 show A, 103 counter A, 105 second A) and opens the next; then play begins.</summary>

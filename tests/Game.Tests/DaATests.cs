@@ -158,7 +158,7 @@ public class DaATests : System.IDisposable
     static DA_SceneUIMgr UI => Singleton<DA_SceneUIMgr>.Instance;
     const string Wnd = "UGUIManager/Panel1/Panel_GameWnd(Clone)/", Btn = Wnd + "Child9/Child", Top = Wnd + "Child11/Top_SettingModule(Clone)/Child1/Child1/Child";
     // A hand card by its place among the same-named cards ("name#k").
-    static string Card(DA_SceneHandCardUI c) { var t = c.Obj.transform; return Wnd + "Child10/" + t.name + "#" + Enumerable.Range(0, t.GetSiblingIndex() + 1).Count(i => t.parent.GetChild(i).name == t.name); }
+    static string Card(DA_SceneHandCardUI c) => World.PathOf(c.Obj.transform);
     static string Click(DA_SceneHandCardUI c) => World.Run("click " + Card(c));
 
     /// <summary>From a new start to a DaA gold room's table through the DaA hall's room list, the game window up.</summary>
@@ -374,19 +374,12 @@ public class DaATests : System.IDisposable
         Assert.True(World.Until(() => World.Shown(Wnd + "Child11/Top_SettingModule(Clone)"), 5), World.Screen());
     }
 
-    // Socket players on the friend-room server, as in RoomTests: log on (1/4) and send frames.
-    static System.Net.Sockets.NetworkStream Sock(int id)
-    {
-        lock (World.Server.Lock) World.Server.Accounts["p" + id] = new GameServer.Account { UserId = id, Name = "p" + id, NickName = "p" + id, RoomCards = 1 };
-        var st = new System.Net.Sockets.TcpClient("127.0.0.1", GameServer.Rooms.Endpoints[World.Server].Port).GetStream();
-        return Send(st, 1, 4, new GameServer.Body().Int(0).Int(0).Int(0).Int(id).Str("", 33).Zero(3));
-    }
+    static System.Net.Sockets.NetworkStream Sock(int id) { RoomTests.Logon(out var tcp, id); return tcp.GetStream(); }
     static System.Net.Sockets.NetworkStream Send(System.Net.Sockets.NetworkStream st, int main, int sub, GameServer.Body b) { RoomTests.Send(st, main, sub, b); return st; }
-    // The stand-in server's deal for a seed (two decks shuffled, dealt round from chair 0).
+    // The stand-in server's deal for a seed, dealt round from chair 0.
     static byte[][] Deal(int seed)
     {
-        var r = new System.Random(seed);
-        var deck = Enumerable.Range(0, 108).Select(i => i % 54 < 52 ? (byte)(i % 54 / 13 << 4 | i % 54 % 13 + 1) : (byte)(0x4E + i % 54 - 52)).OrderBy(_ => r.Next()).ToList();
+        var deck = GameServer.DaARoom.Shuffled(new System.Random(seed));
         return Enumerable.Range(0, 5).Select(h => deck.Where((c, k) => k % 5 == h).ToArray()).ToArray();
     }
 

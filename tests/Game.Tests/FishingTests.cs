@@ -149,7 +149,7 @@ public class FishingTests
     {
         EnterRoom();
         Assert.True(World.Until(() => Scene._elemCannon != null, 10));
-        var UI = PathOf(Scene._MainUI.transform) + "/";
+        var UI = World.PathOf(Scene._MainUI.transform) + "/";
         World.Run("click " + UI + "Cannon/AddLv");
         Assert.True(World.Until(() => Scene.cannonData.Level == 1, 5));
         World.Run("click " + UI + "Cannon/AddLv");
@@ -201,7 +201,7 @@ public class FishingTests
         Menu("Back");
         FishingFrameBack back = null;
         Assert.True(World.Until(() => (back = Object.FindObjectOfType<FishingFrameBack>()) != null, 3));
-        World.Run("click " + PathOf(back.transform) + "/BackToHall");
+        World.Run("click " + World.PathOf(back.transform) + "/BackToHall");
         Assert.True(World.Until(World.InHall, 10));
         Engine.RunSeconds(1);
         Assert.True(Object.FindObjectOfType<FishingMainUI>() == null, World.Screen("UGUIManager"));
@@ -210,7 +210,7 @@ public class FishingTests
     /// <summary>Opens the corner menu of the main UI and clicks one of its buttons.</summary>
     static void Menu(string button)
     {
-        var m = PathOf(Scene._MainUI.transform) + "/RightBottom/";
+        var m = World.PathOf(Scene._MainUI.transform) + "/RightBottom/";
         World.Run("click " + m + "Tri");
         Assert.True(World.Shown(m + "Btns/" + button));
         World.Run("click " + m + "Btns/" + button);
@@ -248,14 +248,14 @@ public class FishingTests
         Menu("Setting");
         FishingFrameSetting set = null;
         Assert.True(World.Until(() => (set = Object.FindObjectOfType<FishingFrameSetting>()) != null, 3));
-        var path = PathOf(set._sldMusic.transform);
+        var path = World.PathOf(set._sldMusic.transform);
         World.Run("slide " + path + " 0.25", "up " + path);
         Assert.Equal(0.25f, Player.Instance.m_Music);
         Assert.Equal(0.25f, SoundManager.Instance.Volume_Music);
         Menu("Help");
         FishingFrameHelp help = null;
         Assert.True(World.Until(() => (help = Object.FindObjectOfType<FishingFrameHelp>()) != null, 3));
-        World.Run("toggle " + PathOf(help.transform) + "/Fish on");
+        World.Run("toggle " + World.PathOf(help.transform) + "/Fish on");
         Assert.True(help._trPageFish.gameObject.activeSelf);
     }
 
@@ -266,20 +266,12 @@ public class FishingTests
         EnterRoom(1, () => GameDefine.dic[Define.GameDefineID_FishingPlayerAFKCheckDur].defineNum = new[] { 5f, 2f });
         var afk = Scene._MainUI._frameAFK;
         Assert.True(World.Until(() => afk.gameObject.activeSelf && afk._lbMainTips.text.Contains("1"), 6));
-        World.Run("click " + PathOf(afk.transform));
+        World.Run("click " + World.PathOf(afk.transform));
         Assert.False(afk.gameObject.activeSelf);
         Assert.True(World.Until(() => afk.gameObject.activeSelf, 5));
         Assert.True(World.Until(World.InHall, 10));
     }
 
-    /// <summary>The host path of an object ("name#k" where earlier siblings share its name).</summary>
-    static string PathOf(Transform t)
-    {
-        if (t.parent == null) return t.name;
-        int k = 1;
-        for (int i = 0; i < t.GetSiblingIndex(); i++) if (t.parent.GetChild(i).name == t.name) k++;
-        return PathOf(t.parent) + "/" + t.name + (k > 1 ? "#" + k : "");
-    }
 
     /// <summary>Job 8: typed chat and a quick phrase go through the room to everyone, scroll over the screen as barrage lines
     /// with the sender's name and stay in the history panel as rows; voice-to-text (no microphone) leaves only its tag; another player's row silences him.</summary>
@@ -289,9 +281,9 @@ public class FishingTests
         EnterRoom();
         var b = FishingBarrageManager.Instance;
         bool Shown(string text) => b.GetBiListMethod().Any(x => x._strContent.text.Contains(Player.Instance.szNickName + "：" + text));
-        World.Run("type " + PathOf(b.fbpc._tInputStr.transform) + " hello fish", "click " + PathOf(b.fbpc.chatPanel.transform) + "/SendButton");
+        World.Run("type " + World.PathOf(b.fbpc._tInputStr.transform) + " hello fish", "click " + World.PathOf(b.fbpc.chatPanel.transform) + "/SendButton");
         Assert.True(World.Until(() => Shown("hello fish"), 5));
-        World.Run("click " + PathOf(b.fbpc.chatPanel.transform) + "/Phrases/2");
+        World.Run("click " + World.PathOf(b.fbpc.chatPanel.transform) + "/Phrases/2");
         Assert.True(World.Until(() => Shown(Chator.GetContent(2)), 5));
         var rows = b.fbpc._tranContent; // the history panel's rows, own lines on the right
         Assert.True(World.Until(() => rows.childCount == 2, 3));
@@ -299,9 +291,9 @@ public class FishingTests
         Assert.Equal(BubbleType.Me, row.fcb._tType);
         Assert.Equal(Player.Instance.szNickName, row.nickName.text);
         Assert.Contains("hello fish", row.fcb.content.text);
-        var voice = PathOf(b.fbpc.chatPanel.transform) + "/VoiceButton"; // held to talk; with no microphone only the tag comes back
+        var voice = World.PathOf(b.fbpc.chatPanel.transform) + "/VoiceButton"; // held to talk; with no microphone only the tag comes back
         World.Run("down " + voice);
-        Assert.True(World.Shown(PathOf(b.fbpc.chatPanel.transform) + "/VoiceIcon"));
+        Assert.True(World.Shown(World.PathOf(b.fbpc.chatPanel.transform) + "/VoiceIcon"));
         World.Run("up " + voice);
         Assert.True(World.Until(() => b.fbpc._tInputStr.text == "(语音转)", 3));
         lock (World.Server.Lock) World.Server.Accounts["bob7777"] = new GameServer.Account { UserId = 7777, Name = "bob", NickName = "bob" };
@@ -309,7 +301,7 @@ public class FishingTests
         var text = System.Text.Encoding.UTF8.GetBytes("hi all");
         RoomTests.Send(bob.GetStream(), 2, 200, new GameServer.Body().Short(text.Length).Short(0).Int(1).Int(7777).Int(0).Int(0).Int(0).Bytes(text));
         Assert.True(World.Until(() => rows.childCount == 3, 5));
-        var his = PathOf(rows.GetChild(2)); // another player's row opens its buttons; silencing him goes through the room
+        var his = World.PathOf(rows.GetChild(2)); // another player's row opens its buttons; silencing him goes through the room
         World.Run("click " + his, "click " + his + "/TwoButton/Silence");
         Assert.True(World.Until(() => Scene._MainUI._notice._text.text.StartsWith("bob silenced"), 5));
     }
@@ -343,7 +335,7 @@ public class FishingTests
     {
         EnterRoom();
         Assert.True(World.Until(() => Scene._TouchArea._actionOnTouchDown != null, 5));
-        var touch = PathOf(Scene._TouchArea._triggerArea.transform);
+        var touch = World.PathOf(Scene._TouchArea._triggerArea.transform);
         var cannon = Scene._elemCannon.transform;
         int coin = Scene.playerData.CoinCount, cost = Scene.playerData.GetBulletCostCoinCount(Scene.cannonData.Level), fired = 0, gain = 0, type = 0;
         Scene.cannonData._event._eventOnFire += () => fired++;

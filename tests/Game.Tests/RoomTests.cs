@@ -22,10 +22,11 @@ public class RoomTests
     }
 
     /// <summary>A new player "bob" with one room card, logged on to the friend-room server on its own socket.</summary>
-    static Account Logon(out TcpClient tcp)
+    /// <summary>A socket player (the given id, or a new one) logged on to the friend-room server.</summary>
+    internal static Account Logon(out TcpClient tcp, int id = 0)
     {
         var s = World.Server;
-        var bob = new Account { UserId = 50000 + new Random().Next(9999), Name = "bob", NickName = "bob", RoomCards = 1 };
+        var bob = new Account { UserId = id != 0 ? id : 50000 + new Random().Next(9999), Name = "bob", NickName = "bob", RoomCards = 1 };
         lock (s.Lock) s.Accounts["bob" + bob.UserId] = bob;
         tcp = new TcpClient("127.0.0.1", Rooms.Endpoints[s].Port) { ReceiveTimeout = 10000 };
         Send(tcp.GetStream(), 1, 4, new Body().Int(0).Int(0).Int(0).Int(bob.UserId).Str("", 33).Zero(3));
@@ -337,7 +338,7 @@ public class RoomTests
             {
                 Assert.True(World.Until(() => D.wCurrentUser == D.wMeChairID && D.cbTurnCardCount == 0, 10));
                 var c = cards.Last().Obj.transform;
-                World.Run("click " + wnd + "Child10/" + c.name + "#" + Enumerable.Range(0, c.GetSiblingIndex() + 1).Count(i => c.parent.GetChild(i).name == c.name));
+                World.Run("click " + World.PathOf(c));
                 World.Run("click " + wnd + "Child9/Child4");
             }
             const string end = "UGUIManager/Panel3/FrameFriendGameEndPlane(Clone)/Child0/Child1/";

@@ -75,6 +75,15 @@ public static class World
         return o.ToString();
     }
 
+    /// <summary>The host path of an object ("name#k" where earlier siblings share its name).</summary>
+    public static string PathOf(Transform t)
+    {
+        if (t.parent is null) return t.name;
+        int k = 1;
+        for (int i = 0; i < t.GetSiblingIndex(); i++) if (t.parent.GetChild(i).name == t.name) k++;
+        return PathOf(t.parent) + "/" + t.name + (k > 1 ? "#" + k : "");
+    }
+
     public static bool Shown(string path) => Program.FindPath(path)?.activeInHierarchy == true;
     public static bool InScene(string name) => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == name;
     public const string LoginScreen = "Canvas_main/LoadingView/";
