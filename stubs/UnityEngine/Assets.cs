@@ -244,10 +244,9 @@ namespace UnityEngine
             var added = new List<Component>(); // wired once the lines have set their fields
             foreach (var n in names) if (Script(n) is Type t && root.Get(t) is null) added.Add(root.Add(t, false, true));
             Inside(root, inside[name], added);
-            foreach (var c in added) Engine.Wire(c);
             return o;
         }
-        /// Sets up the inside of a prefab or scene root from its lines (see Listed); scripts it adds go to added, unwired.
+        /// Sets up the inside of a prefab or scene root from its lines (see Listed), then wires the scripts in added and those it adds.
         internal static void Inside(GameObject root, IEnumerable<string[]> lines, List<Component> added)
         {
             foreach (var p in lines)
@@ -266,6 +265,7 @@ namespace UnityEngine
                     prop.p.SetValue(prop.c, Value(prop.p.PropertyType, w.Substring(eq + 1), root, prop.p.GetValue(prop.c)));
                 }
             }
+            foreach (var c in added) Engine.Wire(c);
         }
         static System.Reflection.FieldInfo Field(Type t, string n)
         {

@@ -61,7 +61,7 @@ namespace UnityEngine.SceneManagement
             var made = new List<GameObject>();
             Engine.hold++;
             try { foreach (var r in roots) { var g = new GameObject(r.Name) { placeholder = true }; made.Add(g); foreach (var t in r.Components) g.AddComponent(t);
-                    var added = new List<Component>(); AssetBundle.Inside(g, r.Inside.Select(l => l.Split(' ', StringSplitOptions.RemoveEmptyEntries)), added); foreach (var c in added) Engine.Wire(c); } }
+                    AssetBundle.Inside(g, r.Inside.Select(l => l.Split(' ', StringSplitOptions.RemoveEmptyEntries)), new List<Component>()); } }
             finally { Engine.hold--; }
             foreach (var g in made) Engine.RefreshTree(g);
             Engine.SendAll("OnLevelWasLoaded", index);
