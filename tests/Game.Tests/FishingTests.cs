@@ -180,24 +180,24 @@ public class FishingTests
     [Fact]
     public void TaskAndBackToHall()
     {
-        GameServer.Fishing.SpawnMs = 300;
-        try { EnterRoom(); } finally { GameServer.Fishing.SpawnMs = 1500; }
-        Assert.True(World.Until(() => FishingTaskMoudleManager.Instance.ReturnTheTaskList().Count > 0, 5));
-        var task = FishingTaskMoudleManager.Instance.GetATask(0);
-        Assert.Equal(1, task.TaskeIndex);
-        Assert.True(FishConfig.dic.ContainsKey(task.FishId) && task.FishCount > 0);
-        FishingTaskUIContiner panel = null;
-        Assert.True(World.Until(() => (panel = Object.FindObjectOfType<FishingTaskUIContiner>()) != null, 3));
-        Assert.Equal(task.FishCount.ToString(), panel._fishingProcess.text);
-        GameServer.Fishing.SpawnMs = 300;
-        FireThing_BaseFish fish;
-        try { fish = SwimmingFish(task.FishId); } finally { GameServer.Fishing.SpawnMs = 1500; }
-        Scene.fishManager.Req_HitFish(1, 1, new[] { fish.Uid });
-        Assert.True(World.Until(() => panel._alreadyKillFish.text == "1", 5));
-        GameServer.Fishing.SpawnMs = 300;
-        try { fish = SwimmingFish(task.FishId); } finally { GameServer.Fishing.SpawnMs = 1500; }
-        Scene.fishManager.Req_HitFish(1, 1, new[] { fish.Uid }); // the second one completes it: the effect plays and task 2 comes
-        Assert.True(World.Until(() => Scene._MainUI.completetaskEffect.activeSelf && panel._fishingProcess.text == "3", 5));
+        // fish come often, and no tide clears the task's fish while the test waits for them
+        (GameServer.Fishing.SpawnMs, GameServer.Fishing.BoomEvery) = (300, int.MaxValue);
+        try
+        {
+            EnterRoom();
+            Assert.True(World.Until(() => FishingTaskMoudleManager.Instance.ReturnTheTaskList().Count > 0, 5));
+            var task = FishingTaskMoudleManager.Instance.GetATask(0);
+            Assert.Equal(1, task.TaskeIndex);
+            Assert.True(FishConfig.dic.ContainsKey(task.FishId) && task.FishCount > 0);
+            FishingTaskUIContiner panel = null;
+            Assert.True(World.Until(() => (panel = Object.FindObjectOfType<FishingTaskUIContiner>()) != null, 3));
+            Assert.Equal(task.FishCount.ToString(), panel._fishingProcess.text);
+            Scene.fishManager.Req_HitFish(1, 1, new[] { SwimmingFish(task.FishId).Uid });
+            Assert.True(World.Until(() => panel._alreadyKillFish.text == "1", 5));
+            Scene.fishManager.Req_HitFish(1, 1, new[] { SwimmingFish(task.FishId).Uid }); // the second one completes it: the effect plays and task 2 comes
+            Assert.True(World.Until(() => Scene._MainUI.completetaskEffect.activeSelf && panel._fishingProcess.text == "3", 5));
+        }
+        finally { (GameServer.Fishing.SpawnMs, GameServer.Fishing.BoomEvery) = (1500, 40); }
         Menu("Back");
         FishingFrameBack back = null;
         Assert.True(World.Until(() => (back = Object.FindObjectOfType<FishingFrameBack>()) != null, 3));
