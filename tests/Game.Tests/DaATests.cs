@@ -289,6 +289,10 @@ public class DaATests : System.IDisposable
         Assert.True(World.Until(() => World.Screen(End + "2").Contains("完胜") && World.Screen(End + "5").Contains(D.PlayerList[D.wMeChairID].StrNickName), 10), World.Screen());
     }
 
+    /// <summary>The five seats' player prefabs; a new table's load a frame after its scene, and a deal before then finds them missing.</summary>
+    static UnityEngine.GameObject[] Seats() => Enumerable.Range(0, 5).Select(i => UnityEngine.GameObject.Find("User_" + i + "(Clone)")).ToArray();
+    static bool NewSeats(UnityEngine.GameObject[] old) => Seats().All(g => g != null && !old.Contains(g));
+
     /// <summary>Job 7: switch table from the settlement seats me at a new table whose round ends in a settlement again;
     /// left alone, its 15 s timer stands me up, and back to hall leaves the game.</summary>
     [Fact]
@@ -297,8 +301,9 @@ public class DaATests : System.IDisposable
         Table();
         PlayOut();
         int table = Player.Instance.nTableID;
+        var seats = Seats();
         World.Run("click " + End + "11");
-        Assert.True(World.Until(() => Player.Instance.nTableID > table && UI.PlayerUIList.All(p => p != null) && World.Shown("UGUIManager/Panel0/Child6/Child0"), 20), World.Screen());
+        Assert.True(World.Until(() => Player.Instance.nTableID > table && NewSeats(seats) && World.Shown("UGUIManager/Panel0/Child6/Child0"), 20), World.Screen());
         PlayOut();
         Assert.True(World.Until(() => Player.Instance.nTableID == -1, 20), World.Screen());
         World.Run("click " + End + "12");
@@ -312,8 +317,9 @@ public class DaATests : System.IDisposable
         Table();
         int table = Player.Instance.nTableID;
         var others = Player.Instance.m_TableUserList.Values.Select(u => u.dwUserID).ToList();
+        var seats = Seats();
         World.Run("click UGUIManager/Panel0/Child6/Child1");
-        Assert.True(World.Until(() => Player.Instance.nTableID != table && World.Shown("UGUIManager/Panel0/Child6/Child0"), 20), World.Screen());
+        Assert.True(World.Until(() => Player.Instance.nTableID != table && NewSeats(seats) && World.Shown("UGUIManager/Panel0/Child6/Child0"), 20), World.Screen());
         Assert.All(D.PlayerList.Where(p => p != null && p.wChairID != D.wMeChairID), p => Assert.DoesNotContain(p.dwUserID, others));
         World.Run("click " + Top + "0");
         Assert.True(World.Until(World.InHall, 20), World.Screen());

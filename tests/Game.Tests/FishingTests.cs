@@ -14,6 +14,7 @@ public class FishingTests
     {
         Fresh();
         FishingPathConfig.load();
+        FishMoveMotorBase.SetScaleAllSpeed(1f); // a tide left running by an earlier test's scene scales every motor
         var paths = new GameObject("paths").AddComponent<FishPathManager>();
         var fish = new GameObject("fish").transform;
         var motor = FishMoveMotorFactory.CreateMotor((FishMoveMotorType)FishingPathConfig.dic[1].pathType);
