@@ -273,7 +273,6 @@ public class FishingTests
         Assert.True(World.Until(World.InHall, 10));
     }
 
-
     /// <summary>Job 8: typed chat and a quick phrase go through the room to everyone, scroll over the screen as barrage lines
     /// with the sender's name and stay in the history panel as rows; voice-to-text (no microphone) leaves only its tag; another player's row silences him.</summary>
     [Fact]

@@ -21,8 +21,7 @@ public class RoomTests
         return body.ReadInt32();
     }
 
-    /// <summary>A new player "bob" with one room card, logged on to the friend-room server on its own socket.</summary>
-    /// <summary>A socket player (the given id, or a new one) logged on to the friend-room server.</summary>
+    /// <summary>A player "bob" (the given id, or a new one) with one room card, logged on to the friend-room server on its own socket.</summary>
     internal static Account Logon(out TcpClient tcp, int id = 0)
     {
         var s = World.Server;
