@@ -79,7 +79,11 @@ public static class Program
         if (cmd == "quit") return false;
         if (cmd == "frames") { Engine.RunFrames(int.Parse(path)); return true; }
         if (cmd == "show") { Show(path, o); return true; }
-        var go = FindPath(path, true);
+        if (cmd is "pause" or "resume") { Engine.ApplicationPause(cmd == "pause"); Engine.Step(); return true; }
+        if (cmd == "key") { Input.SetKeyDown(Enum.Parse<KeyCode>(path, true)); Engine.Step(); return true; }
+        if (cmd == "mouse") { Input.mousePosition = new Vector3(float.Parse(path, System.Globalization.CultureInfo.InvariantCulture), float.Parse(arg, System.Globalization.CultureInfo.InvariantCulture), 0); Engine.Step(); return true; }
+        if (cmd == "link") { GameObject.Find("SDKManager").SendMessage("WMCallBack", line.Trim().Substring(cmd.Length).Trim()); Engine.Step(); return true; } // the phone's link SDK delivers a link
+        var go = FindPath(path);
         if (go == null) { o.WriteLine("no object " + path); return true; }
         var ev = new PointerEventData(EventSystem.current);
         switch (cmd)
@@ -105,9 +109,8 @@ public static class Program
         return true;
     }
 
-    /// <summary>The object at a path from its root, found without creating anything (make: a placeholder prefab's missing
-    /// child is made, as Transform.Find does, since the real prefab holds it).</summary>
-    public static GameObject FindPath(string path, bool make = false)
+    /// <summary>The object at a path from its root, found without creating anything.</summary>
+    public static GameObject FindPath(string path)
     {
         if (string.IsNullOrEmpty(path)) return null;
         var names = path.Split('/');
@@ -119,7 +122,7 @@ public static class Program
             if (hash > 0 && int.TryParse(name.Substring(hash + 1), out k)) name = name.Substring(0, hash); else k = 1;
             for (int c = 0; c < t.childCount && next == null; c++)
                 if (t.GetChild(c).name == name && --k == 0) next = t.GetChild(c);
-            t = next ?? (make ? t.Find(names[i]) : null);
+            t = next;
         }
         return t == null ? null : t.gameObject;
     }

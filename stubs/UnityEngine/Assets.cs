@@ -153,6 +153,8 @@ namespace UnityEngine
             var image = new[] { ".png", ".jpg" }.Select(e => Path.Combine(Engine.ResourcesFolder ?? "Resources", path + e)).FirstOrDefault(File.Exists);
             if (image is not null && (systemTypeInstance == typeof(Object) || systemTypeInstance == typeof(Texture2D)))
             { var t = new Texture2D(2, 2) { name = Path.GetFileName(path) }; t.LoadImage(File.ReadAllBytes(image)); return t; }
+            var prefab = Path.Combine(Engine.ResourcesFolder ?? "Resources", path + ".prefab"); // a prefab's lines, as a bundle file holds them
+            if (File.Exists(prefab)) return AssetBundle.LoadFromFile(prefab).LoadAsset(Path.GetFileName(path), systemTypeInstance);
             return Placeholder(path, systemTypeInstance);
         }
         public static Object[] LoadAll(string path) => LoadAll(path, typeof(Object));
