@@ -55,10 +55,10 @@ namespace WelteRo
 			                                 fpn.CreatePosInGameCamDir,
 			                                 Mathf.Infinity,
 			                                 _nCheckLayer) ;
+			// Hits past Define.Fishing_NetMaxCount are ignored to fit _hitedFishUId.
+			int nSendNum = _hits == null ? 0 : Mathf.Min(_hits.Length, Define.Fishing_NetMaxCount) ;
 			if(_hits != null && _hits.Length > 0)
 			{
-				// Hits past Define.Fishing_NetMaxCount are ignored to fit _hitedFishUId.
-				int nSendNum = Mathf.Min(_hits.Length, Define.Fishing_NetMaxCount) ;
 				for(int i = 0; i < nSendNum; i++)
 				{
                     
@@ -88,8 +88,8 @@ namespace WelteRo
                         }
                     }
 				}
-                WelteRoScene.Instance.fishManager.Req_HitFish(_fpn.Lev, nSendNum, _hitedFishUId);
             }
+            WelteRoScene.Instance.fishManager.Req_HitFish(_fpn.Lev, nSendNum, _hitedFishUId);
 		}
 
 
