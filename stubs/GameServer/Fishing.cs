@@ -1,5 +1,5 @@
 // Stand-in fishing room side: logon and seat, scene status, fish and groups made over time from the shipped fishing
-// tables, expiry, cannon level, skills, hits, tides, corn ratio, power cannon, tasks and chat. It judges no rules: a hit kills the fish it names.
+// tables, expiry, cannon level, skills, hits, tides, corn ratio, power cannon, tasks, chat and silence. It judges no rules: a hit kills the fish it names.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -22,12 +22,13 @@ namespace GameServer
         public Timer Tick;
     }
 
-    /// <summary>A seated player: cannon level, hits since the last power cannon, the current task.</summary>
+    /// <summary>A seated player: cannon level, hits since the last power cannon, the current task, the players he silenced.</summary>
     public class FishSeat
     {
         public FishRoom Room;
         public int Table, Level, Hits, Task, TaskFish, TaskNeed, TaskDone;
         public bool Power;
+        public readonly HashSet<int> Silenced = new();
     }
 
     public static class Fishing
@@ -76,7 +77,7 @@ namespace GameServer
             ep.On(2, 4, (c, f) => Leave(c));
             ep.On(2, 200, (c, f) => Chat(s, r, c, f));
             ep.On(2, 205, (c, f) => Chat(s, r, c, f));
-            ep.On(2, 411, (c, f) => c.Send(2, 411, new Body().Int(0).Str((s.ById(f.Reader().ReadInt32())?.NickName ?? "?") + " silenced", 128)));
+            ep.On(2, 411, (c, f) => Silence(s, c, f.Reader().ReadInt32()));
             ep.On(Game, 2, (c, f) => Level(c, f.Body[0]));
             ep.On(Game, 3, (c, f) => Hit(s, c, f));
             ep.On(Game, 4, (c, f) => Skill(s, c, f.Reader().ReadInt32()));
@@ -291,7 +292,15 @@ namespace GameServer
             r.BoomEnd = at;
         }
 
-        /// <summary>Chat (2/200, VIP 2/205) goes to everyone in the room with the nicknames filled in.</summary>
+        /// <summary>Silence (2/411): while the silencer sits in the room, the named player's chat no longer reaches him.</summary>
+        static void Silence(Server s, Session c, int id)
+        {
+            var a = s.ById(id);
+            if (a != null) Seat(c)?.Silenced.Add(id);
+            c.Send(2, 411, new Body().Int(0).Str((a?.NickName ?? "?") + " silenced", 128));
+        }
+
+        /// <summary>Chat (2/200, VIP 2/205) goes to everyone in the room with the nicknames filled in, but not to those who silenced the sender.</summary>
         static void Chat(Server s, FishRoom r, Session c, Frame f)
         {
             var rd = f.Reader();
@@ -299,7 +308,7 @@ namespace GameServer
             int color = rd.ReadInt32(), from = rd.ReadInt32(), to = rd.ReadInt32(), vip = rd.ReadInt32(), tvip = rd.ReadInt32();
             var text = rd.ReadBytes(len);
             var b = new Body().Short(len).Short(0).Int(color).Int(from).Int(to).Int(vip).Int(tvip).Str(s.ById(from)?.NickName, 32).Str(s.ById(to)?.NickName, 32).Bytes(text);
-            foreach (var x in r.Ep.Sessions.ToList()) x.Send(2, 200, b);
+            foreach (var x in r.Ep.Sessions.ToList()) if (Seat(x)?.Silenced.Contains(from) != true) x.Send(2, 200, b);
         }
     }
 }

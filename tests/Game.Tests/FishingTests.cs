@@ -121,6 +121,7 @@ public class FishingTests
         }
         finally { GameServer.Fishing.LifeScale = 1; }
         Assert.True(World.Until(() => Scene._welteRoGame.GetCurStateID() == WelteRoGame.State.Gaming && Scene._gAudioController != null, 5));
+        Assert.False(Scene._MainUI._frameAFK.gameObject.activeSelf); // the AFK tip waits for an idle player
         Assert.Equal(5 * 10, Scene.playerData.GetBulletCostCoinCount(3));
         int uid = 0;
         Scene.fishManager.TravelFishData(f => { uid = f._nUid; return true; });
@@ -241,7 +242,7 @@ public class FishingTests
         Assert.True(World.Until(() => Scene._fishEntityManager.GetFishEntity(uid) == null, 3));
     }
 
-    /// <summary>Job 8: from the corner menu, the settings window's sliders save the volume when released; the help window turns its pages.</summary>
+    /// <summary>Job 8: from the corner menu, the settings window's sliders save the volume when released; the help window opens on its first page and each toggle shows its own.</summary>
     [Fact]
     public void SettingsAndHelpWindows()
     {
@@ -256,8 +257,9 @@ public class FishingTests
         Menu("Help");
         FishingFrameHelp help = null;
         Assert.True(World.Until(() => (help = Object.FindObjectOfType<FishingFrameHelp>()) != null, 3));
-        World.Run("toggle " + World.PathOf(help.transform) + "/Fish on");
-        Assert.True(help._trPageFish.gameObject.activeSelf);
+        Assert.True(help._trPageSkill.gameObject.activeSelf && !help._trPageFish.gameObject.activeSelf);
+        World.Run("click " + World.PathOf(help.transform) + "/Fish");
+        Assert.True(help._trPageFish.gameObject.activeSelf && !help._trPageSkill.gameObject.activeSelf);
     }
 
     /// <summary>Job 8: a player who does nothing is warned with a countdown; a touch cancels it, and when it runs out the room sends him back to the hall.</summary>
@@ -274,15 +276,20 @@ public class FishingTests
     }
 
     /// <summary>Job 8: typed chat and a quick phrase go through the room to everyone, scroll over the screen as barrage lines
-    /// with the sender's name and stay in the history panel as rows; voice-to-text (no microphone) leaves only its tag; another player's row silences him.</summary>
+    /// with the sender's name and stay in the history panel as rows; voice-to-text (no microphone) leaves only its tag; another player's row silences him,
+    /// and his lines no longer reach the player.</summary>
     [Fact]
     public void ChatRunsAsBarrage()
     {
         EnterRoom();
         var b = FishingBarrageManager.Instance;
-        bool Shown(string text) => b.GetBiListMethod().Any(x => x._strContent.text.Contains(Player.Instance.szNickName + "：" + text));
+        FishingBarrageItem Line(string text) => b.GetBiListMethod().FirstOrDefault(x => x._strContent.text.Contains(Player.Instance.szNickName + "：" + text));
+        bool Shown(string text) => Line(text) != null;
         World.Run("type " + World.PathOf(b.fbpc._tInputStr.transform) + " hello fish", "click " + World.PathOf(b.fbpc.chatPanel.transform) + "/SendButton");
         Assert.True(World.Until(() => Shown("hello fish"), 5));
+        var line = Line("hello fish"); float x = line.transform.localPosition.x;
+        Engine.RunFrames(10);
+        Assert.True(Line("hello fish") == line && line.transform.localPosition.x < x); // it crosses the screen right to left
         World.Run("click " + World.PathOf(b.fbpc.chatPanel.transform) + "/Phrases/2");
         Assert.True(World.Until(() => Shown(Chator.GetContent(2)), 5));
         var rows = b.fbpc._tranContent; // the history panel's rows, own lines on the right
@@ -304,6 +311,8 @@ public class FishingTests
         var his = World.PathOf(rows.GetChild(2)); // another player's row opens its buttons; silencing him goes through the room
         World.Run("click " + his, "click " + his + "/TwoButton/Silence");
         Assert.True(World.Until(() => Scene._MainUI._notice._text.text.StartsWith("bob silenced"), 5));
+        RoomTests.Send(bob.GetStream(), 2, 200, new GameServer.Body().Short(text.Length).Short(0).Int(1).Int(7777).Int(0).Int(0).Int(0).Bytes(text));
+        Assert.False(World.Until(() => rows.childCount > 3, 2));
     }
 
     /// <summary>Job 7: a tide the room announces clears the fish while the background wipes, brings the tide's fish, and ends back in the normal state.</summary>
@@ -343,10 +352,11 @@ public class FishingTests
         Vector3 aim = default;
         Assert.True(World.Until(() => { aim = Scene._camGame.WorldToScreenPoint(SwimmingFish().transform.position); return aim.x > 400 && aim.x < 880 && aim.y > 200; }, 20)); // a fish in front of the cannon
         void AimedAt(Vector3 p) { var to = Scene._uIRootCamera.ScreenToWorldPoint(p) - cannon.position; Assert.True(Vector3.Angle(cannon.up, new Vector3(to.x, to.y)) < 1, cannon.up + " " + to); }
-        Input.mousePosition = Scene._uIRootCamera.WorldToScreenPoint(cannon.position) + new Vector3(0, 300); // straight up
+        void Mouse(Vector3 p) => World.Run(System.FormattableString.Invariant($"mouse {p.x} {p.y}"));
+        Mouse(Scene._uIRootCamera.WorldToScreenPoint(cannon.position) + new Vector3(0, 300)); // straight up
         World.Run("down " + touch);
         AimedAt(Input.mousePosition);
-        Input.mousePosition = aim; // dragged onto the fish while held
+        Mouse(aim); // dragged onto the fish while held
         UnityEngine.EventSystems.ExecuteEvents.Execute(Program.FindPath(touch), new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current), UnityEngine.EventSystems.ExecuteEvents.dragHandler);
         AimedAt(aim);
         Object[] Bullets() => Object.FindObjectsOfType(typeof(FireThing_Bullet_RayCastMode));
@@ -363,8 +373,7 @@ public class FishingTests
         Engine.RunSeconds(1);
         Assert.Equal(shots, fired);
         var up = cannon.up;
-        Input.mousePosition = new Vector3(0, 100); // beyond the cannon's turn limit
-        World.Run("down " + touch, "up " + touch);
+        World.Run("mouse 0 100", "down " + touch, "up " + touch); // beyond the cannon's turn limit
         Assert.Equal(up, cannon.up);
     }
 }
