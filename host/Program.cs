@@ -30,9 +30,9 @@ public static class Program
         Engine.ResourcesFolder = Path.Combine(repo, "002_WelteRo", "Resources");
         Engine.DataFolder = dataFolder;
         Directory.CreateDirectory(Path.Combine(dataFolder, "StreamingAssets"));
-        Engine.RegisterScene("PreLoad", Root("GamePreLoad", "GamePreLoad"));
-        Engine.RegisterScene("Login", Root("GlobalObj", "Global", "NumList", "Core.Main"), Root("Canvas_main"), Root("PlayMovie", "PlayMovie"), new SceneRoot("SDKManager", T("SDK_WM"), typeof(cn.sharesdk.unity3d.ShareSDK), T("ShareManager"), T("SDKManager"), T("DonotDestroy")),
+        Engine.RegisterScene("PreLoad", Root("GamePreLoad", "GamePreLoad"), Root("GlobalObj", "Global", "NumList", "Core.Main"), new SceneRoot("SDKManager", T("SDK_WM"), typeof(cn.sharesdk.unity3d.ShareSDK), T("ShareManager"), T("SDKManager"), T("DonotDestroy")),
             new SceneRoot("UGUIManager", typeof(RectTransform), typeof(Camera), typeof(DRAVOLIN.UI.UGUIManager), T("DonotDestroy")) { Inside = new[] { ". _Pannels=Panel0,Panel1,Panel2,Panel3 orthographic=true orthographicSize=360" } }); // the kept UI root: frames, and game scenes' objects, go on its panels
+        Engine.RegisterScene("Login", Root("Canvas_main"), Root("PlayMovie", "PlayMovie")); // loaded again by change account: the kept roots above are made once
         Engine.RegisterScene("Lobby", new SceneRoot("Canvas_Lobby") { Inside = new[] { "Panel/Panel_Main/Center/Panel_Game Elem_PannelGame m_GameListParent=Panel/Panel_Main/Center/Panel_Game/GameList",
             "Panel/Panel_Main/Top/Face Elem_PlayerFace UnityEngine.UI.Button m_OnClick=Panel/Panel_Main/Top/Face:OnBnClickFace" } });
         Engine.RegisterScene("DaDaA", new SceneRoot("Main Camera", typeof(Camera)), Root("DaASceneCtrl", "DaASceneCtrl"));

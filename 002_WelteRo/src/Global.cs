@@ -269,6 +269,7 @@ public class Global : MonoBehaviour
         // The message dialog is parented here and kept hidden; startup resumes in WaitForStart.
         Loader.Instance.LoadPrefab("Lobby", "Message", delegate (GameObject item)
         {
+            if (MessagePanel != null) Destroy(MessagePanel); // change account starts here again on the kept object
             item.SetActive(true);
             // worldPositionStays false keeps the prefab's local layout under the new parent.
             item.transform.SetParent(transform, false);

@@ -51,6 +51,7 @@ public class SdkToIOS : MonoBehaviour {
 
 	public void OnYSDKLogin()
 	{
+		bWxCallBack = false;
 		jo.Call("OnWxLogin");
 	}
 

@@ -1,6 +1,6 @@
 // The hall's login side of the stand-in server: account login (1/9) and WeChat register (1/22),
 // answered with the version notice (3/100), login success (1/100) with its extension blocks, the addition score (1/103),
-// the game list (2/101) and login finish (1/102); a wrong password gets the login error (1/101).
+// the game list (2/101) and login finish (1/102); an empty account or a wrong password gets the login error (1/101).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -36,8 +36,8 @@ namespace GameServer
                 int version = r.ReadInt32();
                 string name = r.Str(32), pass = r.Str(33);
                 if (Outdated(c, version)) return;
-                if (!s.Accounts.TryGetValue(name, out var a)) (a = Make(s, name, pass, name, 0, 0)).Confirmed = true;
-                else if (a.Password != Hash(pass)) { Error(c, 3, name, "帐号或密码错误，请重新输入！"); return; }
+                if (!s.Accounts.TryGetValue(name, out var a) && name.Length > 0) (a = Make(s, name, pass, name, 0, 0)).Confirmed = true;
+                else if (a?.Password != Hash(pass)) { Error(c, 3, name, "帐号或密码错误，请重新输入！"); return; }
                 Success(s, c, a);
             });
             s.Hall.On(1, 22, (c, f) => Regist(s, c, f));

@@ -52,7 +52,7 @@ public class CoreTests
     public void FishingRoundFreezesAndResumes()
     {
         World.Start();
-        World.Until(() => Global.Instance != null, 5);
+        World.Until(() => World.InScene("Login"), 5);
         UnityEngine.SceneManagement.SceneManager.LoadScene("Fishing");
         Assert.True(World.Until(() => WelteRoScene.Instance?._welteRoGame.GetCurStateID() == WelteRoGame.State.Gaming, 5));
         var game = WelteRoScene.Instance._welteRoGame;

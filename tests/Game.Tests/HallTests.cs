@@ -107,11 +107,12 @@ public class HallTests
         Assert.Equal(1, Acc(name).MsgRead);
     }
 
-    /// <summary>Settings keep the music and sound volumes in the login file and apply them; change account clears it and shows the login screen.</summary>
+    /// <summary>Settings keep the music and sound volumes in the login file and apply them; change account clears it and shows the
+    /// login screen with one of each kept object, from which a login reaches the hall and a second change account runs.</summary>
     [Fact]
     public void SettingsAreSavedAndAppliedAndChangeAccountReturnsToLogin()
     {
-        World.ToHall();
+        var name = World.ToHall();
         const string D = Dlg + "SetDialog(Clone)/";
         var file = Path.Combine(World.Data, "persistent", Define.LoginNameTXT);
         Do("click " + Top + "Fram/Set");
@@ -124,6 +125,11 @@ public class HallTests
         Do("click " + D + "ReplaceContainer/Button");
         Assert.True(World.Until(() => World.Shown(World.LoginScreen + "green")));
         Assert.False(File.Exists(file));
+        Assert.All(new[] { "GlobalObj", "SDKManager", "UGUIManager" }, n => Assert.Single(Engine.Roots, r => r.name == n));
+        World.Login(name, "secret");
+        Assert.True(World.Until(World.InHall));
+        Do("click " + Top + "Fram/Set", "click " + D + "ReplaceContainer/Button");
+        Assert.True(World.Until(() => World.Shown(World.LoginScreen + "green")));
     }
 
     /// <summary>An account still on its placeholder nickname is asked for its first name (not an empty one); the chosen one is saved and shown.</summary>

@@ -37,20 +37,26 @@ public class LoginTests
         Assert.Equal(name, Player.Instance.szAccounts.TrimEnd('\0'));
     }
 
-    /// <summary>A known account with a wrong password gets the server's refusal in a message box and stays on the login screen.</summary>
+    /// <summary>A known account with a wrong password, and an empty account, get the server's refusal in a message box and stay on the login screen.</summary>
     [Fact]
     public void WrongPasswordIsRefused()
     {
         var name = World.ToHall(null, "right");
         World.ToLogin();
-        World.Login(name, "wrong");
-        Assert.True(World.Until(() => World.Screen().Contains("密码错误"), 10));
+        const string box = "GlobalObj/Message(Clone)/Canvas/Panel_Msg/MsgDialog(Clone)";
+        foreach (var account in new[] { "", name })
+        {
+            World.Login(account, "wrong");
+            Assert.True(World.Until(() => World.Screen().Contains("密码错误"), 10));
+            World.Run("click " + box + "/Know");
+            Assert.True(World.Until(() => !World.Shown(box), 5));
+        }
         Assert.True(World.InScene("Login"));
         Assert.False(File.Exists(Path.Combine(World.Data, "persistent", Define.LoginNameTXT)));
     }
 
     /// <summary>WeChat: the button signs in through the SDK (its stand-in answers with the user set), the code registers
-    /// that user and reaches the hall, and the same user comes back to the same account; without a user the failure shows.</summary>
+    /// that user and reaches the hall, and after change account the same user comes back to the same account; without a user the failure shows.</summary>
     [Fact]
     public void WeChatSignInReachesTheHallAndItsFailureShows()
     {
@@ -62,7 +68,8 @@ public class LoginTests
             Assert.True(World.Until(World.InHall));
             Assert.Contains("_lbNickName: \"微信小明\"", World.Screen());
             int id = Player.Instance.dwUserID;
-            World.ToLogin();
+            World.Run("click Canvas_Lobby/Panel/Panel_Main/Top/Fram/Set", "frames 20", "click GlobalObj/Message(Clone)/Canvas/Panel_Normal/SetDialog(Clone)/ReplaceContainer/Button");
+            Assert.True(World.Until(() => World.Shown(World.LoginScreen + "yellow")));
             World.Run("click " + World.LoginScreen + "yellow");
             Assert.True(World.Until(World.InHall));
             Assert.Equal(id, Player.Instance.dwUserID);
