@@ -22,8 +22,7 @@ public class HallTests
         Do("click " + Top + "Return");
         Assert.False(World.Shown(Top + "ImageList"));
         Assert.True(World.Shown(Top + "Face"));
-        Input.SetKeyDown(KeyCode.Escape);
-        Assert.Contains("是否退出游戏!", Do());
+        Assert.Contains("是否退出游戏!", Do("key Escape"));
     }
 
     /// <summary>Profile: an empty name is refused by the dialog; a new name and a gender are saved by the server and shown.</summary>

@@ -14,7 +14,7 @@ public class MoneyTests
     static void Wait(float s) => World.Until(() => false, s);
 
     /// <summary>The phone comes back from the payment app: the code refreshes the money it shows.</summary>
-    static void Resume() { Engine.ApplicationPause(true); Engine.ApplicationPause(false); }
+    static void Resume() => World.Run("pause", "resume");
 
     /// <summary>A test's own paid answer: the payment provider tells the stand-in server the order was paid.</summary>
     static void PayWithBilling(string item)
@@ -316,7 +316,7 @@ public class MoneyTests
     public void DeepLinksNamingARoomOrAFrameOpenThem()
     {
         World.ToLogin();
-        GameObject.Find("SDKManager").SendMessage("WMCallBack", "pageType;1;pageParam;87654321"); // the game opened by a link
+        World.Run("link pageType;1;pageParam;87654321"); // the game opened by a link
         World.Login("link" + System.Guid.NewGuid().ToString("N").Substring(0, 8), "secret");
         Assert.True(World.Until(() => World.InHall() && LobbyResolveData.Instance.GamePropList.Count > 0));
         Assert.NotEqual(87654321, Player.Instance.personalRoomData.CurRoomCode);
@@ -327,7 +327,7 @@ public class MoneyTests
         Assert.True(World.Until(() => Player.Instance.m_bSigned == 1));
         Click(Sign.TrimEnd('/')); // closing the sign-in checks the page the link names
         Assert.True(World.Until(() => Player.Instance.personalRoomData.CurRoomCode == 87654321));
-        GameObject.Find("SDKManager").SendMessage("WMCallBack", "pageType;2;pageParam;3"); // a later link names a frame
+        World.Run("link pageType;2;pageParam;3"); // a later link names a frame
         Assert.True(World.Until(() => World.Shown("UGUIManager/Panel1/FramePersonalHall(Clone)")));
     }
 }
