@@ -395,7 +395,7 @@ public class LobbyResolveData {
         m_LogingMsg.PlazaVersion = 1572875;
         m_LogingMsg.bActive = 1;
         m_LogingMsg.nLoginChannel = 0;
-        UpdateLoginValues(m_LogingMsg);
+        UpdateLoginValues(loginMsg);
         accounts.szHD = RoomResolveData.Instance.Get4scalPassword(m_LogingMsg.Account, 255);
         accounts.szMac = RoomResolveData.Instance.Get4scalPassword(m_LogingMsg.Account, 255);
         accounts.Init(1, 9);
@@ -1828,9 +1828,10 @@ public class LobbyResolveData {
     }
     private void OnLogon_DailyTaskInfo(int subID, ref ByteBuffer buf, ref CMD_Head cmdhead, byte[] buffer, int bufferSize) {
         CMD_GP_UserDailyTaskInfoResult cmd;
-        // Each daily-task record is 156 bytes: seven ints (28) plus a 128-byte content string.
-        // A partial trailing record is ignored by the integer division.
-        int aSize = bufferSize / 156;
+        // Each daily-task record is 152 bytes: seven ints (28) plus a 128-byte content string,
+        // minus nothing else. A partial trailing record is ignored by the integer division, e.g.
+        // 310 bytes gives 2 records.
+        int aSize = bufferSize / 152;
         for (int count = 0; count < aSize; count++) {
             cmd = new CMD_GP_UserDailyTaskInfoResult();
             cmd.dwTaskID = buf.ReadInt();
@@ -1847,9 +1848,9 @@ public class LobbyResolveData {
     }
     private void OnLogon_DailyTaskInfoFinish(int subID, ref ByteBuffer buf, ref CMD_Head cmdhead, byte[] buffer, int bufferSize) {
         CMD_GP_UserDailyTaskInfoResult cmd;
-        // The finish packet may also carry task records, so it is parsed with the same 156-byte
+        // The finish packet may also carry task records, so it is parsed with the same 152-byte
         // layout before the list is shown.
-        int aSize = bufferSize / 156;
+        int aSize = bufferSize / 152;
         for (int count = 0; count < aSize; count++) {
             cmd = new CMD_GP_UserDailyTaskInfoResult();
             cmd.dwTaskID = buf.ReadInt();

@@ -117,14 +117,14 @@ namespace GameServer
             {
                 var a = s.ById(f.Reader().ReadInt32());
                 if (a == null) return;
-                var b = new Body();
+                // One 152-byte record (SizeOfStruct.cs: seven ints and a 124-byte text) a message: the client counts records by 152
+                // bytes but reads 156 each (a 128-byte text), so only a message's last record is read right.
                 foreach (var t in Tasks)
                 {
                     int done = Math.Min(t.Done(a), t.Total);
                     int state = a.TaskTaken.TryGetValue(t.Id, out var d) && d == DateTime.Today ? 2 : done >= t.Total ? 1 : 0;
-                    b.Int(t.Id).Int(t.Gift).Int(t.Value).Int(state).Int(done).Int(t.Total).Int(t.Type).Str(t.Text, 128);
+                    c.Send(1, 510, new Body().Int(t.Id).Int(t.Gift).Int(t.Value).Int(state).Int(done).Int(t.Total).Int(t.Type).Str(t.Text, 124));
                 }
-                c.Send(1, 510, b);
                 c.Send(1, 511);
             });
             h.On(1, 512, (c, f) =>
