@@ -1,8 +1,10 @@
 // The hall's login side of the stand-in server: account login (1/9) and WeChat register (1/22),
-// answered with the version notice (3/100), login success (1/100) with its extension blocks, the addition score (1/103),
-// the game list (2/101) and login finish (1/102); an empty account or a wrong password gets the login error (1/101).
+// answered with the version notice (3/100), login success (1/100) with its extension blocks, the hall's switch (1/104),
+// the addition score (1/103), the game list (2/101) and login finish (1/102); an empty account or a wrong password gets
+// the login error (1/101).
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Text;
 
@@ -27,9 +29,14 @@ namespace GameServer
         public static int PlazaVersion = 1572875;
         public static bool ForceUpdate;
         public const int NewAccountGold = 20000;
+        /// <summary>The hall's switch sent at login (1/104): whether it shows its activity, VIP, wheel and other buttons. From
+        /// PhoneControl.txt in the server's www folder when it starts (0 hides); shown without it.</summary>
+        public static bool ShowButtons = true;
 
         public static void Register(Server s)
         {
+            var control = Path.Combine(s.Www, "PhoneControl.txt");
+            ShowButtons = !File.Exists(control) || File.ReadAllText(control).Trim() != "0";
             s.Hall.On(1, 9, (c, f) =>
             {
                 var r = f.Reader();
@@ -94,6 +101,7 @@ namespace GameServer
                 b.Short(t.Length).Short(type).Bytes(t);
             }
             c.Send(1, 100, b.Short(0).Short(0));
+            c.Send(1, 104, new Body().Byte(ShowButtons ? 1 : 0));
             c.Send(1, 103, new Body().Int(a.Lottery).Int((int)a.Ingot).Int(a.Vip).Int(a.CardTime).Int(a.FreeLuckySeconds).Int(a.VipDays).Int(a.Horns)
                 .Int(a.VipValue).Int(Hall.LowGold).Str(a.VipGifts, 10).Byte(a.VipDays > 0 ? 1 : 0).Byte(a.VipGoldTaken ? 0 : 1).Int(a.Referrals).Int(a.ReferralTaken)
                 .Byte(0).Zero(3).Int(a.RoomCards).Byte(a.CardShared ? 1 : 0).Zero(3));

@@ -10,19 +10,37 @@ public class HallTests
     static GameServer.Account Acc(string name) => World.Server.Accounts[name];
     static string Do(params string[] c) { World.Run(c); World.Run("frames 20"); return World.Screen(); }
 
-    /// <summary>The hall shows each listed game with its online count, the fly-in ends with the sign-in; the VIP view closes again on return; the back key asks to quit.</summary>
+    /// <summary>The hall shows each listed game with its online count, the fly-in ends with the sign-in; the VIP view pages through
+    /// each level's perks and closes again on return; the back key asks to quit.</summary>
     [Fact]
     public void HallWindowListsGamesClosesTheVipViewAndAsksBeforeQuitting()
     {
         World.ToHall();
         Assert.True(World.Until(() => World.Screen().Contains("人在线"), 5));
         Assert.True(World.Until(() => World.Shown(Dlg + "Panel_Sign(Clone)"), 5));
-        Do("click " + Btn + "VIP");
+        const string Page = Main + "Panel_vip/Panel_VIP(Clone)/";
+        Assert.Contains("0: \"每日领取2000金币\"", Do("click " + Btn + "VIP"));
         Assert.True(World.Shown(Top + "ImageList/vip"));
+        Assert.Contains("3: \"喇叭8折\"", Do("click " + Page + "Button_Right"));
         Do("click " + Top + "Return");
         Assert.False(World.Shown(Top + "ImageList"));
         Assert.True(World.Shown(Top + "Face"));
         Assert.Contains("是否退出游戏!", Do("key Escape"));
+    }
+
+    /// <summary>The server's switch at login (1/104) set to hide: the hall leaves out its VIP, activity and other buttons.</summary>
+    [Fact]
+    public void ServerSwitchHidesTheHallsButtons()
+    {
+        GameServer.Login.ShowButtons = false;
+        try
+        {
+            World.ToHall();
+            Do();
+            Assert.False(World.Shown(Btn + "VIP"));
+            Assert.True(World.Shown(Btn + "Task"));
+        }
+        finally { GameServer.Login.ShowButtons = true; }
     }
 
     /// <summary>Profile: an empty name is refused by the dialog; a new name and a gender are saved by the server and shown.</summary>
