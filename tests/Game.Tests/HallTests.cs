@@ -10,20 +10,37 @@ public class HallTests
     static GameServer.Account Acc(string name) => World.Server.Accounts[name];
     static string Do(params string[] c) { World.Run(c); World.Run("frames 20"); return World.Screen(); }
 
-    /// <summary>The hall shows each listed game with its online count, the fly-in ends with the sign-in; the VIP view closes again on return; the back key asks to quit.</summary>
+    /// <summary>The hall shows each listed game with its online count, the fly-in ends with the sign-in; the VIP view pages through
+    /// each level's perks and closes again on return; the back key asks to quit.</summary>
     [Fact]
     public void HallWindowListsGamesClosesTheVipViewAndAsksBeforeQuitting()
     {
         World.ToHall();
         Assert.True(World.Until(() => World.Screen().Contains("人在线"), 5));
         Assert.True(World.Until(() => World.Shown(Dlg + "Panel_Sign(Clone)"), 5));
-        Do("click " + Btn + "VIP");
+        const string Page = Main + "Panel_vip/Panel_VIP(Clone)/";
+        Assert.Contains("0: \"每日领取2000金币\"", Do("click " + Btn + "VIP"));
         Assert.True(World.Shown(Top + "ImageList/vip"));
+        Assert.Contains("3: \"喇叭8折\"", Do("click " + Page + "Button_Right"));
         Do("click " + Top + "Return");
         Assert.False(World.Shown(Top + "ImageList"));
         Assert.True(World.Shown(Top + "Face"));
-        Input.SetKeyDown(KeyCode.Escape);
-        Assert.Contains("是否退出游戏!", Do());
+        Assert.Contains("是否退出游戏!", Do("key Escape"));
+    }
+
+    /// <summary>The server's switch at login (1/104) set to hide: the hall leaves out its VIP, activity and other buttons.</summary>
+    [Fact]
+    public void ServerSwitchHidesTheHallsButtons()
+    {
+        GameServer.Login.ShowButtons = false;
+        try
+        {
+            World.ToHall();
+            Do();
+            Assert.False(World.Shown(Btn + "VIP"));
+            Assert.True(World.Shown(Btn + "Task"));
+        }
+        finally { GameServer.Login.ShowButtons = true; }
     }
 
     /// <summary>Profile: an empty name is refused by the dialog; a new name and a gender are saved by the server and shown.</summary>
@@ -107,11 +124,12 @@ public class HallTests
         Assert.Equal(1, Acc(name).MsgRead);
     }
 
-    /// <summary>Settings keep the music and sound volumes in the login file and apply them; change account clears it and shows the login screen.</summary>
+    /// <summary>Settings keep the music and sound volumes in the login file and apply them; change account clears it and shows the
+    /// login screen with one of each kept object, from which a login reaches the hall and a second change account runs.</summary>
     [Fact]
     public void SettingsAreSavedAndAppliedAndChangeAccountReturnsToLogin()
     {
-        World.ToHall();
+        var name = World.ToHall();
         const string D = Dlg + "SetDialog(Clone)/";
         var file = Path.Combine(World.Data, "persistent", Define.LoginNameTXT);
         Do("click " + Top + "Fram/Set");
@@ -124,6 +142,11 @@ public class HallTests
         Do("click " + D + "ReplaceContainer/Button");
         Assert.True(World.Until(() => World.Shown(World.LoginScreen + "green")));
         Assert.False(File.Exists(file));
+        Assert.All(new[] { "GlobalObj", "SDKManager", "UGUIManager" }, n => Assert.Single(Engine.Roots, r => r.name == n));
+        World.Login(name, "secret");
+        Assert.True(World.Until(World.InHall));
+        Do("click " + Top + "Fram/Set", "click " + D + "ReplaceContainer/Button");
+        Assert.True(World.Until(() => World.Shown(World.LoginScreen + "green")));
     }
 
     /// <summary>An account still on its placeholder nickname is asked for its first name (not an empty one); the chosen one is saved and shown.</summary>
