@@ -621,7 +621,8 @@ public class DA_SceneDataMgr : Singleton<DA_SceneDataMgr> {
             return false;
         }
         //锁死拿牌开启
-        if (m_cbTurnCardType != 7 && m_cbTurnCardType != 8) {
+        if (m_cbTurnCardType != 7 && m_cbTurnCardType != 8 &&
+                m_cbTurnCardType != 12) {
             return false;
         }
 

@@ -1,7 +1,7 @@
 using UnityEngine;
 /// <summary>
-/// Values of the common sounds form the clip name in PlayCommonSound, e.g. Sound_Common_Take_Card
-/// gives "Sound_Common_20", so renumbering renames clips.
+/// Values of the common sounds form the clip name in PlayCommonSound. This copy, with other values,
+/// is left out of the build: the enum in Enum.cs is the one used (Sound_Common_Take_Card gives "Sound_Common_99").
 /// </summary>
 #if false
 public enum DA_SoundType

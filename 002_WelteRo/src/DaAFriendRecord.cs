@@ -113,6 +113,12 @@ public class DaARecodDataManager : Singleton<DaARecodDataManager>
     /// <param name="kPgm"></param>
     public void AddRecodDataCurrent(int nIndex, CMD_S_FriendTimeRecord kPgm)
     {
+        // Rounds are accepted only when nIndex is below _currentRound. With _currentRound at 0,
+        // every call returns here.
+        if (_currentRound <= nIndex)
+        {
+            return;
+        }
         if (!dataCurrentDic.ContainsKey(nIndex))
         {
             DaARecodDataCurrent dataCurrent = new DaARecodDataCurrent();
@@ -120,8 +126,9 @@ public class DaARecodDataManager : Singleton<DaARecodDataManager>
             //头像数据，姓名数据，局数分数数据
             DaARecodDataCurrent.playerData playerData = new DaARecodDataCurrent.playerData();
             dataCurrent._currentRound = nIndex;
-            // A newer round raises the count of rounds played so that it is shown.
-            _currentRound = _currentRound <= nIndex ? nIndex + 1 : _currentRound;
+            // This never changes the value, because the check above already ensures nIndex <
+            // _currentRound.
+            _currentRound = _currentRound < nIndex ? nIndex : _currentRound;
             tagUserInfoHead kUser = null;
             // Seats whose user is not in the room are skipped, so this round's dictionary can hold
             // fewer than five entries and the round item will not draw it.

@@ -1,7 +1,8 @@
 // Stand-in DaA (打大A) room side: logon, seating (stand-in players fill the empty chairs), scene, deal, the ace waits,
-// turns, game end. It judges no rules: it relays what a client sends; stand-in players pass (or lead their first card).
+// turns, game end. It judges no rules: it relays what a client sends; stand-in players pass (or lead their lowest card).
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
@@ -14,7 +15,7 @@ namespace GameServer
     {
         public int Id, Cell, Header, Current = -1, TurnWinner = -1, State, Round, DaAFirst = -1, DaASecond = -1, Played, Turns;
         public byte DaACard;
-        public bool Shown, Friend;
+        public bool Shown, Friend, Match;
         public int[] Total = new int[5], Votes = new int[5];
         public Endpoint Ep;
         public Session[] Who = new Session[5];
@@ -31,8 +32,8 @@ namespace GameServer
     public static class DaARoom
     {
         public const int Kind = 606, MainGame = 100;
-        public static int DealMs = 15000, WaitMs = 5000, StandInMs = 300, TurnMs = 20000;
-        static readonly Dictionary<Server, List<(Endpoint ep, int cell)>> rooms = new();
+        public static int DealMs = 15000, WaitMs = 5000, StandInMs = 300, TurnMs = 20000, SeatMs = 1000;
+        static readonly Dictionary<Server, List<(Endpoint ep, int cell, string name)>> rooms = new();
         static readonly Dictionary<Endpoint, Dictionary<int, DaATable>> tables = new();
         static readonly HashSet<Endpoint> friend = new();
         static int nextTable, standIns;
@@ -40,8 +41,11 @@ namespace GameServer
 
         public static void Register(Server s)
         {
-            var list = rooms[s] = new List<(Endpoint, int)>();
-            foreach (var cell in new[] { 1, 10, 100 }) list.Add((Open(s, cell), cell));
+            var list = rooms[s] = new List<(Endpoint, int, string)>();
+            // The rooms of the list the hall downloads (www/gamelist.txt, the DaA line: kind|entry gold|names|bases "底分N"|...).
+            var line = File.ReadLines(Path.Combine(s.Www, "gamelist.txt")).Select(l => l.Split('|')).First(p => p[0] == Kind.ToString());
+            var cells = line[3].Split(',').Select(b => int.Parse(string.Concat(b.Where(char.IsDigit))));
+            foreach (var (cell, name) in cells.Zip(line[2].Split(','))) list.Add((Open(s, cell), cell, name));
         }
 
         /// <summary>The 200-byte server records (2/103) of this server's DaA gold rooms, with their own address and port.</summary>
@@ -49,9 +53,9 @@ namespace GameServer
         {
             var b = new Body();
             int i = 0;
-            foreach (var (ep, cell) in rooms[s])
+            foreach (var (ep, cell, name) in rooms[s])
                 b.Short(i).Short(Kind).Short(Kind * 10 + i++).Short(0).Short(ep.Port).Short(0).Int(0).Int(ep.Sessions.Count)
-                 .Str("DaA " + cell, 32).Int(0).Int(500).Int(2).Str("", 100).Str(IPAddress.Loopback.ToString(), 32).Byte(0).Zero(3);
+                 .Str(name, 32).Int(0).Int(500).Int(2).Str("", 100).Str(IPAddress.Loopback.ToString(), 32).Byte(0).Zero(3);
             return b.ToArray();
         }
 
@@ -95,7 +99,7 @@ namespace GameServer
         {
             var d = tables[ep];
             if (id < 0) id = ++nextTable;
-            if (!d.TryGetValue(id, out var t)) d[id] = t = new DaATable { Id = id, Cell = cell, Ep = ep, Friend = friend.Contains(ep) };
+            if (!d.TryGetValue(id, out var t)) d[id] = t = new DaATable { Id = id, Cell = cell, Ep = ep, Friend = friend.Contains(ep), Match = Rooms.Matches.ContainsValue(ep) };
             return t;
         }
 
@@ -134,17 +138,20 @@ namespace GameServer
             t.All(2, 101, Status(t, chair, 2));
         }
 
-        /// <summary>Stand-in players, ready at once, take the empty chairs.</summary>
-        static void Fill(DaATable t)
+        /// <summary>Stand-in players, ready at once, take the empty chairs; true when any sat down.</summary>
+        static bool Fill(DaATable t)
         {
+            bool any = false;
             for (int c = 0; c < 5; c++)
             {
                 if (t.Seats[c] != null) continue;
+                any = true;
                 int id = 900000 + ++standIns;
                 t.Seats[c] = new Account { UserId = id, NickName = "Guest" + id % 1000, Gold = t.Cell * 1000 };
                 t.Ready[c] = true;
                 t.All(2, 100, Enter(t, c, 3));
             }
+            return any;
         }
 
         static Body Enter(DaATable t, int c, int status)
@@ -152,8 +159,11 @@ namespace GameServer
             var a = t.Seats[c];
             var name = System.Text.Encoding.UTF8.GetBytes(a.NickName ?? a.Name ?? "");
             return new Body().Short(c).Short(0).Int(a.UserId).Int(a.UserId).Zero(16).Byte(c % 2).Zero(3).Short(t.Id).Short(c).Byte(status).Zero(3)
-                .Int((int)a.Gold).Zero(20).Zero(8).Str(a.NickName, 32).Str("", 200).Zero(2).Zero(2).Short(name.Length).Short(11).Bytes(name);
+                .Int(Score(t, c)).Zero(20).Zero(8).Str(a.NickName, 32).Str("", 200).Zero(2).Zero(2).Short(name.Length).Short(11).Bytes(name);
         }
+
+        /// <summary>A seat's score as the table shows it: at a match table an entrant's match points, elsewhere the gold.</summary>
+        static int Score(DaATable t, int c) => t.Match && Rooms.MatchPoints.TryGetValue(t.Seats[c].UserId, out var p) ? p : (int)t.Seats[c].Gold;
 
         static Body Status(DaATable t, int c, int status, bool seated = true) =>
             new Body().Int(t.Seats[c].UserId).Short(seated ? t.Id : -1).Short(seated ? c : -1).Byte(status);
@@ -162,7 +172,8 @@ namespace GameServer
         {
             if (T(ss) is not DaATable t) return;
             int me = t.ChairOf(ss), state = t.State == 106 ? 101 : t.State >= 100 ? 100 : 0;
-            var hand = Pad(t.Hands[me].ToArray(), 26);
+            // Until 103 turns it (the deal and the waits for the first ace and the counter) the last card goes face down, as Deal sends it.
+            var hand = Pad(t.State is 100 or 102 or 103 ? t.Hands[me].SkipLast(1).Append((byte)0).ToArray() : t.Hands[me].ToArray(), 26);
             var counts = t.Hands.Select(h => (byte)h.Count).ToArray();
             var b = new Body().Int(t.Cell);
             if (state == 100) b.Byte(t.State).Byte(t.DaACard).Short(t.DaAFirst).Short(t.DaASecond).Short(t.Header).Byte(0).Bytes(Bools(t.Auto)).Bytes(hand).Bytes(counts);
@@ -179,7 +190,7 @@ namespace GameServer
             else b.Short(0).Bytes(Bools(t.Auto)).Byte(0).Short(0);
             ss.Send(101, 101, new Body().Byte(state).Byte(0));
             ss.Send(101, 1, b);
-            if (Rooms.ForTable(t.Ep, t.Id) is FriendRoom r) ss.Send(MainGame, 126, Rule(t, r));
+            if (Rooms.ForTable(t.Ep, t.Id) is FriendRoom r) Rule(t, r, ss);
         }
 
         /// <summary>A client gone in the middle of a round keeps its seat (offline notice 119) and may log on again.</summary>
@@ -209,7 +220,13 @@ namespace GameServer
             t.Ready[me] = true;
             t.All(2, 101, Status(t, me, 3));
             if (Enumerable.Range(0, 5).Any(c => t.Who[c] != null && !t.Ready[c])) return;
-            Fill(t);
+            // Seats filled now reach the clients a while before the deal, as at a gold table: a client loads a new seat a frame later.
+            if (Fill(t)) After(s, t, SeatMs, () => Start(s, t)); else Start(s, t);
+        }
+
+        static void Start(Server s, DaATable t)
+        {
+            if (t.State != 0 || Enumerable.Range(0, 5).Any(c => t.Seats[c] == null || !t.Ready[c])) return;
             for (int c = 0; c < 5; c++) t.All(2, 101, Status(t, c, 5));
             Deal(s, t);
         }
@@ -223,7 +240,7 @@ namespace GameServer
             for (int k = 0; k < deck.Count; k++) t.Hands[(t.Header + k) % 5].Add(deck[k]);
             for (int c = 0; c < 5; c++) t.Last[c] = t.Hands[c][^1];
             var counts = t.Hands.Select(h => (byte)h.Count).ToArray();
-            if (Rooms.ForTable(t.Ep, t.Id) is FriendRoom fr) t.All(MainGame, 126, Rule(t, fr));
+            if (Rooms.ForTable(t.Ep, t.Id) is FriendRoom fr) Rule(t, fr);
             for (int c = 0; c < 5; c++)
                 t.Who[c]?.Send(MainGame, 100, new Body().Int(t.Cell).Short(0).Short(-1).Short(t.Header).Bytes(counts)
                     .Bytes(Pad(t.Hands[c].Take(t.Hands[c].Count - 1).Append((byte)0).ToArray(), 26)));
@@ -298,7 +315,7 @@ namespace GameServer
             t.Current = end ? -1 : Next(t, c);
             if (take) t.All(MainGame, 118, new Body().Byte(cards.Length).Byte(taken.Length).Short(from).Short(t.Current).Short(c).Bytes(Pad(cards, 26)).Bytes(Pad(taken, 26)));
             else t.All(MainGame, 104, new Body().Byte(cards.Length).Byte(0).Short(t.Current).Short(c).Bytes(Pad(cards, 26)));
-            if (end) End(t); else StandIn(s, t);
+            if (end) End(s, t); else StandIn(s, t);
         }
 
         /// <summary>A stand-in player on turn plays; in a friend room a client whose turn runs out gets the timeout tip (123) to the table.</summary>
@@ -320,15 +337,18 @@ namespace GameServer
             StandIn(s, t);
         }
 
-        /// <summary>A stand-in player on turn passes, or leads its first card when the table is clear.</summary>
+        /// <summary>A stand-in player on turn passes, or leads its lowest card when the lead is its own.</summary>
         static void StandInPlay(Server s, DaATable t, int c)
         {
             After(s, t, StandInMs, () =>
             {
                 if (t.State != 106 || t.Current != c) return;
-                if (t.Turn.Count == 0) Play(s, t, c, new[] { t.Hands[c][0] }, false); else Pass(s, t, c);
+                if (t.Turn.Count == 0) Play(s, t, c, new[] { t.Hands[c].MinBy(Rank) }, false); else Pass(s, t, c);
             });
         }
+
+        /// <summary>A card's place from low to high: points 4..K, A, 2, 3, then the jokers.</summary>
+        static int Rank(byte card) => card >= 0x4E ? card : ((card & 15) + 9) % 13;
 
         static int Next(DaATable t, int c)
         {
@@ -336,8 +356,9 @@ namespace GameServer
             return -1;
         }
 
-        /// <summary>Game end (107) from what was played: finishers first, then by cards left; the first finisher takes one cell from each other seat.</summary>
-        static void End(DaATable t)
+        /// <summary>Game end (107) from what was played: finishers first, then by cards left; the first finisher takes one cell from each other seat
+        /// (at a match table an entrant's match points, then its place, 2/110). The next deal starts from the next seat, who leads unless an ace is shown.</summary>
+        static void End(Server s, DaATable t)
         {
             var order = t.WinOrder.Concat(Enumerable.Range(0, 5).Where(c => !t.WinOrder.Contains(c)).OrderBy(c => t.Hands[c].Count)).ToArray();
             var score = Enumerable.Range(0, 5).Select(c => c == order[0] ? 4 * t.Cell : -t.Cell).ToArray();
@@ -347,29 +368,34 @@ namespace GameServer
             for (int c = 0; c < 5; c++) b.Short(c == order[0] ? 3 : 4);
             for (int c = 0; c < 5; c++) b.Byte(t.Hands[c].Count);
             for (int c = 0; c < 5; c++) b.Bytes(Pad(t.Hands[c].ToArray(), 26));
-            t.State = 0; t.Round++; t.Header = order[0];
+            t.State = 0; t.Round++; t.Header = (t.Header + 1) % 5;
             t.All(MainGame, 107, b);
             if (Rooms.ForTable(t.Ep, t.Id) is FriendRoom r)
             {
-                var rec = new Body();
-                foreach (var a in t.Seats) rec.Int(a.UserId);
-                rec.Int(t.Played++);
-                foreach (var x in score) rec.Int(x);
-                t.All(MainGame, 121, rec);
+                t.Played++;
                 r.Rounds.Add(t.Seats.Select(a => a.UserId).Concat(score).ToArray());
                 for (int c = 0; c < 5; c++) t.Total[c] += score[c];
                 if (t.Played >= r.Times) Finish(t);
             }
             for (int c = 0; c < 5; c++)
             {
-                t.Seats[c].Gold += score[c];
+                int uid = t.Seats[c].UserId;
+                if (t.Match && Rooms.MatchPoints.ContainsKey(uid)) Rooms.MatchPoints[uid] += score[c]; else t.Seats[c].Gold += score[c];
                 t.Ready[c] = t.Who[c] == null;
-                t.All(2, 102, new Body().Int(t.Seats[c].UserId).Int((int)t.Seats[c].Gold).Zero(20));
+                t.All(2, 102, new Body().Int(uid).Int(Score(t, c)).Zero(20));
                 if (t.Ready[c]) t.All(2, 101, Status(t, c, 3));
             }
+            if (t.Match) foreach (var w in t.Who) if (w != null) w.Send(2, 110, Rooms.Order(s, w.UserId));
         }
 
-        static Body Rule(DaATable t, FriendRoom r) => new Body().Int(t.Id).Short(r.Times).Short(0).Int(t.Played + 1);
+        /// <summary>The rule (126) of the round about to be played, then the record (121) of the round before it: the rule counts
+        /// that round among those played, which is what lets the client keep its record.</summary>
+        static void Rule(DaATable t, FriendRoom r, Session to = null)
+        {
+            void Send(int sub, Body b) { if (to != null) to.Send(MainGame, sub, b); else t.All(MainGame, sub, b); }
+            Send(126, new Body().Int(t.Id).Short(r.Times).Short(0).Int(t.Played + 1));
+            if (r.Rounds.Count > 0) Send(121, Rooms.Record(r, r.Rounds.Count - 1));
+        }
 
         /// <summary>The room's end: each seat's total record (122), ranked by total, then the dissolve notice (127) and the room-over notice (14/105 type 1) that sends the members to the hall.</summary>
         static void Finish(DaATable t)

@@ -39,7 +39,7 @@ namespace GameServer
         /// <summary>Each server's match endpoint (a DaA room, server type 4 in the list); entrants' match points by user id.</summary>
         public static readonly Dictionary<Server, Endpoint> Matches = new Dictionary<Server, Endpoint>();
         public static readonly Dictionary<int, int> MatchPoints = new Dictionary<int, int>();
-        public static int MatchSeconds = 1800;
+        public static int MatchSeconds = 1800, MatchPrize = 10000;
 
         /// <summary>The 2/103 records of the friend-room server (server type 1, room type 4) and the match server (server type 4)
         /// beside the DaA gold rooms; the address is the loopback one, as the client reads it byte by byte.</summary>
@@ -184,14 +184,7 @@ namespace GameServer
             ep.On(14, 107, (c, f) =>
             {
                 var r = Of(c);
-                for (int i = 0; r != null && i < r.Rounds.Count; i++)
-                {
-                    var b = new Body();
-                    for (int k = 0; k < Players; k++) b.Int(r.Rounds[i][k]);
-                    b.Int(i);
-                    for (int k = 0; k < Players; k++) b.Int(r.Rounds[i][Players + k]);
-                    c.Send(100, 121, b);
-                }
+                for (int i = 0; r != null && i < r.Rounds.Count; i++) c.Send(100, 121, Record(r, i));
             });
             // Voice talk (2/201: table, chair, "0@" url) goes to the room's other members as 100/304.
             ep.On(2, 201, (c, f) => { if (Of(c) is FriendRoom r) foreach (var m in Members(r).Where(m => m != c)) m.Send(100, 304, f.Body); });
@@ -205,6 +198,16 @@ namespace GameServer
                 rd.ReadInt16();
                 AskOwner(s, c, r, rd.ReadInt16());
             });
+        }
+
+        /// <summary>A round's record (100/121): the seats' user ids, the round's index from 0, their points.</summary>
+        public static Body Record(FriendRoom r, int i)
+        {
+            var b = new Body();
+            for (int k = 0; k < Players; k++) b.Int(r.Rounds[i][k]);
+            b.Int(i);
+            for (int k = 0; k < Players; k++) b.Int(r.Rounds[i][Players + k]);
+            return b;
         }
 
         static void Dissolve(Server s, FriendRoom r)
@@ -232,19 +235,43 @@ namespace GameServer
             owner.Send(14, 102, new Body().Int(c.UserId).Int(r.Table).Int(chair).Byte(0).Str("", 200).Str(s.ById(c.UserId)?.NickName, 32).Zero(3));
         }
 
-        /// <summary>The match: entering (2/1) puts the player at a new table and starts the clock; time (101/102),
-        /// top ten (2/408, 56-byte lines), own order (2/410 → 2/111); the end (101/104) when the time is up.</summary>
+        /// <summary>The match: entering (2/1) puts the player at a new table (leaving the one it sat at) and starts the clock; time
+        /// (101/102), prizes (2/409, ten 16-byte lines), top ten (2/408, 56-byte lines), own place (2/410 → 2/111). When the time is
+        /// up each entrant on line gets its place (2/110), the round's end (101/103) and the match's end (101/104), the top ten their prizes;
+        /// the next entry starts a new match.</summary>
         static void Match(Server s, Endpoint ep)
         {
             ep.Handlers.TryGetValue(2 << 16 | 1, out var sit);
+            ep.Handlers.TryGetValue(2 << 16 | 3, out var standUp);
             DateTime start = default;
+            System.Threading.Timer clock = null; // held here: a timer that nothing holds may be collected before it fires
             ep.On(2, 1, (c, f) =>
             {
-                if (start == default) { start = DateTime.Now; new System.Threading.Timer(_ => { lock (s.Lock) foreach (var x in ep.Sessions.ToList()) x.Send(101, 104); }, null, MatchSeconds * 1000, -1); }
+                if (start == default)
+                {
+                    start = DateTime.Now;
+                    clock = new System.Threading.Timer(_ =>
+                    {
+                        lock (s.Lock)
+                        {
+                            foreach (var x in ep.Sessions.Where(x => MatchPoints.ContainsKey(x.UserId)).ToList()) { x.Send(2, 110, Order(s, x.UserId)); x.Send(101, 103); x.Send(101, 104); }
+                            foreach (var (uid, i) in Ranked().Take(10).Select((u, i) => (u, i)))
+                                if (s.ById(uid) is Account a) { var p = Prize(i + 1); a.Gold += p.Silver; a.Ingot += p.Ingots; a.Lottery += p.Tickets; }
+                            MatchPoints.Clear(); start = default; clock?.Dispose();
+                        }
+                    }, null, MatchSeconds * 1000, -1);
+                }
                 MatchPoints.TryAdd(c.UserId, 0);
                 c.Send(2, 104);
+                if (DaARoom.T(c) != null) standUp?.Invoke(c, f);
                 sit?.Invoke(c, new Frame { Main = 2, Sub = 1, Body = SitReq(DaARoom.Table(ep, -1, 1).Id, 0).ToArray() });
                 c.Send(101, 102, new Body().Int(MatchSeconds).Int(1).Int(Math.Max(0, MatchSeconds - (int)(DateTime.Now - start).TotalSeconds)));
+            });
+            ep.On(2, 409, (c, f) =>
+            {
+                var b = new Body();
+                for (int place = 1; place <= 10; place++) { var p = Prize(place); b.Int(place).Int(p.Silver).Int(p.Ingots).Int(p.Tickets); }
+                c.Send(2, 409, b);
             });
             ep.On(2, 408, (c, f) =>
             {
@@ -253,12 +280,15 @@ namespace GameServer
                     b.Int(uid).Int(uid).Int(0).Int(MatchPoints[uid]).Int(i + 1).Byte(ep.Sessions.Any(x => x.UserId == uid) ? 2 : 0).Byte(0).Str(s.ById(uid)?.NickName, 32).Zero(2);
                 c.Send(2, 408, b);
             });
-            ep.On(2, 410, (c, f) =>
-            {
-                int order = Ranked().IndexOf(c.UserId) + 1;
-                c.Send(2, 111, new Body().Int(c.UserId).Int(c.UserId).Int(0).Int(MatchPoints.GetValueOrDefault(c.UserId)).Int(order).Byte(2).Str(s.ById(c.UserId)?.NickName, 32));
-            });
+            ep.On(2, 410, (c, f) => c.Send(2, 111, Order(s, c.UserId)));
         }
+
+        /// <summary>The prize of a place in the top ten: silver falling with the place, ingots for the first three, lottery tickets.</summary>
+        static (int Silver, int Ingots, int Tickets) Prize(int place) => (MatchPrize / place, place <= 3 ? 4 - place : 0, 11 - place);
+
+        /// <summary>An entrant's match points and place (the record of 2/110 and 2/111).</summary>
+        public static Body Order(Server s, int uid) =>
+            new Body().Int(uid).Int(uid).Int(0).Int(MatchPoints.GetValueOrDefault(uid)).Int(Ranked().IndexOf(uid) + 1).Byte(2).Str(s.ById(uid)?.NickName, 32);
 
         /// <summary>Chat (2/200 → table members, with both names) and the speaker (2/203, one horn → 10/101 to everyone in the room server).</summary>
         public static void RoomLayer(Server s, Endpoint ep)

@@ -113,6 +113,7 @@ namespace GameServer
         public static void Main(string[] args)
         {
             int port = args.Length > 0 ? int.Parse(args[0]) : 9000;
+            if (args.Length > 1) Rooms.MatchSeconds = int.Parse(args[1]); // the match clock, in seconds
             var s = Create(Path.Combine(AppContext.BaseDirectory, "www"));
             s.Start(s.Hall, port);
             Console.WriteLine("stand-in game server on 127.0.0.1:" + s.Hall.Port);

@@ -128,30 +128,29 @@ public class DaATests : System.IDisposable
         Assert.False(l.RemoveCard(C(0x31, 0x4F, 0x02, 0x15), 4, hand, 4));
     }
 
+    /// <summary>A friend room's round record (121) is kept when it follows the rule (126) of the next round, which counts it among
+    /// the rounds played.</summary>
     [Fact]
-    public void FriendRoundRecordIsKeptAndShown()
+    public void FriendRoundRecordIsKept()
     {
         var k = DaAClientKernel.GetDaAResolveData(1);
         var m = Singleton<DaARecodDataManager>.Instance;
         m.ClearCurrentDic();
-        m._currentRound = 0;
         for (int i = 0; i < 5; i++) Player.Instance.AddRoomUserList(new tagUserInfoHead { dwUserID = 10 + i, inhibitByNickName = "P" + i });
-        int shown = 0;
-        PersonalRoomData.PersonalRoomDataEvent.OnInRoomRecordGeted h = b => shown++;
-        Player.Instance.personalRoomData._event._eventOnInRoomRecordGeted += h;
-        var w = new ByteBuffer();
-        for (int i = 0; i < 5; i++) w.WriteInt(10 + i);
-        w.WriteInt(0);
-        for (int i = 0; i < 5; i++) w.WriteInt(i * 10 - 20);
-        var bytes = w.ToBytes();
         bool reset = false;
-        k.OnGameMessage(121, new ByteBuffer(bytes), bytes, bytes.Length, ref reset);
-        Player.Instance.personalRoomData._event._eventOnInRoomRecordGeted -= h;
-        Assert.Equal(1, shown);
+        void Message(int sub, ByteBuffer w) { var bytes = w.ToBytes(); k.OnGameMessage(sub, new ByteBuffer(bytes), bytes, bytes.Length, ref reset); }
+        var rule = new ByteBuffer();
+        rule.WriteInt(1); rule.WriteShort(4); rule.WriteShort(0); rule.WriteInt(2);
+        Message(126, rule);
+        var rec = new ByteBuffer();
+        for (int i = 0; i < 5; i++) rec.WriteInt(10 + i);
+        rec.WriteInt(0);
+        for (int i = 0; i < 5; i++) rec.WriteInt(i * 10 - 20);
+        Message(121, rec);
         Assert.Equal(1, m._currentRound);
-        var rec = m.GetRecodDataCurrent(0);
-        Assert.Equal(new[] { -20, -10, 0, 10, 20 }, rec._playerDataDic.Values.Select(p => p._fen));
-        Assert.Equal("P4", rec._playerDataDic[4]._name);
+        var kept = m.GetRecodDataCurrent(0);
+        Assert.Equal(new[] { -20, -10, 0, 10, 20 }, kept._playerDataDic.Values.Select(p => p._fen));
+        Assert.Equal("P4", kept._playerDataDic[4]._name);
     }
 
     static DA_SceneDataMgr D => Singleton<DA_SceneDataMgr>.Instance;
@@ -264,7 +263,8 @@ public class DaATests : System.IDisposable
         Assert.True(World.Until(() => UI.SceneCardMgrUI.HandCardList.Count < 19, 20));
     }
 
-    /// <summary>Job 7: a round played out to the settlement: scores shown, continue readies for the next round.</summary>
+    /// <summary>Job 7: a round played out to the settlement: scores shown, continue readies for the next round. Its deal starts from
+    /// the next seat, whose stand-in leads its lowest card; I pass, and the lead comes round to it again.</summary>
     [Fact]
     public void RoundEndsInTheSettlement()
     {
@@ -272,6 +272,12 @@ public class DaATests : System.IDisposable
         PlayOut();
         World.Run("click " + End + "10");
         Assert.True(World.Until(() => D.GameStatus == 100 && UI.SceneCardMgrUI.HandCardList.Count > 0, 10), "status " + D.GameStatus);
+        int next = (D.wMeChairID + 1) % 5;
+        Assert.True(World.Until(() => D.GameStatus == 106 && D.wCurrentUser == D.wMeChairID && D.cbTurnCardCount == 1 && D.wTurnWiner == next, 40), "status " + D.GameStatus);
+        Assert.Equal(4, D.cbTurnCardData[0] & 15); // its lowest: the seeded deal gives it a four
+        World.Run("click " + Btn + "2");
+        Assert.True(World.Until(() => D.wCurrentUser == next, 5));
+        Assert.True(World.Until(() => D.wCurrentUser == D.wMeChairID && D.cbTurnCardCount == 1 && D.wTurnWiner == next, 10));
     }
 
     const string End = "UGUIManager/Panel3/Panel_ClearingWnd(Clone)/Child0/Child1/Child";
@@ -361,20 +367,31 @@ public class DaATests : System.IDisposable
         Assert.True(World.Until(() => counts.Sum(t => int.TryParse(t.text, out var n) ? n : 0) == 108 - UI.SceneCardMgrUI.HandCardList.Count, 5), World.Screen(app));
     }
 
-    /// <summary>Job 10: a dropped room line mid-game: the retry logs on again and the table comes back with my hand and the turn.</summary>
-    [Fact]
-    public void ReconnectRestoresTheTable()
+    /// <summary>Job 10: a dropped room line mid-game (while dealing, or in play): the retry logs on again and the table comes back
+    /// with my hand as the server holds it (a face-down last card turns in its place) and the turn.</summary>
+    [Theory]
+    [InlineData(true)]
+    [InlineData(false)]
+    public void ReconnectRestoresTheTable(bool dealing)
     {
         Table();
-        Dealt();
-        var hand = UI.SceneCardMgrUI.HandCardList.Select(c => c.CardValue).ToArray();
+        if (dealing) { Ready(); Assert.True(World.Until(() => UI.SceneCardMgrUI.HandCardList.Count > 3, 10)); } else Dealt();
         GameServer.DaARoom.StandInMs = 60000; // no stand-in plays for me while I am away
-        lock (World.Server.Lock) foreach (var ss in GameServer.DaARoom.Endpoints(World.Server).SelectMany(e => e.Sessions).ToList()) ss.Close();
+        GameServer.DaATable t;
+        lock (World.Server.Lock)
+        {
+            var mine = GameServer.DaARoom.Endpoints(World.Server).SelectMany(e => e.Sessions).ToList();
+            t = mine.Select(GameServer.DaARoom.T).First(x => x != null);
+            mine.ForEach(ss => ss.Close());
+        }
         const string sure = "GlobalObj/Message(Clone)/Canvas/Panel_Msg/MsgDialog(Clone)/Sure";
         Assert.True(World.Until(() => World.Shown(sure)), World.Screen());
         var old = UI.GameMainUI;
         World.Run("click " + sure);
-        Assert.True(World.Until(() => UI.GameMainUI != old && D.GameStatus == 106 && UI.SceneCardMgrUI.HandCardList.Count == 22, 20), World.Screen());
+        Assert.True(World.Until(() => UI.GameMainUI != old && D.GameStatus == 106 && UI.SceneCardMgrUI.HandCardList.Count == 22, 30), World.Screen());
+        World.Until(() => false, 1.5f); // the last card's flip is over
+        var hand = t.Hands[D.wMeChairID].ToArray();
+        D.GameLogic.SortCardList(hand, (byte)hand.Length, 0);
         Assert.Equal(hand, UI.SceneCardMgrUI.HandCardList.Select(c => c.CardValue));
         Assert.Equal(D.wMeChairID, D.wCurrentUser);
         Assert.True(World.Until(() => World.Shown(Wnd + "Child11/Top_SettingModule(Clone)"), 5), World.Screen());

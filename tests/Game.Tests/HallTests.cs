@@ -155,7 +155,7 @@ public class HallTests
         Do("click " + Icon);
         Assert.Contains("Text: \"中级场\"", Do("click " + H + "Mode/Button_1"));
         var rooms = Program.FindPath(H + "Room/List/Panel").transform;
-        Assert.Equal(new[] { 1000, 10000, 50000 }, Enumerable.Range(0, rooms.childCount).Select(i => rooms.GetChild(i).GetComponent<BaseValue>().BaseInt));
+        Assert.Equal(new[] { 1000, 10000, 50000, 200000 }, Enumerable.Range(0, rooms.childCount).Select(i => rooms.GetChild(i).GetComponent<BaseValue>().BaseInt));
         Assert.Contains("您的游戏金币低于50000", Do("click " + H + "Room/List/Panel/2"));
         Assert.Contains(BeforeLoad.Instance.Chinese.m_noRoomEnter, Do("click " + H + "Room/QuikStart"));
         Acc(name).Gold = 20000;

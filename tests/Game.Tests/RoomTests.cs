@@ -238,21 +238,37 @@ public class RoomTests
         }
     }
 
-    /// <summary>Job 8: the DaA hall's match list offers the match server; joining seats the player at a match table in the DaDaA
-    /// scene, and the match panel's clock counts down from the server's time (101/102).</summary>
+    /// <summary>Job 8: the DaA hall's match list offers the match server and its rules (www/rule_match.txt); joining seats the player
+    /// at a match table in the DaDaA scene, the match panel's clock counts down from the server's time (101/102); ready deals once
+    /// the stand-ins' seats are there, the rank list shows the entrants, and when the time is up the result (place and prize, 2/409)
+    /// leads back to the hall, where the prize is paid.</summary>
     [Fact]
-    public void MatchJoinedFromTheHallShowsItsClock()
+    public void MatchFromJoinToItsResult()
     {
         World.ToHall();
         DaAMode("Button_3");
-        const string join = DaAHall + "Match/ItemList/MatchItem(Clone)/Join";
-        Assert.True(World.Until(() => World.Shown(join), 10), World.Screen());
-        World.Run("click " + join);
+        const string item = DaAHall + "Match/ItemList/MatchItem(Clone)/";
+        Assert.True(World.Until(() => World.Shown(item + "Join"), 10), World.Screen());
+        World.Run("click " + item + "Describle");
+        Assert.True(World.Until(() => World.Screen().Contains("打大A 比赛场"), 10), World.Screen());
+        Rooms.MatchSeconds = 40;
+        World.Run("click " + item + "Join");
         GameMatch match = null;
         Assert.True(World.Until(() => World.InScene("DaDaA") && (match = UnityEngine.Object.FindObjectOfType<GameMatch>()) != null, 20), World.Screen());
         Assert.True(Rooms.MatchPoints.ContainsKey(Player.Instance.dwUserID));
         var clock = match.transform.FindChild("MatchFram/Time/Text").GetComponent<UnityEngine.UI.Text>();
-        Assert.True(World.Until(() => clock.text.StartsWith((Rooms.MatchSeconds / 60 - 1).ToString()) || clock.text.StartsWith((Rooms.MatchSeconds / 60).ToString()), 10), clock.text);
+        Assert.True(World.Until(() => clock.text is "00 : 39" or "00 : 38", 5), clock.text);
+        World.Run("click UGUIManager/Panel0/Child6/Child0");
+        Assert.True(World.Until(() => Singleton<DA_SceneUIMgr>.Instance.SceneCardMgrUI.HandCardList.Count == 22, 30), World.Screen());
+        const string panel = "UGUIManager/Panel3/Child0/Panel_Match(Clone)/";
+        World.Run("click " + panel + "Btn_Rank");
+        Assert.True(World.Until(() => World.Screen(panel + "Rank/Scroll/RankList/Row0").Contains(Player.Instance.szNickName), 5), World.Screen(panel));
+        const string result = "UGUIManager/Panel3/MatchRewardPanel(Clone)/Image/";
+        Assert.True(World.Until(() => World.Shown(result + "Button"), 40), World.Screen());
+        Assert.Contains("\"1\"", World.Screen(result + "Row"));
+        Assert.Contains(Rooms.MatchPrize + " 银子", World.Screen(result + "Reward"));
+        World.Run("click " + result + "Button");
+        Assert.True(World.Until(() => World.InHall() && Player.Instance.lUserScore == Login.NewAccountGold + Rooms.MatchPrize, 20), World.Screen());
     }
 
     const string Panel = "UGUIManager/Panel1/Panel_GameWnd(Clone)/_roomLoad/DaAPersonalRoomContent(Clone)";
