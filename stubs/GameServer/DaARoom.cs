@@ -374,6 +374,7 @@ namespace GameServer
             {
                 t.Played++;
                 r.Rounds.Add(t.Seats.Select(a => a.UserId).Concat(score).ToArray());
+                t.All(MainGame, 121, Rooms.Record(r, r.Rounds.Count - 1)); // the round's own record opens the client's record panel; kept after the next rule
                 for (int c = 0; c < 5; c++) t.Total[c] += score[c];
                 if (t.Played >= r.Times) Finish(t);
             }
@@ -389,7 +390,7 @@ namespace GameServer
         }
 
         /// <summary>The rule (126) of the round about to be played, then the record (121) of the round before it: the rule counts
-        /// that round among those played, which is what lets the client keep its record.</summary>
+        /// that round among those played, which is what lets the client keep its record (at the round's end it only opened the panel).</summary>
         static void Rule(DaATable t, FriendRoom r, Session to = null)
         {
             void Send(int sub, Body b) { if (to != null) to.Send(MainGame, sub, b); else t.All(MainGame, sub, b); }

@@ -275,9 +275,9 @@ public class DaATests : System.IDisposable
         int next = (D.wMeChairID + 1) % 5;
         Assert.True(World.Until(() => D.GameStatus == 106 && D.wCurrentUser == D.wMeChairID && D.cbTurnCardCount == 1 && D.wTurnWiner == next, 40), "status " + D.GameStatus);
         Assert.Equal(4, D.cbTurnCardData[0] & 15); // its lowest: the seeded deal gives it a four
+        int left = D.cbHandCardCount[next];
         World.Run("click " + Btn + "2");
-        Assert.True(World.Until(() => D.wCurrentUser == next, 5));
-        Assert.True(World.Until(() => D.wCurrentUser == D.wMeChairID && D.cbTurnCardCount == 1 && D.wTurnWiner == next, 10));
+        Assert.True(World.Until(() => D.cbHandCardCount[next] == left - 1 && D.wCurrentUser == D.wMeChairID && D.cbTurnCardCount == 1 && D.wTurnWiner == next, 10));
     }
 
     const string End = "UGUIManager/Panel3/Panel_ClearingWnd(Clone)/Child0/Child1/Child";
