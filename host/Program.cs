@@ -36,7 +36,7 @@ public static class Program
         Engine.RegisterScene("Lobby", new SceneRoot("Canvas_Lobby") { Inside = new[] { "Panel/Panel_Main/Center/Panel_Game Elem_PannelGame m_GameListParent=Panel/Panel_Main/Center/Panel_Game/GameList",
             "Panel/Panel_Main/Top/Face Elem_PlayerFace UnityEngine.UI.Button m_OnClick=Panel/Panel_Main/Top/Face:OnBnClickFace" } });
         Engine.RegisterScene("DaDaA", new SceneRoot("Main Camera", typeof(Camera)), Root("DaASceneCtrl", "DaASceneCtrl"));
-        Engine.RegisterScene("Scene_GDY", Root("Canvas_Sk"), Root("FinshCanvas"), Root("TopCanvas"));
+        Engine.RegisterScene("Scene_GDY", new SceneRoot("Canvas_Sk") { Inside = new[] { "BottomModule/BtnList/Trustee UnityEngine.UI.Button m_OnClick=.:ClickTrustee" } }, Root("FinshCanvas"), Root("TopCanvas"));
         Engine.RegisterScene("Fishing", new SceneRoot("WelteRoScene", T("WelteRo.WelteRoScene")) { Inside = new[] { "_fishingTank/Top UnityEngine.BoxCollider", "_fishingTank/Right UnityEngine.BoxCollider",
             "_fishingTank/Bottom UnityEngine.BoxCollider", "_fishingTank/Left UnityEngine.BoxCollider", "_fishingTank _Sides=_fishingTank/Top,_fishingTank/Right,_fishingTank/Bottom,_fishingTank/Left _cam=_cam2DWorld", "_cam2DWorld orthographic=true orthographicSize=360" } }, Root("FishingInitNewUI", "FishingInitNewUI"), Root("FishingBarrageManager", "FishingBarrageManager"),
             Root("WelteRoSendNetMsgCtrler", "WelteRo.WelteRoSendNetMsgCtrler"), Root("FishCombinedContainerNoCombine", "WelteRo.FishCombinedContainerNoCombine"), new SceneRoot("Main Camera", typeof(Camera)) { Inside = new[] { ". localPosition=0;0;-100" } });

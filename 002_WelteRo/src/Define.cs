@@ -240,6 +240,7 @@ public class Define : MonoBehaviour
             m_ProduceID_ios = "com.example.da.";
             SocketConfig.host = "dda_mobile_android_login_1.example";
             m_HallSceneList.Add(m_SceneID_DA);
+            m_HallSceneList.Add(m_SceneID_GDY);
             m_HallSceneList.Add(m_SceneID_Fishing);
         }
         else

@@ -3,19 +3,15 @@ using System.Collections.Generic;
 using System.Linq;
 using Xunit;
 
-public class GdyTests : IDisposable
+public class GdyTests
 {
     const string Lobby = "Canvas_Lobby/Panel/Panel_Main/", Icon = Lobby + "Center/Panel_Game/GameList/Icon_GDY(Clone)", Hall = Lobby + "Hall_GDY(Clone)/";
     const string Table = "Canvas_Sk/", Btn = Table + "BottomModule/Center/", Hand = Table + "CardModule/BottomCard/BottomCards/", End = "FinshCanvas/Pos_End/Account_GDY(Clone)(Clone)/";
 
-    // This build's hall lists DA and fishing (Define.Set_SDk_Value); a build that lists GDY adds its scene id.
-    public void Dispose() => Define.m_HallSceneList.RemoveAll(id => id == Define.m_SceneID_GDY);
-
-    /// <summary>From the start to the hall of a build that lists GDY, then the GDY icon: the GDY hall.</summary>
+    /// <summary>From the start to the hall, then the GDY icon: the GDY hall.</summary>
     static void ToGdyHall()
     {
         World.ToLogin();
-        Define.m_HallSceneList.Add(Define.m_SceneID_GDY);
         World.Login("gdy" + Guid.NewGuid().ToString("N").Substring(0, 8), "secret");
         Assert.True(World.Until(() => World.InHall() && World.Shown(Icon)), World.Screen());
         World.Run("click " + Icon);
@@ -205,17 +201,22 @@ public class GdyTests : IDisposable
         Assert.Contains("Text: \"5\"", World.Screen(Table + "CenterModule/Other_4/Pos_CardNum"));
     }
 
-    /// <summary>With nothing to beat the turn times out after 5 s: trustee passes for the player; cancel ends trustee.</summary>
+    /// <summary>The trustee button passes for the player at once, cancel ends trustee; on the next turn, with nothing to beat,
+    /// the turn times out after 5 s and trustee passes again.</summary>
     [Fact]
-    public void TimeoutPassesInTrusteeAndCancelEndsIt()
+    public void TrusteeByClickOrTimeoutPassesAndCancelEndsIt()
     {
         ToTable(5);
         Deal();
-        Assert.True(World.Until(() => World.Shown(Table + "CardModule/Hosting/Button"), 8));
+        World.Run("click " + Table + "BottomModule/BtnList/Trustee");
+        Assert.True(World.Shown(Table + "CardModule/Hosting/Button") && Sing_SK<GDY_Data>.Instance.m_bTurstee);
         Assert.True(World.Until(() => Sing_SK<GDY_Data>.Instance.m_CurUser == 1, 3));
         World.Run("click " + Table + "CardModule/Hosting/Button");
         Assert.False(World.Shown(Table + "CardModule/Hosting"));
         Assert.False(Sing_SK<GDY_Data>.Instance.m_bTurstee);
+        Assert.True(World.Until(() => Sing_SK<GDY_Data>.Instance.m_CurUser == 0 && World.Shown(Btn + "OutCard/NoCard"), 15));
+        Assert.True(World.Until(() => World.Shown(Table + "CardModule/Hosting/Button"), 8));
+        Assert.True(World.Until(() => Sing_SK<GDY_Data>.Instance.m_CurUser == 1, 3));
     }
 
     static void PlayToEnd()

@@ -30,8 +30,8 @@ public class LoginTests
         Assert.Contains("_lbNickName: \"" + name + "\"", screen);
         Assert.Contains("GoldNumber: \"2w\"", screen);
         Assert.Contains("Icon_DaA(Clone)", screen);
+        Assert.Contains("Icon_GDY(Clone)", screen);
         Assert.Contains("Icon_Fishing(Clone)", screen);
-        Assert.DoesNotContain("Icon_GDY", screen);
         World.Start(World.Data);
         Assert.True(World.Until(World.InHall));
         Assert.Equal(name, Player.Instance.szAccounts.TrimEnd('\0'));
