@@ -1652,14 +1652,13 @@ public class DaAFriendResolveData : ClientKernel
     {
         var nTemp = new CMD_S_FriendTimeRecord(buffer);
 
-        // The in-room record event fires only once a record reaches the synced round, so earlier
-        // rounds are stored without notifying the UI.
-        bool bNew = nTemp.m_iCurRound >= Singleton<DaARecodDataManager>.Instance._currentRound;
         Singleton<DaARecodDataManager>.Instance.AddRecodDataCurrent(nTemp.m_iCurRound, nTemp);
 
         UnityEngine.Debug.Log("<color=cyan><size=32>获得当前战绩了:</size>" + nTemp.m_iCurRound + "</color>");
 
-        if (bNew)
+        // The in-room record event fires only once a record reaches the synced round, so earlier
+        // rounds are stored without notifying the UI.
+        if (nTemp.m_iCurRound >= Singleton<DaARecodDataManager>.Instance._currentRound)
         {
             Player.Instance.personalRoomData._event.OnInRoomRecordGetedEvent(false);
         }

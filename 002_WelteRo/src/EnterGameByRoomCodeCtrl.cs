@@ -28,7 +28,6 @@ public class EnterGameByRoomCodeCtrl : MonoBehaviour
         if (!Define.DNSToIP(strLogonURI, ref strIP))
         {
             DRAVOLIN.Debug.LogError("<color=red>[Error]</color>---inputRoom解析ip失败:" + strLogonURI, null);
-            _event.OnResultEvent(EnterRoomRusult.JoinError);
             return;
         }
         RoomResolveData.Instance._event._eventOnLogonFinish -= _event__eventOnLogonFinish;
@@ -58,7 +57,6 @@ public class EnterGameByRoomCodeCtrl : MonoBehaviour
             Player.Instance.personalRoomData.ResetData();
             Global.Instance.NetworkManager.Close();
             Global.Instance.Dialog.Hide(DialogType.None);
-            _event.OnResultEvent(EnterRoomRusult.JoinError);
         }
         RoomResolveData.Instance._event._eventOnLogonFinish -= _event__eventOnLogonFinish;
     }
