@@ -101,7 +101,8 @@ public class ChatShow : MonoBehaviour {
         } else {
             Icontrans.gameObject.SetActive(true);
             Animationtrans.gameObject.SetActive(false);
-            content = Chator.GetContent(resultat);
+            // A line that names no quick phrase (free text) shows as it was sent.
+            if (Define.IsDigitCheck(icon)) content = Chator.GetContent(resultat);
             Text text = Icontrans.FindChild("Text").GetComponent<Text>();
             RectTransform rect = Icontrans.GetComponent<RectTransform>();
             text.text = content;

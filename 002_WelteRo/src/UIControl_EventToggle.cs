@@ -1,12 +1,16 @@
-// UIControl_EventToggle: a Toggle with an id that reports itself when switched.
+// UIControl_EventToggle: a Toggle with an id that reports itself when switched (to the calls the prefab wires).
 using System;
 using UnityEngine;
+using UnityEngine.Events;
 using UnityEngine.UI;
 
 public class UIControl_EventToggle : MonoBehaviour
 {
+    [Serializable]
+    public class EventToggle : UnityEvent<UIControl_EventToggle, bool> { }
+
     public int _nId;
-    public event Action<UIControl_EventToggle, bool> _eventValueChanged;
+    public EventToggle _eventValueChanged = new EventToggle();
 
     void Awake()
     {
@@ -16,6 +20,6 @@ public class UIControl_EventToggle : MonoBehaviour
 
     private void OnValueChanged(bool bIsOn)
     {
-        if (_eventValueChanged != null) _eventValueChanged(this, bIsOn);
+        _eventValueChanged.Invoke(this, bIsOn);
     }
 }

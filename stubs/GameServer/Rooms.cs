@@ -181,15 +181,20 @@ namespace GameServer
                 if (t != null) Current.Remove(t);
                 t?.Send(10, 103, Message("你被房主踢出了房间", 0x1000)); // close-room notice
             });
+            // The in-room record: the finished rounds, then the round in play with no points yet (the client opens the record
+            // when a record reaches its current round).
             ep.On(14, 107, (c, f) =>
             {
                 var r = Of(c);
-                for (int i = 0; r != null && i < r.Rounds.Count; i++)
+                if (r == null) return;
+                var playing = DaARoom.Table(ep, r.Table, 1).Seats.Select(a => a?.UserId ?? 0).Concat(new int[Players]).ToArray();
+                for (int i = 0; i <= r.Rounds.Count; i++)
                 {
+                    var line = i < r.Rounds.Count ? r.Rounds[i] : playing;
                     var b = new Body();
-                    for (int k = 0; k < Players; k++) b.Int(r.Rounds[i][k]);
+                    for (int k = 0; k < Players; k++) b.Int(line[k]);
                     b.Int(i);
-                    for (int k = 0; k < Players; k++) b.Int(r.Rounds[i][Players + k]);
+                    for (int k = 0; k < Players; k++) b.Int(line[Players + k]);
                     c.Send(100, 121, b);
                 }
             });

@@ -278,7 +278,7 @@ namespace UnityEngine
         static object Value(Type ft, string v, GameObject root, object old)
         {
             GameObject At(string path) => path == "." ? root : root.tr.Find(path).go;
-            if (old is Events.UnityEventBase e)
+            if ((old ?? (typeof(Events.UnityEventBase).IsAssignableFrom(ft) ? Activator.CreateInstance(ft) : null)) is Events.UnityEventBase e) // Unity makes a serialized event field that the code left null
             {
                 foreach (var call in v.Split(','))
                 {

@@ -9,11 +9,11 @@ using Xunit;
 public class RoomTests
 {
     /// <summary>A second player on its own socket: logs on to the friend-room server and creates a room; returns its code.</summary>
-    static int CreateByOther(out TcpClient tcp, bool ownerAgrees = false)
+    static int CreateByOther(out TcpClient tcp, bool ownerAgrees = false, int rounds = 4)
     {
         var bob = Logon(out tcp);
         var st = tcp.GetStream();
-        Send(st, 14, 100, new Body().Byte(1).Zero(3).Int(1).Int(4).Int(0).Byte(0).Zero(3).Byte(ownerAgrees ? 1 : 0).Zero(3));
+        Send(st, 14, 100, new Body().Byte(1).Zero(3).Int(1).Int(rounds).Int(0).Byte(0).Zero(3).Byte(ownerAgrees ? 1 : 0).Zero(3));
         var body = Await(st, 14, 100);
         Assert.Equal(1, body.ReadInt32());
         body.ReadBytes(128);
@@ -50,6 +50,9 @@ public class RoomTests
 
     const string Pad = "UGUIManager/Panel2/FrameInputRoomNum(Clone)/_elemKeyboard/_lstKeys/_prefabKey(Clone)#";
 
+    /// <summary>The digits a code display shows, one Text a digit.</summary>
+    static string Typed(string path) => string.Concat(Program.FindPath(path).GetComponentsInChildren<UnityEngine.UI.Text>().Select(t => t.text));
+
     /// <summary>Keys of the join screen's keypad: digits, C clear, B backspace.</summary>
     static void Press(string s) { foreach (var c in s) World.Run("click " + Pad + (c == 'C' ? 10 : c == 'B' ? 12 : c == '0' ? 11 : c - '0')); }
 
@@ -65,8 +68,9 @@ public class RoomTests
         return res;
     }
 
-    /// <summary>Job 3: the keypad of the join screen: a code that names no room is answered "not found" and the keypad is
-    /// cleared and works again (backspace, clear); the eighth digit of another player's room code leads to its DaA table.</summary>
+    /// <summary>Job 3: the keypad of the join screen shows the digits typed (backspace, clear); a code that names no room is
+    /// answered "not found" and the keypad is cleared and works again; the eighth digit of another player's room code leads to
+    /// its DaA table.</summary>
     [Fact]
     public void JoinByCodeReachesTheRoomAnUnknownCodeIsNotFound()
     {
@@ -79,7 +83,12 @@ public class RoomTests
             var res = new System.Collections.Generic.List<EnterGameByRoomCodeCtrl.EnterRoomRusult>();
             Global.Instance.enterRoomCtrl._event._eventOnResult += res.Add;
             var wrong = Enumerable.Range(1, 9).Select(d => (99999990 + d).ToString()).First(c => Rooms.ByCode(int.Parse(c)) == null);
-            Press("123C" + wrong[..6] + "5B" + wrong[6..]);
+            const string input = "UGUIManager/Panel2/FrameInputRoomNum(Clone)/_input";
+            Press("1234B");
+            Assert.Equal("123", Typed(input));
+            Press("C" + wrong[..6] + "5B");
+            Assert.Equal(wrong[..6], Typed(input));
+            Press(wrong[6..]);
             Assert.True(World.Until(() => res.Count == 1, 10));
             Assert.Equal(EnterGameByRoomCodeCtrl.EnterRoomRusult.SearchCodeError, res[0]);
             Assert.True(World.Until(() => World.Screen(Box).Contains("找不到该房间号"), 5), World.Screen());
@@ -125,7 +134,7 @@ public class RoomTests
         }
     }
 
-    /// <summary>Job 6: a player who joined a room finds it, after a new start, in the hub's joined-rooms list (1/609) and enters it again from there.</summary>
+    /// <summary>Job 6: a player who joined a room finds it, after a new start, in the hub's joined-rooms list (1/609) under its title and enters it again from there.</summary>
     [Fact]
     public void JoinedRoomIsListedAndReEntered()
     {
@@ -136,9 +145,10 @@ public class RoomTests
             Assert.Equal(EnterGameByRoomCodeCtrl.EnterRoomRusult.Success, Join(code));
             World.ToHall(name);
             OpenHub("MyRoomInfo");
-            const string line = "UGUIManager/Panel2/FrameMyRoomInfo(Clone)/_content/_lstMineJoinedInfo/_lstLine/RoomInfoLine_DaA(Clone)(Clone)";
+            const string list = "UGUIManager/Panel2/FrameMyRoomInfo(Clone)/_content/_lstMineJoinedInfo", line = list + "/_lstLine/RoomInfoLine_DaA(Clone)(Clone)";
             Assert.True(World.Until(() => World.Shown(line), 10), World.Screen());
             Assert.Contains(code.ToString(), World.Screen(line));
+            Assert.Contains("\"我加入的房间\"", World.Screen(list));
             World.Run("click " + line);
             var data = Player.Instance.personalRoomData;
             Assert.True(World.Until(() => World.InScene("DaDaA") && data.IsInPersonalRoom(), 20), World.Screen());
@@ -194,21 +204,26 @@ public class RoomTests
         Assert.True(World.Until(() => World.Screen(Hub + "/_elemRoomCardCount").Contains("\"1\""), 5), World.Screen(Hub));
     }
 
-    /// <summary>Job 2: too few room cards shows the share-or-buy box; with the card the room is created (one card spent) and the
-    /// creator reaches its DaA table holding the new room's code.</summary>
+    /// <summary>Job 2: too few room cards shows the share-or-buy box; the 8-round rule needs two cards; with one card the 4-round
+    /// room is created (one card spent) and the creator reaches its DaA table holding the new room's code.</summary>
     [Fact]
     public void CreateRoomNeedsACardThenReachesTheTable()
     {
         World.ToHall();
         OpenHub("CreateRoom");
-        const string path = "UGUIManager/Panel2/FrameCreateRoom(Clone)";
+        const string path = "UGUIManager/Panel2/FrameCreateRoom(Clone)", rule = path + "/_contentRoot/PersonalContent_DaA(Clone)/Length/";
         Assert.True(World.Until(() => World.Shown(path + "/_contentRoot/PersonalContent_DaA(Clone)"), 10), World.Screen()); // the first toggle starts on
         ShareForCard(path + "/Create");
+        World.Run("click " + rule + "Round8");
+        Assert.Contains("CardCount: \"2\"", World.Screen(rule.TrimEnd('/')));
         World.Run("click " + path + "/Create");
+        Assert.True(World.Until(() => World.Screen(Box).Contains("房卡不足"), 5), World.Screen());
+        World.Run("click " + Box + "/_btnCancel", "click " + rule + "Round4", "click " + path + "/Create");
         var data = Player.Instance.personalRoomData;
         Assert.True(World.Until(() => World.InScene("DaDaA") && data.IsInPersonalRoom(), 20), World.Screen());
         var room = Rooms.ByCode(data.CurRoomCode);
         Assert.Equal(Player.Instance.dwUserID, room.Owner);
+        Assert.Equal(4, room.Times);
         Assert.Equal(0, World.Server.ById(room.Owner).RoomCards);
     }
 
@@ -309,40 +324,57 @@ public class RoomTests
         Assert.True(World.Until(World.InHall, 20), World.Screen());
     }
 
-    /// <summary>Issue 7 job 11: with the table full the owner starts the game; the others leave their seats to stand-ins; my turn
-    /// left running brings my timeout tip (123); I lead every card and the round ends in the friend end panel with my score; continue
-    /// deals the second round (rule 126: 2/4); the owner asks to dissolve, the vote panel (124) shows, the stand-ins agree (125) and
-    /// the room ends with each seat's total record (122).</summary>
+    static DA_SceneDataMgr D => Singleton<DA_SceneDataMgr>.Instance;
+    const string End = "UGUIManager/Panel3/FrameFriendGameEndPlane(Clone)/Child0/Child1/";
+
+    /// <summary>With the others seated, they ready and I start; once the play begins they leave their seats to stand-ins.</summary>
+    static void Start(System.Collections.Generic.List<TcpClient> others)
+    {
+        Assert.True(World.Until(() => World.Shown(Panel + "/BtnStartGame"), 10), World.Screen(Panel));
+        foreach (var t in others) Send(t.GetStream(), 101, 2, new Body().Byte(0));
+        (DaARoom.WaitMs, DaARoom.StandInMs, DaARoom.TurnMs) = (1000, 20, 500);
+        World.Run("click " + Panel + "/BtnStartGame");
+        Assert.True(World.Until(() => D.GameStatus == 106 && D.wCurrentUser >= 0, 40), World.Screen(Panel));
+        others.ForEach(t => t.Dispose());
+    }
+
+    /// <summary>I lead my last card whenever the table is clear and pass otherwise, until my hand is empty.</summary>
+    static void PlayRound()
+    {
+        const string wnd = "UGUIManager/Panel1/Panel_GameWnd(Clone)/";
+        var cards = Singleton<DA_SceneUIMgr>.Instance.SceneCardMgrUI.HandCardList;
+        Assert.True(World.Until(() => cards.Count > 20, 30));
+        while (cards.Count > 0)
+        {
+            Assert.True(World.Until(() => D.wCurrentUser == D.wMeChairID, 10));
+            if (D.cbTurnCardCount == 0) World.Run("click " + World.PathOf(cards.Last().Obj.transform), "click " + wnd + "Child9/Child4");
+            else World.Run("click " + wnd + "Child9/Child2");
+            World.Until(() => D.wCurrentUser != D.wMeChairID || cards.Count == 0, 2);
+        }
+    }
+
+    /// <summary>Issue 7 job 11: with the table full the owner starts the game; a player's free-text line shows in its chat bubble;
+    /// the others leave their seats to stand-ins; my turn left running brings my timeout tip (123); I lead every card and the round
+    /// ends in the friend end panel with my score; continue deals the second round (rule 126: 2/4); the owner asks to dissolve, the
+    /// vote panel (124) shows, the stand-ins agree (125) and the room ends with each seat's total record (122).</summary>
     [Fact]
     public void StartedRoomIsDissolvedByVote()
     {
         var me = CreateAtTable();
         var code = Player.Instance.personalRoomData.CurRoomCode;
         var others = Enumerable.Range(0, 4).Select(_ => { Logon(out var t); Send(t.GetStream(), 14, 101, new Body().Int(code)); return t; }).ToList();
-        var D = Singleton<DA_SceneDataMgr>.Instance;
         int turnMs = DaARoom.TurnMs;
         try
         {
             Assert.True(World.Until(() => World.Shown(Panel + "/BtnStartGame"), 10), World.Screen(Panel));
-            foreach (var t in others) Send(t.GetStream(), 101, 2, new Body().Byte(0));
-            (DaARoom.WaitMs, DaARoom.StandInMs, DaARoom.TurnMs) = (1000, 20, 500);
-            World.Run("click " + Panel + "/BtnStartGame");
-            Assert.True(World.Until(() => D.GameStatus == 106 && D.wCurrentUser == D.wMeChairID, 40), World.Screen(Panel));
-            others.ForEach(t => t.Dispose());
+            var line = System.Text.Encoding.UTF8.GetBytes("hello");
+            Send(others[0].GetStream(), 2, 200, new Body().Short(line.Length).Short(0).Int(1).Int(0).Int(0).Int(0).Int(0).Bytes(line));
+            Assert.True(World.Until(() => World.Screen("UGUIManager/Panel2").Contains("Text: \"hello\""), 5), World.Screen("UGUIManager/Panel2"));
+            Start(others);
             Assert.True(World.Until(() => World.Shown(Panel + "/_timeOverTips/_myTimeOverTips"), 5), World.Screen(Panel));
-            const string wnd = "UGUIManager/Panel1/Panel_GameWnd(Clone)/";
-            var cards = Singleton<DA_SceneUIMgr>.Instance.SceneCardMgrUI.HandCardList;
-            Assert.True(World.Until(() => cards.Count > 20, 30));
-            while (cards.Count > 0)
-            {
-                Assert.True(World.Until(() => D.wCurrentUser == D.wMeChairID && D.cbTurnCardCount == 0, 10));
-                var c = cards.Last().Obj.transform;
-                World.Run("click " + World.PathOf(c));
-                World.Run("click " + wnd + "Child9/Child4");
-            }
-            const string end = "UGUIManager/Panel3/FrameFriendGameEndPlane(Clone)/Child0/Child1/";
-            Assert.True(World.Until(() => World.Screen(end + "Child5").Contains(me) && World.Shown(end + "Child10"), 60), World.Screen());
-            World.Run("click " + end + "Child10");
+            PlayRound();
+            Assert.True(World.Until(() => World.Screen(End + "Child5").Contains(me) && World.Shown(End + "Child10"), 60), World.Screen());
+            World.Run("click " + End + "Child10");
             Assert.True(World.Until(() => World.Screen(Panel + "/_roomInfo").Contains("\"2/4\"") && D.GameStatus != 0, 20), World.Screen(Panel));
             World.Run("click " + Panel + "/_RoomNum/_dissmissObject");
             const string win = "UGUIManager/Panel3/FrameDaARoomMessageWindow(Clone)/_yesButton";
@@ -353,6 +385,34 @@ public class RoomTests
             Assert.True(World.Until(() => World.Shown("UGUIManager/Panel3/FrameDaARoomDissMissGame(Clone)/Player4"), 10), World.Screen());
             Assert.True(World.Until(() => totals.Count == before + 5, 10), World.Screen());
             Assert.Null(Rooms.ByCode(code));
+        }
+        finally { others.ForEach(t => t.Dispose()); DaARoom.TurnMs = turnMs; }
+    }
+
+    /// <summary>Issue 20: a one-round room of another player's: its last round ends in the end panel's total-record button, and the
+    /// total record ranks every seat with its total (the total's font from FontConfig).</summary>
+    [Fact]
+    public void LastRoundLeadsToTheTotalRecord()
+    {
+        var me = World.ToHall();
+        int code = CreateByOther(out var bob, rounds: 1);
+        var others = new System.Collections.Generic.List<TcpClient> { bob };
+        int turnMs = DaARoom.TurnMs;
+        try
+        {
+            Assert.Equal(EnterGameByRoomCodeCtrl.EnterRoomRusult.Success, Join(code));
+            Assert.True(World.Until(() => World.Shown(Panel + "/_roomInfo/_currentRound"), 20), World.Screen());
+            others.AddRange(Enumerable.Range(0, 3).Select(_ => { Logon(out var t); Send(t.GetStream(), 14, 101, new Body().Int(code)); return t; }));
+            Start(others);
+            PlayRound();
+            string button = null; // the won (Child0) or the lost (Child1) panel's total-record button
+            Assert.True(World.Until(() => (button = new[] { End, End.Replace("Child0/", "Child1/") }.Select(e => e + "Child11").FirstOrDefault(World.Shown)) != null, 60), World.Screen());
+            World.Run("click " + button);
+            const string total = "UGUIManager/Panel3/FrameDaARoomTotalRecord(Clone)/Item";
+            Assert.True(World.Until(() => Enumerable.Range(0, 5).All(i => World.Screen(total + i).Contains("_mTotalFen: \"")), 10), World.Screen());
+            var round = Rooms.ByCode(code, false).Rounds.Single();
+            int mine = round[Rooms.Players + Array.IndexOf(round, Player.Instance.dwUserID)];
+            Assert.Contains(Enumerable.Range(0, 5).Select(i => World.Screen(total + i)), r => r.Contains(me) && r.Contains("_mTotalFen: \"" + (mine > 0 ? "+" : "") + mine + "\""));
         }
         finally { others.ForEach(t => t.Dispose()); DaARoom.TurnMs = turnMs; }
     }
