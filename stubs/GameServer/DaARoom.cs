@@ -374,7 +374,7 @@ namespace GameServer
             {
                 t.Played++;
                 r.Rounds.Add(t.Seats.Select(a => a.UserId).Concat(score).ToArray());
-                t.All(MainGame, 121, Rooms.Record(r, r.Rounds.Count - 1)); // the round's own record opens the client's record panel; kept after the next rule
+                t.All(MainGame, 121, Rooms.Record(r.Rounds[^1], r.Rounds.Count - 1)); // the round's own record opens the client's record panel; kept after the next rule
                 for (int c = 0; c < 5; c++) t.Total[c] += score[c];
                 if (t.Played >= r.Times) Finish(t);
             }
@@ -395,7 +395,7 @@ namespace GameServer
         {
             void Send(int sub, Body b) { if (to != null) to.Send(MainGame, sub, b); else t.All(MainGame, sub, b); }
             Send(126, new Body().Int(t.Id).Short(r.Times).Short(0).Int(t.Played + 1));
-            if (r.Rounds.Count > 0) Send(121, Rooms.Record(r, r.Rounds.Count - 1));
+            if (r.Rounds.Count > 0) Send(121, Rooms.Record(r.Rounds[^1], r.Rounds.Count - 1));
         }
 
         /// <summary>The room's end: each seat's total record (122), ranked by total, then the dissolve notice (127) and the room-over notice (14/105 type 1) that sends the members to the hall.</summary>

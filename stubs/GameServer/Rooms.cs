@@ -181,10 +181,15 @@ namespace GameServer
                 if (t != null) Current.Remove(t);
                 t?.Send(10, 103, Message("你被房主踢出了房间", 0x1000)); // close-room notice
             });
+            // The in-room record: the finished rounds, then the round in play with no points yet (the client opens the record
+            // when a record reaches its current round).
             ep.On(14, 107, (c, f) =>
             {
                 var r = Of(c);
-                for (int i = 0; r != null && i < r.Rounds.Count; i++) c.Send(100, 121, Record(r, i));
+                if (r == null) return;
+                for (int i = 0; i < r.Rounds.Count; i++) c.Send(100, 121, Record(r.Rounds[i], i));
+                // then the round in play, with no points yet: the client opens its record on the round it is in
+                c.Send(100, 121, Record(DaARoom.Table(ep, r.Table, 1).Seats.Select(a => a?.UserId ?? 0).Concat(new int[Players]).ToArray(), r.Rounds.Count));
             });
             // Voice talk (2/201: table, chair, "0@" url) goes to the room's other members as 100/304.
             ep.On(2, 201, (c, f) => { if (Of(c) is FriendRoom r) foreach (var m in Members(r).Where(m => m != c)) m.Send(100, 304, f.Body); });
@@ -201,12 +206,12 @@ namespace GameServer
         }
 
         /// <summary>A round's record (100/121): the seats' user ids, the round's index from 0, their points.</summary>
-        public static Body Record(FriendRoom r, int i)
+        public static Body Record(int[] line, int i)
         {
             var b = new Body();
-            for (int k = 0; k < Players; k++) b.Int(r.Rounds[i][k]);
+            for (int k = 0; k < Players; k++) b.Int(line[k]);
             b.Int(i);
-            for (int k = 0; k < Players; k++) b.Int(r.Rounds[i][Players + k]);
+            for (int k = 0; k < Players; k++) b.Int(line[Players + k]);
             return b;
         }
 
