@@ -392,6 +392,10 @@ public class RoomTests
             Assert.True(World.Until(() => World.Screen(End + "Child5").Contains(me) && World.Shown(End + "Child10"), 60), World.Screen());
             World.Run("click " + End + "Child10");
             Assert.True(World.Until(() => World.Screen(Panel + "/_roomInfo").Contains("\"2/4\"") && D.GameStatus != 0, 20), World.Screen(Panel));
+            World.Run("click " + Panel + "/_trBtnRecord"); // the first round's scores, by the record button
+            var first = Rooms.ByCode(code).Rounds[0];
+            const string row = "UGUIManager/Panel3/FrameDaARoomCurrentRecord(Clone)/Scroll/Content/0";
+            Assert.True(World.Until(() => World.Screen(row).Contains(me) && World.Screen(row).Contains("_defen: \"" + first[Rooms.Players + Array.IndexOf(first, Player.Instance.dwUserID)] + "\""), 5), World.Screen(row));
             World.Run("click " + Panel + "/_RoomNum/_dissmissObject");
             const string win = "UGUIManager/Panel3/FrameDaARoomMessageWindow(Clone)/_yesButton";
             Assert.True(World.Until(() => World.Shown(win), 10), World.Screen());

@@ -45,6 +45,13 @@ public static class World
             .Where(f => !f.IsInitOnly && !f.IsLiteral && (f.FieldType == t || f.FieldType.IsPrimitive || f.FieldType.IsEnum || f.FieldType == typeof(string))));
         initial ??= fields.Select(f => (f, f.FieldType == f.DeclaringType ? null : f.GetValue(null))).ToArray();
         foreach (var (f, v) in initial) f.SetValue(null, v);
+        // Singleton<T> keeps its instance in a readonly field: as in a new process, its fields go back to a new T's.
+        foreach (var t in typeof(Global).Assembly.GetTypes().Where(t => t.BaseType is { IsGenericType: true } b && b.GetGenericTypeDefinition() == typeof(Singleton<>)))
+        {
+            object live = t.BaseType.GetProperty("Instance").GetValue(null), fresh = Activator.CreateInstance(t);
+            for (var c = t; c != typeof(object); c = c.BaseType)
+                foreach (var f in c.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) f.SetValue(live, f.GetValue(fresh));
+        }
     }
 
     /// <summary>Runs frames until the condition holds (true) or the time is up (false).</summary>
