@@ -75,14 +75,14 @@ public static class Program
     {
         var parts = line.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
         string cmd = parts[0], path = parts.Length > 1 ? parts[1] : null, arg = parts.Length > 2 ? parts[2] : null;
-        if (cmd is "click" or "down" or "up" or "enter" or "show" && arg != null) { path = line.Trim().Substring(cmd.Length).Trim(); arg = null; } // paths with spaces
+        if (cmd is "click" or "down" or "up" or "enter" or "show" or "link" && arg != null) { path = line.Trim().Substring(cmd.Length).Trim(); arg = null; } // paths (and links) with spaces
         if (cmd == "quit") return false;
         if (cmd == "frames") { Engine.RunFrames(int.Parse(path)); return true; }
         if (cmd == "show") { Show(path, o); return true; }
         if (cmd is "pause" or "resume") { Engine.ApplicationPause(cmd == "pause"); Engine.Step(); return true; }
         if (cmd == "key") { Input.SetKeyDown(Enum.Parse<KeyCode>(path, true)); Engine.Step(); return true; }
         if (cmd == "mouse") { Input.mousePosition = new Vector3(float.Parse(path, System.Globalization.CultureInfo.InvariantCulture), float.Parse(arg, System.Globalization.CultureInfo.InvariantCulture), 0); Engine.Step(); return true; }
-        if (cmd == "link") { GameObject.Find("SDKManager").SendMessage("WMCallBack", line.Trim().Substring(cmd.Length).Trim()); Engine.Step(); return true; } // the phone's link SDK delivers a link
+        if (cmd == "link") { GameObject.Find("SDKManager").SendMessage("WMCallBack", path); Engine.Step(); return true; } // the phone's link SDK delivers a link
         var go = FindPath(path);
         if (go == null) { o.WriteLine("no object " + path); return true; }
         var ev = new PointerEventData(EventSystem.current);

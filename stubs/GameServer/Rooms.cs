@@ -188,7 +188,6 @@ namespace GameServer
                 var r = Of(c);
                 if (r == null) return;
                 for (int i = 0; i < r.Rounds.Count; i++) c.Send(100, 121, Record(r.Rounds[i], i));
-                // then the round in play, with no points yet: the client opens its record on the round it is in
                 c.Send(100, 121, Record(DaARoom.Table(ep, r.Table, 1).Seats.Select(a => a?.UserId ?? 0).Concat(new int[Players]).ToArray(), r.Rounds.Count));
             });
             // Voice talk (2/201: table, chair, "0@" url) goes to the room's other members as 100/304.
