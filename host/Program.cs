@@ -70,8 +70,10 @@ public static class Program
         return 0;
     }
 
-    /// <summary>Runs one typed command; false on quit.</summary>
-    public static bool Run(string line, TextWriter o)
+    /// <summary>Runs one typed command; false on quit, the typed one or the code's own (Application.Quit).</summary>
+    public static bool Run(string line, TextWriter o) => Command(line, o) && !Engine.QuitRequested;
+
+    static bool Command(string line, TextWriter o)
     {
         var parts = line.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
         string cmd = parts[0], path = parts.Length > 1 ? parts[1] : null, arg = parts.Length > 2 ? parts[2] : null;

@@ -194,7 +194,11 @@ public class NetworkManager : MonoBehaviour
             new Thread(() => ReadLoop(c)) { IsBackground = true }.Start();
         }
         if (!room)
+        {
+            if (req.reconnect)
+                Global.Instance.Dialog.Hide(DialogType.Loading); // the loading that the keep-reconnecting prompt opened
             LobbyResolveData.Instance.SucceedHallNet(req.type);
+        }
         else if (req.reconnect)
             GlobalLobby.ShowReConnect_Server();
         else

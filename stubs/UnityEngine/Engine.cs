@@ -57,7 +57,7 @@ namespace UnityEngine
         }
         public static void RunFrames(int n)
         {
-            for (int i = 0; i < n; i++)
+            for (int i = 0; i < n && !QuitRequested; i++) // Application.Quit ends the run after its frame
             {
                 double t0 = clock.Elapsed.TotalSeconds; Step();
                 double rest = 1.0 / 30 - (clock.Elapsed.TotalSeconds - t0);

@@ -11,7 +11,7 @@ public class HallTests
     static string Do(params string[] c) { World.Run(c); World.Run("frames 20"); return World.Screen(); }
 
     /// <summary>The hall shows each listed game with its online count, the fly-in ends with the sign-in; the VIP view pages through
-    /// each level's perks and closes again on return; the back key asks to quit.</summary>
+    /// each level's perks and closes again on return; the back key asks to quit, and Sure ends the run.</summary>
     [Fact]
     public void HallWindowListsGamesClosesTheVipViewAndAsksBeforeQuitting()
     {
@@ -26,6 +26,7 @@ public class HallTests
         Assert.False(World.Shown(Top + "ImageList"));
         Assert.True(World.Shown(Top + "Face"));
         Assert.Contains("是否退出游戏!", Do("key Escape"));
+        Assert.False(Program.Run("click " + Msg + "/Sure", System.IO.TextWriter.Null)); // the host ends its run with the code's quit
     }
 
     /// <summary>The server's switch at login (1/104) set to hide: the hall leaves out its VIP, activity and other buttons.</summary>

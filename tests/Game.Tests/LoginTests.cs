@@ -102,8 +102,8 @@ public class LoginTests
         finally { GameServer.Login.PlazaVersion--; GameServer.Login.ForceUpdate = false; }
     }
 
-    /// <summary>The server out of reach: the hall's next request prompts the disconnect; once it is back, retry reconnects and
-    /// the request is answered (the gold refreshed).</summary>
+    /// <summary>The server out of reach: the hall's next request prompts the disconnect, a retry while it is down offers to keep
+    /// reconnecting; once it is back, keep reconnecting answers the request (the gold refreshed) and its loading closes.</summary>
     [Fact]
     public void LostServerPromptsAndRetryReconnects()
     {
@@ -116,9 +116,12 @@ public class LoginTests
         Global.Instance.NetworkManager.SendConnect(SceneEnum.Scene_Hall, NetDetailType.UserMoney);
         const string box = "GlobalObj/Message(Clone)/Canvas/Panel_Msg/MsgDialog(Clone)";
         Assert.True(World.Until(() => World.Screen(box).Contains(BeforeLoad.Instance.Chinese.m_disConnectHall), 10));
+        World.Run("click " + box + "/Sure");
+        Assert.True(World.Until(() => World.Screen(box).Contains(BeforeLoad.Instance.Chinese.m_endReconnect), 10));
         System.Environment.SetEnvironmentVariable("GAME_SERVER", gs);
         lock (World.Server.Lock) World.Server.Accounts[name].Gold = 30000;
-        World.Run("click " + box + "/Sure");
+        World.Run("click " + box + "/Cancel");
         Assert.True(World.Until(() => World.Screen().Contains("GoldNumber: \"3w\""), 10));
+        Assert.False(World.Shown("GlobalObj/Message(Clone)/Canvas/Panel_Loading/Panel_Loading(Clone)"));
     }
 }

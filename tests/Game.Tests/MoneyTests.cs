@@ -97,7 +97,8 @@ public class MoneyTests
 
         World.Run("down " + Shop + "CheckHistoray");
         Assert.True(World.Until(() => Player.Instance.m_ChangeRecordList.Count == 1));
-        Assert.Contains("10元话费", World.Screen(Shop + "Historay"));
+        Assert.True(World.Until(() => World.Screen(Shop + "Historay").Contains("10元话费")));
+        Assert.Single(World.Screen(Shop + "Historay").Split('\n'), l => l.Contains("10元话费")); // one row for one exchange
     }
 
     /// <summary>Opens the shop and tops up through the billing answering paid (68 RMB: 70 ingots).</summary>
