@@ -91,6 +91,7 @@ namespace GameServer
         static FishSeat Seat(Session c) => c.Tag as FishSeat;
         static IEnumerable<Session> Seated(FishRoom r) => r.Ep.Sessions.Where(x => Seat(x)?.Room == r).ToList();
         static void All(FishRoom r, int sub, Body b) { foreach (var x in Seated(r)) x.Send(Game, sub, b); }
+        static void Others(FishRoom r, Session c, int sub, Body b) { foreach (var x in Seated(r)) if (x != c) x.Send(Game, sub, b); }
 
         static void Logon(Server s, FishRoom r, Session c, Frame f)
         {
@@ -144,7 +145,9 @@ namespace GameServer
         static int Cost(FishRoom r, int lv) => lv >= 0 && lv < CostBase.Length ? CostBase[lv] * r.Cell : 0;
         static long Price(FishRoom r, int lv, int fish) => (long)(Cost(r, lv) * Num(fishCfg[fish][2]));
 
-        /// <summary>A hit (bullet level, count, fish uids): the bullet's cost is spent and each named live fish dies for cost × its multiple.</summary>
+        /// <summary>A hit (bullet level, count, fish uids): the bullet's cost is spent and each named live fish dies for cost × its multiple. The death
+        /// and its price (504/505 name no killer) go to the hitter only; the other seats see a single fish leave (501), a chain group leave (503), and one fish of a group die unpaid (505 at price 0: no message takes
+        /// one fish out of a group, and a price of 0 spawns no coins).</summary>
         static void Hit(Server s, Session c, Frame f)
         {
             var st = Seat(c);
@@ -165,13 +168,15 @@ namespace GameServer
                     foreach (var m in members) { r.Fish.Remove(m.Key); Killed(a, c, st, m.Value.Fish); }
                     r.Groups.Remove(fi.Group);
                     a.Gold += sum;
-                    All(r, 504, new Body().Int(fi.Group).Long(sum));
+                    c.Send(Game, 504, new Body().Int(fi.Group).Long(sum));
+                    Others(r, c, 503, new Body().Int(fi.Group));
                     continue;
                 }
                 long price = Price(r, lv, fi.Fish);
                 r.Fish.Remove(uid);
                 a.Gold += price;
-                All(r, 505, new Body().Int(uid).Int(fi.Group).Long(price));
+                c.Send(Game, 505, new Body().Int(uid).Int(fi.Group).Long(price));
+                Others(r, c, fi.Group == -1 ? 501 : 505, fi.Group == -1 ? new Body().Int(uid) : new Body().Int(uid).Int(fi.Group).Long(0));
                 Killed(a, c, st, fi.Fish);
             }
             if (++st.Hits % PowerEvery == 0 && !st.Power) { st.Power = true; c.Send(Game, 511, new Body().Int(1)); }

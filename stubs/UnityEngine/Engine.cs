@@ -85,7 +85,8 @@ namespace UnityEngine
         }
         static IEnumerable<Component> Live() => Objects(false).ToArray().SelectMany(g => g.comps.ToArray());
         internal static void SendAll(string n, object arg) { foreach (var c in Live()) if (c.live && !c.destroyed) Call(c, n, arg); }
-        static void Starts() { foreach (var c in Live()) if (c.live && !c.started && !c.destroyed) { c.started = true; Call(c, "Start", null, 0); } }
+        /// Start before the first Update, also for what an earlier Start made this frame (as Unity does), until none is left.
+        static void Starts() { for (bool more = true; more;) { more = false; foreach (var c in Live()) if (c.live && !c.started && !c.destroyed) { more = c.started = true; Call(c, "Start", null, 0); } } }
         static void Each(string n) { foreach (var c in Live()) if (c.live && c.started && !c.destroyed && Method(c.GetType(), n, 0) is MethodInfo m) Invoke(c, m, null); }
 
         static readonly Dictionary<(Type, string, int), MethodInfo> mcache = new Dictionary<(Type, string, int), MethodInfo>();

@@ -128,7 +128,8 @@ public class FishingTests
         Assert.True(FishDefineConfig.dic.ContainsKey(Scene.fishManager.GetFish(uid)._nDefineId));
     }
 
-    /// <summary>Jobs 4, 5: a hit request naming a fish kills it; the room pays the bullet's cost × the fish's multiple.</summary>
+    /// <summary>Jobs 4, 5: a hit request naming a fish kills it; the room pays the bullet's cost × the fish's multiple. A fish that another
+    /// player in the room kills leaves the player's screen and pays him nothing.</summary>
     [Fact]
     public void AHitKillsTheNamedFish()
     {
@@ -141,6 +142,16 @@ public class FishingTests
         Assert.True(World.Until(() => Scene.fishManager.GetFish(fish._nUid) == null, 5));
         var multiple = FishConfig.dic[FishDefineConfig.dic[fish._nDefineId].fishID[0]].multiple;
         Assert.Equal(gold - cost + (long)(cost * multiple), Account.Gold);
+        lock (World.Server.Lock) World.Server.Accounts["bob7778"] = new GameServer.Account { UserId = 7778, Name = "bob", NickName = "bob" };
+        using var bob = new System.Net.Sockets.TcpClient("127.0.0.1", Global.Instance.NetworkManager.m_CurPort);
+        RoomTests.Send(bob.GetStream(), 1, 4, new GameServer.Body().Zero(12).Int(7778)); // bob sits down and kills a fish
+        bool Landed() => Object.FindObjectsOfType(typeof(BaseCoinEffect)).Length == 0;
+        Assert.True(World.Until(Landed, 5)); // the player's own coins have landed
+        var other = SwimmingFish(); int coin = Scene.playerData.CoinCount;
+        RoomTests.Send(bob.GetStream(), 100, 3, new GameServer.Body().Int(0).Int(1).Int(other.Uid));
+        Assert.True(World.Until(() => Scene._fishEntityManager.GetFishEntity(other.Uid) == null, 5));
+        Assert.True(World.Until(Landed, 5));
+        Assert.Equal(coin, Scene.playerData.CoinCount);
     }
 
     /// <summary>Job 6: the cannon's buttons take the level up and down through the room and an out-of-range level is refused;
@@ -178,12 +189,14 @@ public class FishingTests
     }
 
     /// <summary>Job 8: the room's first task reaches the task list and its panel (which fish, how many); catching its fish
-    /// moves the panel's count and the last one plays the completion effect and brings the next task; the corner menu's back window takes the player back to the hall.</summary>
+    /// moves the panel's count and the last one plays the completion effect and brings the next task; the corner menu's back window takes the player back to the hall.
+    /// Going back into the room, which holds a board fish (model 21), replays its fish: the board fish swims and its effect plays on the new main UI.</summary>
     [Fact]
     public void TaskAndBackToHall()
     {
         // fish come often, and no tide clears the task's fish while the test waits for them
         (GameServer.Fishing.SpawnMs, GameServer.Fishing.BoomEvery) = (300, int.MaxValue);
+        int board = 0;
         try
         {
             EnterRoom();
@@ -198,6 +211,9 @@ public class FishingTests
             Assert.True(World.Until(() => panel._alreadyKillFish.text == "1", 5));
             Scene.fishManager.Req_HitFish(1, 1, new[] { SwimmingFish(task.FishId).Uid }); // the second one completes it: the effect plays and task 2 comes
             Assert.True(World.Until(() => Scene._MainUI.completetaskEffect.activeSelf && panel._fishingProcess.text == "3", 5));
+            // a board fish (model 21) that comes in now still swims when the player is back in the room
+            Scene.fishManager._event._eventOnAddFish += u => board = FishConfig.dic[FishDefineConfig.dic[Scene.fishManager.GetFish(u)._nDefineId].fishID[0]].modelId == 21 ? u : board;
+            Assert.True(World.Until(() => board > 0, 20));
         }
         finally { (GameServer.Fishing.SpawnMs, GameServer.Fishing.BoomEvery) = (1500, 40); }
         Menu("Back");
@@ -207,6 +223,12 @@ public class FishingTests
         Assert.True(World.Until(World.InHall, 10));
         Engine.RunSeconds(1);
         Assert.True(Object.FindObjectOfType<FishingMainUI>() == null, World.Screen("UGUIManager"));
+        World.Run("click " + Icon);
+        Assert.True(World.Until(() => World.Shown(Card + "5"), 10));
+        Engine.RunFrames(2);
+        ClickCard(1);
+        Assert.True(World.Until(() => World.InScene("Fishing") && Scene._fishEntityManager.GetFishEntity(board) != null, 20), World.Screen());
+        Assert.True(Scene._MainUI.cornEffect.activeSelf);
     }
 
     /// <summary>Opens the corner menu of the main UI and clicks one of its buttons.</summary>
@@ -242,7 +264,8 @@ public class FishingTests
         Assert.True(World.Until(() => Scene._fishEntityManager.GetFishEntity(uid) == null, 3));
     }
 
-    /// <summary>Job 8: from the corner menu, the settings window's sliders save the volume when released; the help window opens on its first page and each toggle shows its own.</summary>
+    /// <summary>Job 8: from the corner menu, the settings window's sliders save the volume when released; the help window opens on its first page and each toggle shows its own;
+    /// each of the settings, help and back windows closes by its close button.</summary>
     [Fact]
     public void SettingsAndHelpWindows()
     {
@@ -260,6 +283,15 @@ public class FishingTests
         Assert.True(help._trPageSkill.gameObject.activeSelf && !help._trPageFish.gameObject.activeSelf);
         World.Run("click " + World.PathOf(help.transform) + "/Fish");
         Assert.True(help._trPageFish.gameObject.activeSelf && !help._trPageSkill.gameObject.activeSelf);
+        Menu("Back");
+        FishingFrameBack back = null;
+        Assert.True(World.Until(() => (back = Object.FindObjectOfType<FishingFrameBack>()) != null, 3));
+        foreach (Component w in new Component[] { set, help, back })
+        {
+            World.Run("click " + World.PathOf(w.transform) + "/Close");
+            Assert.False(w.gameObject.activeSelf);
+        }
+        Assert.True(World.InScene("Fishing"));
     }
 
     /// <summary>Job 8: a player who does nothing is warned with a countdown; a touch cancels it, and when it runs out the room sends him back to the hall.</summary>
