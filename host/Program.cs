@@ -60,7 +60,11 @@ public static class Program
         TextReader input = args.Length > 0 ? new StreamReader(args[0]) : Console.IsInputRedirected ? Console.In : null;
         bool any = false;
         string line;
-        while (input != null && (line = input.ReadLine()) != null)
+        // Typed from stdin, the frames go on while the next line is awaited, as Unity's loop never waits for the player (a table's
+        // deal and turns run on the server's clock); a file's lines run back to back.
+        var typed = new System.Collections.Concurrent.BlockingCollection<string>();
+        if (args.Length == 0 && input != null) new System.Threading.Thread(() => { string l; while ((l = input.ReadLine()) != null) typed.Add(l); typed.CompleteAdding(); }) { IsBackground = true }.Start();
+        while (input != null && (args.Length > 0 ? (line = input.ReadLine()) != null : Next(typed, out line)))
         {
             if (line.Trim().Length == 0 || line.TrimStart().StartsWith("#")) continue;
             any = true;
@@ -68,6 +72,13 @@ public static class Program
         }
         if (!any) { Engine.RunSeconds(5); Show(null, Console.Out); }
         return 0;
+    }
+
+    /// <summary>The next typed line, running a frame while none has come; false at the input's end.</summary>
+    static bool Next(System.Collections.Concurrent.BlockingCollection<string> typed, out string line)
+    {
+        while (!typed.TryTake(out line, 0)) { if (typed.IsCompleted) return false; Engine.RunFrames(1); }
+        return true;
     }
 
     /// <summary>Runs one typed command; false on quit.</summary>

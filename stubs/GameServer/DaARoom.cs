@@ -374,7 +374,11 @@ namespace GameServer
             {
                 t.Played++;
                 r.Rounds.Add(t.Seats.Select(a => a.UserId).Concat(score).ToArray());
-                t.All(MainGame, 121, Rooms.Record(r.Rounds[^1], r.Rounds.Count - 1)); // the round's own record opens the client's record panel; kept after the next rule
+                // The client keeps a round's record once a rule (126) counts the round as played, and opens its record panel on a record
+                // at or past the rule's round: the round's own record opens it and the next deal's rule keeps it. No deal follows the last
+                // round, so its rule goes now, then its record (kept) and the next one's, with no points, which opens the panel.
+                if (t.Played < r.Times) t.All(MainGame, 121, Rooms.Record(r.Rounds[^1], r.Rounds.Count - 1));
+                else { Rule(t, r); t.All(MainGame, 121, Rooms.Record(t.Seats.Select(a => a.UserId).Concat(new int[Rooms.Players]).ToArray(), r.Rounds.Count)); }
                 for (int c = 0; c < 5; c++) t.Total[c] += score[c];
                 if (t.Played >= r.Times) Finish(t);
             }
@@ -389,12 +393,12 @@ namespace GameServer
             if (t.Match) foreach (var w in t.Who) if (w != null) w.Send(2, 110, Rooms.Order(s, w.UserId));
         }
 
-        /// <summary>The rule (126) of the round about to be played, then the record (121) of the round before it: the rule counts
-        /// that round among those played, which is what lets the client keep its record (at the round's end it only opened the panel).</summary>
+        /// <summary>The rule (126) of the round about to be played (after the last round, of the one past it) with the owner's show-card
+        /// choice, then the record (121) of the round before it: the rule counts that round among those played, which lets the client keep its record.</summary>
         static void Rule(DaATable t, FriendRoom r, Session to = null)
         {
             void Send(int sub, Body b) { if (to != null) to.Send(MainGame, sub, b); else t.All(MainGame, sub, b); }
-            Send(126, new Body().Int(t.Id).Short(r.Times).Short(0).Int(t.Played + 1));
+            Send(126, new Body().Int(t.Id).Short(r.Times).Short(r.Rule?.Length >= 8 ? BitConverter.ToInt16(r.Rule, 6) : 0).Int(t.Played + 1)); // show cards: as the owner's rule (14/110) says
             if (r.Rounds.Count > 0) Send(121, Rooms.Record(r.Rounds[^1], r.Rounds.Count - 1));
         }
 

@@ -1,4 +1,6 @@
-// Stand-in for the ShareSDK Unity plug-in (cn.sharesdk.unity3d): no phone and no platform apps, so every request is answered Fail or Cancel through its handler; a share is answered with the result a test gives (Given).
+// Stand-in for the ShareSDK Unity plug-in (cn.sharesdk.unity3d): no phone and no platform apps, so every request is answered Fail or Cancel
+// through its handler; a share goes out through WeChat as the WeChat client would send it for the user of the WECHAT_USER setting (as the
+// WeChat sign-in stand-in reads it): success with that user, failure without one; a test may give the result instead (Given).
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
@@ -46,13 +48,16 @@ namespace cn.sharesdk.unity3d
         public void GetUserInfo(PlatformType platform) => Answer(() => showUserHandler, ResponseState.Fail, platform, platform + " is not authorized");
         public void GetFriendList(PlatformType platform, int count, int page) => Answer(() => getFriendsHandler, ResponseState.Fail, platform, platform + " is not authorized");
         public void AddFriend(PlatformType platform, string account) => Answer(() => followFriendHandler, ResponseState.Fail, platform, platform + " is not authorized");
-        /// <summary>Set by a test only: how the user's share ends; otherwise no platform is chosen (Cancel).</summary>
-        public static ResponseState Given = ResponseState.Cancel;
+        /// <summary>Set by a test only: how the user's share ends, in place of the WeChat client's answer.</summary>
+        public static ResponseState? Given;
         public static ShareContent LastShared;
         public void ShowPlatformList(PlatformType[] platforms, ShareContent content, int x, int y)
         {
             LastShared = content;
-            Answer(() => shareHandler, Given, platforms != null && platforms.Length > 0 ? platforms[0] : PlatformType.Unknown, Given == ResponseState.Success ? null : "no platform was chosen");
+            bool user = !string.IsNullOrEmpty(System.Environment.GetEnvironmentVariable("WECHAT_USER"));
+            var state = Given ?? (user ? ResponseState.Success : ResponseState.Fail);
+            var type = platforms != null && platforms.Length > 0 ? platforms[0] : PlatformType.WeChat;
+            Answer(() => shareHandler, state, type, state == ResponseState.Success ? null : Given != null ? "no platform was chosen" : "no WeChat user to share as");
         }
     }
 }

@@ -293,7 +293,7 @@ public class MoneyTests
                 Assert.True(World.Until(() => World.Shown(Shop + "Content /RoomCardList/0")));
                 Assert.Contains("shareUser=" + Player.Instance.dwUserID + "&pageType=2", (string)cn.sharesdk.unity3d.ShareSDK.LastShared.content["url"]);
             }
-            finally { cn.sharesdk.unity3d.ShareSDK.Given = cn.sharesdk.unity3d.ResponseState.Cancel; }
+            finally { cn.sharesdk.unity3d.ShareSDK.Given = null; }
             Click(Hall + "Top/Return");
         }
         Assert.Equal(0, Me.RoomCards);

@@ -178,10 +178,10 @@ public class RoomTests
         if (button != null) World.Run("click " + Hub + "/" + button);
     }
 
-    /// <summary>Share for a room card from the share-or-buy box: the share succeeds, the server grants a card (1/611).</summary>
+    /// <summary>Share for a room card from the share-or-buy box: the WeChat user shares, the server grants a card (1/611).</summary>
     static void ShareForCard(string button)
     {
-        cn.sharesdk.unity3d.ShareSDK.Given = cn.sharesdk.unity3d.ResponseState.Success;
+        Environment.SetEnvironmentVariable("WECHAT_USER", "{\"userId\":\"wx-9\",\"nick_name\":\"微信\"}");
         try
         {
             World.Run("click " + button);
@@ -189,7 +189,7 @@ public class RoomTests
             World.Run("click " + Box + "/_btnConfirm");
             Assert.True(World.Until(() => Player.Instance.currency[CurrencyType.RoomCard] == 1, 10));
         }
-        finally { cn.sharesdk.unity3d.ShareSDK.Given = cn.sharesdk.unity3d.ResponseState.Cancel; }
+        finally { Environment.SetEnvironmentVariable("WECHAT_USER", null); }
     }
 
     /// <summary>Job 1: the hub shows the player's face and room cards; sharing for cards adds the granted card to the counter.</summary>
@@ -296,7 +296,7 @@ public class RoomTests
         const string create = "UGUIManager/Panel2/FrameCreateRoom(Clone)";
         Assert.True(World.Until(() => World.Shown(create + "/_contentRoot/PersonalContent_DaA(Clone)"), 10), World.Screen());
         ShareForCard(create + "/Create");
-        World.Run("click " + create + "/Create");
+        World.Run("click " + create + "/_contentRoot/PersonalContent_DaA(Clone)/ShowCard/Show", "click " + create + "/Create");
         Assert.True(World.Until(() => World.Shown(Panel + "/_roomInfo/_currentRound") && Player.Instance.personalRoomData.IsInPersonalRoom(), 20), World.Screen());
         World.Until(() => false, 0.5f); // the panel hooks its menu up in Start
         return me;
@@ -369,8 +369,9 @@ public class RoomTests
         }
     }
 
-    /// <summary>Issue 7 job 11: with the table full the owner starts the game; a player's free-text line shows in its chat bubble;
-    /// the others leave their seats to stand-ins; my turn left running brings my timeout tip (123); I lead every card and the round
+    /// <summary>Issue 7 job 11: with the table full the owner starts the game; a player's free-text line shows in its chat bubble, and
+    /// so does a quick phrase chosen from the panel's chat button (issue 25); the others leave their seats to stand-ins, whose card
+    /// counts show as the owner's show-card rule says; my turn left running brings my timeout tip (123); I lead every card and the round
     /// ends in the friend end panel with my score; continue deals the second round (rule 126: 2/4); the owner asks to dissolve, the
     /// vote panel (124) shows, the stand-ins agree (125) and the room ends with each seat's total record (122).</summary>
     [Fact]
@@ -386,7 +387,12 @@ public class RoomTests
             var line = System.Text.Encoding.UTF8.GetBytes("hello");
             Send(others[0].GetStream(), 2, 200, new Body().Short(line.Length).Short(0).Int(1).Int(0).Int(0).Int(0).Int(0).Bytes(line));
             Assert.True(World.Until(() => World.Screen("UGUIManager/Panel2").Contains("Text: \"hello\""), 5), World.Screen("UGUIManager/Panel2"));
+            World.Run("click " + Panel + "/_trBtnChat");
+            Assert.True(World.Until(() => World.Shown("UGUIManager/Panel3/Chat(Clone)/Right/List/Panel/2"), 5), World.Screen("UGUIManager/Panel3"));
+            World.Run("click UGUIManager/Panel3/Chat(Clone)/Right/List/Panel/2");
+            Assert.True(World.Until(() => World.Screen("UGUIManager/Panel2").Contains("Text: \"" + Chator.GetContent(2) + "\""), 5), World.Screen("UGUIManager/Panel2"));
             Start(others);
+            Assert.True(World.Shown("UGUIManager/Panel1/Panel_GameWnd(Clone)/Child1/User_1(Clone)/Child10"), World.Screen("UGUIManager/Panel1"));
             Assert.True(World.Until(() => World.Shown(Panel + "/_timeOverTips/_myTimeOverTips"), 5), World.Screen(Panel));
             PlayRound();
             Assert.True(World.Until(() => World.Screen(End + "Child5").Contains(me) && World.Shown(End + "Child10"), 60), World.Screen());
@@ -409,13 +415,14 @@ public class RoomTests
         finally { others.ForEach(t => t.Dispose()); DaARoom.TurnMs = turnMs; }
     }
 
-    /// <summary>Issue 20: a one-round room of another player's: its last round ends in the end panel's total-record button, and the
-    /// total record ranks every seat with its total (the total's font from FontConfig).</summary>
+    /// <summary>Issue 20: a two-round room of another player's: I lead the second round (issue 25); its last round ends in the end
+    /// panel's total-record button, the in-room record that opens lists both rounds, and the total record ranks every seat with its
+    /// total (the total's font from FontConfig).</summary>
     [Fact]
     public void LastRoundLeadsToTheTotalRecord()
     {
         var me = World.ToHall();
-        int code = CreateByOther(out var bob, rounds: 1);
+        int code = CreateByOther(out var bob, rounds: 2);
         var others = new System.Collections.Generic.List<TcpClient> { bob };
         int turnMs = DaARoom.TurnMs;
         try
@@ -425,13 +432,20 @@ public class RoomTests
             others.AddRange(Enumerable.Range(0, 3).Select(_ => { Logon(out var t); Send(t.GetStream(), 14, 101, new Body().Int(code)); return t; }));
             Start(others);
             PlayRound();
-            string button = null; // the won (Child0) or the lost (Child1) panel's total-record button
-            Assert.True(World.Until(() => (button = new[] { End, End.Replace("Child0/", "Child1/") }.Select(e => e + "Child11").FirstOrDefault(World.Shown)) != null, 60), World.Screen());
+            string button = null; // the won (Child0) or the lost (Child1) panel's continue (Child10) or total-record (Child11) button
+            bool Ends(string child) => (button = new[] { End, End.Replace("Child0/", "Child1/") }.Select(e => e + child).FirstOrDefault(World.Shown)) != null;
+            Assert.True(World.Until(() => Ends("Child10"), 60), World.Screen());
+            World.Run("click " + button);
+            Assert.True(World.Until(() => D.GameStatus == 106 && D.wCurrentUser == D.wMeChairID, 40), World.Screen(Panel));
+            PlayRound();
+            Assert.True(World.Until(() => Ends("Child11"), 60), World.Screen());
+            var rounds = Rooms.ByCode(code, false).Rounds;
+            const string row = "UGUIManager/Panel3/FrameDaARoomCurrentRecord(Clone)/Scroll/Content/";
+            Assert.True(World.Until(() => Enumerable.Range(0, 2).All(i => World.Screen(row + i).Contains("_defen: \"" + rounds[i][Rooms.Players + Array.IndexOf(rounds[i], Player.Instance.dwUserID)] + "\"")), 10), World.Screen("UGUIManager/Panel3"));
             World.Run("click " + button);
             const string total = "UGUIManager/Panel3/FrameDaARoomTotalRecord(Clone)/Item";
             Assert.True(World.Until(() => Enumerable.Range(0, 5).All(i => World.Screen(total + i).Contains("_mTotalFen: \"")), 10), World.Screen());
-            var round = Rooms.ByCode(code, false).Rounds.Single();
-            int mine = round[Rooms.Players + Array.IndexOf(round, Player.Instance.dwUserID)];
+            int mine = rounds.Sum(round => round[Rooms.Players + Array.IndexOf(round, Player.Instance.dwUserID)]);
             Assert.Contains(Enumerable.Range(0, 5).Select(i => World.Screen(total + i)), r => r.Contains(me) && r.Contains("_mTotalFen: \"" + (mine > 0 ? "+" : "") + mine + "\""));
         }
         finally { others.ForEach(t => t.Dispose()); DaARoom.TurnMs = turnMs; }
