@@ -90,8 +90,7 @@ namespace GameServer
 
         static FishSeat Seat(Session c) => c.Tag as FishSeat;
         static IEnumerable<Session> Seated(FishRoom r) => r.Ep.Sessions.Where(x => Seat(x)?.Room == r).ToList();
-        static void All(FishRoom r, int sub, Body b) { foreach (var x in Seated(r)) x.Send(Game, sub, b); }
-        static void Others(FishRoom r, Session c, int sub, Body b) { foreach (var x in Seated(r)) if (x != c) x.Send(Game, sub, b); }
+        static void All(FishRoom r, int sub, Body b, Session but = null) { foreach (var x in Seated(r)) if (x != but) x.Send(Game, sub, b); }
 
         static void Logon(Server s, FishRoom r, Session c, Frame f)
         {
@@ -169,14 +168,14 @@ namespace GameServer
                     r.Groups.Remove(fi.Group);
                     a.Gold += sum;
                     c.Send(Game, 504, new Body().Int(fi.Group).Long(sum));
-                    Others(r, c, 503, new Body().Int(fi.Group));
+                    All(r, 503, new Body().Int(fi.Group), c);
                     continue;
                 }
                 long price = Price(r, lv, fi.Fish);
                 r.Fish.Remove(uid);
                 a.Gold += price;
                 c.Send(Game, 505, new Body().Int(uid).Int(fi.Group).Long(price));
-                Others(r, c, fi.Group == -1 ? 501 : 505, fi.Group == -1 ? new Body().Int(uid) : new Body().Int(uid).Int(fi.Group).Long(0));
+                All(r, fi.Group == -1 ? 501 : 505, fi.Group == -1 ? new Body().Int(uid) : new Body().Int(uid).Int(fi.Group).Long(0), c);
                 Killed(a, c, st, fi.Fish);
             }
             if (++st.Hits % PowerEvery == 0 && !st.Power) { st.Power = true; c.Send(Game, 511, new Body().Int(1)); }

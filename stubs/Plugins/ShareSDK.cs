@@ -54,7 +54,7 @@ namespace cn.sharesdk.unity3d
         public void ShowPlatformList(PlatformType[] platforms, ShareContent content, int x, int y)
         {
             LastShared = content;
-            bool user = !string.IsNullOrEmpty(System.Environment.GetEnvironmentVariable("WECHAT_USER"));
+            bool user = !string.IsNullOrEmpty(WeChat.User);
             var state = Given ?? (user ? ResponseState.Success : ResponseState.Fail);
             var type = platforms != null && platforms.Length > 0 ? platforms[0] : PlatformType.WeChat;
             Answer(() => shareHandler, state, type, state == ResponseState.Success ? null : Given != null ? "no platform was chosen" : "no WeChat user to share as");

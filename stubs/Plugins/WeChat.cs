@@ -7,9 +7,12 @@ using UnityEngine;
 
 public static class WeChat
 {
+    /// <summary>The WeChat user of the WECHAT_USER setting, as the SDK's JSON; null or empty without one.</summary>
+    public static string User => Environment.GetEnvironmentVariable("WECHAT_USER");
+
     public static void Login()
     {
-        var user = Environment.GetEnvironmentVariable("WECHAT_USER");
+        var user = User;
         string method = string.IsNullOrEmpty(user) ? "OnYSDKLoginFailCallBack" : "OnYSDKLoginSucessCallBack";
         var go = UnityEngine.Object.FindObjectsOfType(typeof(MonoBehaviour)).Cast<MonoBehaviour>()
             .FirstOrDefault(c => Engine.Method(c.GetType(), method, 1) != null)?.gameObject;

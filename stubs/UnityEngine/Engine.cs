@@ -64,7 +64,7 @@ namespace UnityEngine
                 if (rest > 0) Thread.Sleep(TimeSpan.FromSeconds(rest));
             }
         }
-        public static void RunSeconds(float s) { double end = clock.Elapsed.TotalSeconds + s; while (clock.Elapsed.TotalSeconds < end) RunFrames(1); }
+        public static void RunSeconds(float s) { double end = clock.Elapsed.TotalSeconds + s; while (clock.Elapsed.TotalSeconds < end && !QuitRequested) RunFrames(1); }
         public static void Reset()
         {
             foreach (var g in roots.ToArray()) Kill(g);
