@@ -334,7 +334,7 @@ namespace GameServer
             bool over = t.Current == t.TurnWinner || t.Hands[t.TurnWinner].Count == 0 && Next(t, t.TurnWinner) == t.Current;
             if (over) t.Turn.Clear();
             t.All(MainGame, 105, new Body().Byte(over ? 1 : 0).Byte(0).Short(t.Current).Short(c));
-            StandIn(s, t);
+            if (t.Current < 0) End(s, t); else StandIn(s, t); // the last holder passed: no one else holds cards
         }
 
         /// <summary>A stand-in player on turn passes, or leads its lowest card when the lead is its own.</summary>

@@ -264,7 +264,8 @@ public class DaATests : System.IDisposable
     }
 
     /// <summary>Job 7: a round played out to the settlement: scores shown, continue readies for the next round. Its deal starts from
-    /// the next seat, whose stand-in leads its lowest card; I pass, and the lead comes round to it again.</summary>
+    /// the next seat, whose stand-in leads its lowest card; I pass, and the lead comes round to it again. Passing every turn, the stand-ins
+    /// play out, and my pass on the last card ends the round in the settlement.</summary>
     [Fact]
     public void RoundEndsInTheSettlement()
     {
@@ -278,6 +279,16 @@ public class DaATests : System.IDisposable
         int left = D.cbHandCardCount[next];
         World.Run("click " + Btn + "2");
         Assert.True(World.Until(() => D.cbHandCardCount[next] == left - 1 && D.wCurrentUser == D.wMeChairID && D.cbTurnCardCount == 1 && D.wTurnWiner == next, 10));
+        int mine = UI.SceneCardMgrUI.HandCardList.Count;
+        // Passing on, the stand-ins play out a card a lead; my pass on the last one's final card ends the round in my loss.
+        const string lost = "UGUIManager/Panel3/Panel_ClearingWnd(Clone)/Child1/Child1/Child";
+        while (!World.Shown(lost + "10"))
+        {
+            Assert.True(World.Until(() => D.wCurrentUser == D.wMeChairID && D.GameStatus == 106 || World.Shown(lost + "10"), 10), "status " + D.GameStatus + " turn " + D.wCurrentUser);
+            if (!World.Shown(lost + "10")) World.Run("click " + Btn + "2");
+        }
+        Assert.Contains("惜败", World.Screen(lost + "2"));
+        Assert.Equal(mine, UI.SceneCardMgrUI.HandCardList.Count);
     }
 
     const string End = "UGUIManager/Panel3/Panel_ClearingWnd(Clone)/Child0/Child1/Child";
