@@ -44,6 +44,7 @@ namespace DRAVOLIN
 
         static Debug _Instance = null;
         int _nCurLine = 0;
+        LogLevel _curMsgLevel = LogLevel.Debug;
         public LogLevel _logLevel = LogLevel.Debug;
         public LogPath _logPath = LogPath.Console;
         public GUIStyle _style = new GUIStyle();
@@ -152,6 +153,7 @@ namespace DRAVOLIN
             // 当前等级低于检查等级时
             if (_logLevel < checkLv)
                 return;
+            _curMsgLevel = checkLv;
             // 检查这3种打印地址是否包含在打印地址组合中
             if ((_logPath & LogPath.Console) != 0)
             {
@@ -169,7 +171,7 @@ namespace DRAVOLIN
 
         protected virtual void LogConcole(string strMsg, UnityEngine.Object context)
         {
-            switch (_logLevel)
+            switch (_curMsgLevel)
             {
                 case LogLevel.None:
                     break;
