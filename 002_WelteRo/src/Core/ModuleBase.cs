@@ -52,6 +52,7 @@ namespace Core
         {
             T mod = new T();
             mod.Init();
+            moduleList.Add(mod);
             return mod;
         }
 
