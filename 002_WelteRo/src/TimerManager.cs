@@ -131,9 +131,9 @@ public class TimerManager
                 {
                     i.CallBack((int)i.Index);
                 }
-                else if (i.CallBack == null || i.Count == 0)
+                if (i.CallBack == null || i.Count == 0)
                 {
-                    // Only timers whose callback is already null are queued for removal here.
+                    // A timer without a callback, or one whose count is spent, is queued for removal.
                     removerList.Add(i.ToString());
                 }
             }

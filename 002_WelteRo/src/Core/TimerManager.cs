@@ -52,11 +52,12 @@ namespace Core {
         /// Matching is by id string; an unknown id is ignored.
         /// </summary>
         public static void RemoveTimer(string t) {
-            item.ForEach(delegate (Timer i) {
+            item.RemoveAll(delegate (Timer i) {
                 if (i.ToString().Equals(t)) {
                     i.CallBack = null;
-                    item.Remove(i);
+                    return true;
                 }
+                return false;
             });
         }
 
@@ -72,13 +73,12 @@ namespace Core {
                 if (item.Count < 1) isrunning = false;
             }
 
-            item.ForEach(delegate (Timer i) {
-                // Only a timer without a callback is queued for removal. A spent timer stays
-                // listed, and Timeup no longer fires it.
+            new List<Timer>(item).ForEach(delegate (Timer i) {
+                // A timer without a callback, or one whose count is spent, is queued for removal.
                 if (i.Timeup()) {
                     if (i.CallBack != null)
                         i.CallBack((int)i.Index);
-                    else if (i.CallBack == null || i.Count == 0)
+                    if (i.CallBack == null || i.Count == 0)
                         removerList.Add(i.ToString());
                 }
             });
