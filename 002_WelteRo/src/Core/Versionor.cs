@@ -18,7 +18,7 @@ namespace Core
         private Action loaded;
         private Action<float> loadSize;
         private Action<float> loadProgress;
-        private Action<string> UpdateLoadingTip;
+        private Action<string> UpdateLoadingTip = delegate { };
         public int m_ServerVersion = LobbyCmd.Game_Version;
         public int m_PacketSize = 61331717;
         public int m_LocalVersion = 0;
@@ -79,7 +79,8 @@ namespace Core
                         float progress = (float)m_CurrentSize / (float)m_PacketSize;
                         progress = progress > 1 ? 1 : progress;
                         UpdateLoadingTip("正在解压资源" + (int)(progress * 100) + "%...");
-                        loadProgress((float)progress);
+                        if (loadProgress != null)
+                            loadProgress((float)progress);
                     }
                     else
                     {
