@@ -21,7 +21,7 @@ namespace Core {
 
         IEnumerator Copy(string fileFullPath, Action<string> done, Action<float> progress) {
             string result = string.Empty;
-            free = true;
+            free = false;
 
             string strPlatformName = string.Empty;
             string strDirZipPath = string.Empty;
@@ -54,6 +54,7 @@ namespace Core {
             // An empty download is only logged, and done is not called.
             if (www.bytes.Length < 1) {
                 Loger.Show("www.bytes.Length < 1 ");
+                free = true;
             }
             else {
                 File.WriteAllBytes(desPath, www.bytes);
@@ -61,6 +62,7 @@ namespace Core {
                 if (progress != null) progress(0.7f);
                 if (!File.Exists(desPath)) {
                     Loger.Show(desPath + "is not Exit");
+                    free = true;
                 }
                 else {
                     // Unpacks into persistentDataPath with the trailing slash UnpackFiles needs.
@@ -78,6 +80,7 @@ namespace Core {
                     if (progress != null) progress(1f);
 
                     Loger.Show("Unzip done!");
+                    free = true;
                     done(result);
                 }
             }
