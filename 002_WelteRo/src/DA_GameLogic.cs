@@ -406,8 +406,8 @@ public class DA_GameLogic
     }
     public bool RemoveCard(byte[] cbRemoveCard, byte cbRemoveCount, byte[] cbCardData, byte cbCardCount)
     {
-        // Removing the whole hand or more is refused, so the hand always keeps at least one card.
-        if (cbRemoveCount >= cbCardCount) return false;
+        // Removing more cards than the hand holds is refused.
+        if (cbRemoveCount > cbCardCount) return false;
 
         byte cbDeleteCount = 0;
         byte[] cbTempCardData = new byte[26];

@@ -125,7 +125,7 @@ public class DaATests : System.IDisposable
         Assert.Equal(C(0x31, 0x4F, 0x02, 0x15), hand.Take(4));
         Assert.False(l.RemoveCard(C(0x09), 1, hand, 4));
         Assert.Equal(C(0x31, 0x4F, 0x02, 0x15), hand.Take(4));
-        Assert.False(l.RemoveCard(C(0x31, 0x4F, 0x02, 0x15), 4, hand, 4));
+        Assert.True(l.RemoveCard(C(0x31, 0x4F, 0x02, 0x15), 4, hand, 4)); // the last play takes the whole hand
     }
 
     /// <summary>A friend room's round record (121) is kept when it follows the rule (126) of the next round, which counts it among
