@@ -864,7 +864,7 @@ public class DA_SceneDataMgr : Singleton<DA_SceneDataMgr> {
         }
         //特殊拿牌
         if (m_cbTurnCardCount != 0) {
-            if (m_cbTurnCardType == 8 || m_cbTurnCardType == 7) {
+            if (m_cbTurnCardType == 8 || m_cbTurnCardType == 7 || m_cbTurnCardType == 12) {
                 tagDistributing_DA Distributing = new tagDistributing_DA();
                 m_GameLogic.AnalysebDistributing(cbCardData, cbCardCount, ref Distributing);
                 //上轮大A出牌需要是自己相同花色的A出牌
