@@ -122,6 +122,7 @@ public class DA_SceneGameUI : DRAVOLIN.UI.UGUIBaseFrame
         m_NoBiggerTipsObj = m_BaseTrans.GetChild(13).gameObject;
         m_TrustMaskObj = m_BaseTrans.GetChild(12).gameObject;
         m_TrustMaskObj.SetActive(false);
+        EventTriggerListener.Get(m_TrustMaskObj).onClick = OnMessageTrust;
         //单例 本场景
         Singleton<DA_SceneUIMgr>.Instance.GameMainUI = this;
 
