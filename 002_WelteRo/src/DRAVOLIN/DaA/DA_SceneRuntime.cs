@@ -117,9 +117,9 @@ namespace DRAVOLIN.DaA
         /// <returns></returns>
         public int ToClientChairID(int chairID)
         {
-            // Only four distinct results are possible here, and the absolute value makes seats on
-            // either side of ours map alike, unlike SwitchChairID.
-            return Math.Abs(chairID - Player.Instance.nSeatID) % 4;
+            // Same relative-seat rule as SwitchChairID: adding GAME_PLAYER keeps the sum
+            // non-negative before the modulo.
+            return (chairID - Player.Instance.nSeatID + GAME_PLAYER) % GAME_PLAYER;
         }
         /// <summary>
         /// 获得对其他玩家逻辑位置
