@@ -55,7 +55,7 @@ public class DaAFriendRecodPlayerItem : DaAFriendPlayerUIBase
 		recodType = DaAFriendRecodeSrollRectUI.RecodType.CurrentRecod;
 
 		tagUserInfoHead _player = Player.Instance.FindRoomUserById(dataCurrent._userID);
-		_playerface.Init(dataCurrent._name, _player.cbGender, dataCurrent._headURL, null, true);
+		_playerface.Init(dataCurrent._name, _player != null ? _player.cbGender : default, dataCurrent._headURL, null, true);
 		mRound = round;
 		_playdata = dataCurrent;
 		mUserID = dataCurrent._userID;
@@ -78,7 +78,7 @@ public class DaAFriendRecodPlayerItem : DaAFriendPlayerUIBase
 	{
 		recodType = DaAFriendRecodeSrollRectUI.RecodType.TotalRecod;
 		tagUserInfoHead _player = Player.Instance.FindRoomUserById(totalRecord.m_iUserID);
-		_playerface.Init(totalRecord.szName, _player.cbGender, _player.strUserHeadURL, null, true);
+		_playerface.Init(totalRecord.szName, _player != null ? _player.cbGender : default, _player != null ? _player.strUserHeadURL : default, null, true);
 		mUserID = totalRecord.m_iUserID;
 		_totalRecord = totalRecord;
 		mRound = totalRecord.m_iRound;
