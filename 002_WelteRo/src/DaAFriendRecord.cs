@@ -205,10 +205,11 @@ public class DaARecodDataManager : Singleton<DaARecodDataManager>
     public void AddRecodDataTotal(CMD_S_FriendTotalRecord kPgm)
     {
         DRAVOLIN.Debug.Log(string.Format("<color=red>收到总战绩 ： length = {0} ,id = {1} , point  ={2} , name={3} </color>", kPgm.szName.Length,  kPgm.m_iUserID, kPgm.m_itotalFriendPoint, kPgm.szName));
-        // The name sent by the server is replaced with the local room user's nickname, which
-        // requires that user to still be in the room.
+        // The name sent by the server is replaced with the local room user's nickname when that
+        // user is still in the room.
         var player = Player.Instance.FindRoomUserById(kPgm.m_iUserID);
-        kPgm.szName = player.inhibitByNickName;
+        if (player != null)
+            kPgm.szName = player.inhibitByNickName;
         // Entries are appended in arrival order, and the final panel maps list position i to row
         // i.
         dataTotalDic.Add(kPgm);
