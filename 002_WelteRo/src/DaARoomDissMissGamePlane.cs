@@ -186,10 +186,10 @@ public class DaARoomDissMissGamePlane : UGUIBaseFrame
 		}
 
 		return LoadSprite(temp, (Sprite sprite) => {
-            _statusSprite[temp] = sprite;
+            if (temp < _statusSprite.Count) { _statusSprite[temp] = sprite; }
 			if (infoHead == null)
             {
-				_playeBaseitem.UpdatePlayerStatus(_statusSprite[temp]);
+				_playeBaseitem.UpdatePlayerStatus(sprite);
             }
             else
             {
@@ -280,8 +280,7 @@ public class DaARoomDissMissGamePlane : UGUIBaseFrame
 			return;
 		}
 
-		// Clicks are ignored once the countdown is over, which also blocks the automatic agree
-		// after a refusal has set the timer to zero.
+		// Clicks are ignored once the countdown is over or a refusal has set the timer to zero.
 		if (_tTimer <= 0)
 		{
 			return;
@@ -317,9 +316,14 @@ public class DaARoomDissMissGamePlane : UGUIBaseFrame
 
 	void EndEvent(int time)
 	{
-		// On timeout the countdown is already zero, so the _tTimer check in YesButtonEvent makes
-		// this automatic agree return without sending.
-		YesButtonEvent(null);
+		// On timeout the automatic agree is sent directly, unless a vote was already made.
+		if (!_yesButton.activeSelf || DaARoomRequestDissManager.Instance.GetStatus(Player.Instance.dwUserID) >= 0)
+		{
+			return;
+		}
+		_yesButton.gameObject.SetActive(false);
+		_noButton.gameObject.SetActive(false);
+		DaAFriendSendData.Instance.OnSendAgreeRequest(DissMissGameState.Agree.GetHashCode());
 	}
 
 

@@ -438,7 +438,7 @@ public class DaATests : System.IDisposable
 
     /// <summary>Job 5 pass and take: at a friend table with real players, the owner (chair 0, a socket player) leads a triple; I pass,
     /// the table passes round; he leads another triple and I take it with a pair of fours: the triple joins my hand.
-    /// Then a dissolve vote the owner agrees to ends the room and sends me to the hall.</summary>
+    /// Then the owner's dissolve request, agreed by my vote's countdown, ends the room and sends me to the hall.</summary>
     [Fact]
     public void PassTakeThenDissolveAtAFriendTable()
     {
@@ -466,12 +466,14 @@ public class DaATests : System.IDisposable
             Assert.Equal(23, cards.Count);
             Assert.Equal(Deal(seed)[1].Count(t[1].Contains) + 3, cards.Count(c => t[1].Contains(c.CardValue)));
             Assert.True(World.Until(() => D.wCurrentUser == 0, 5)); // the stand-ins pass round to the owner
-            // Job 11: I ask to dissolve, the owner agrees: the room is over (127, then 14/105 type 1) and its box leads to the hall.
-            World.Run("click " + P + "_RoomNum/_dissmissObject", "click UGUIManager/Panel3/FrameDaARoomMessageWindow(Clone)/_yesButton");
-            Assert.True(World.Until(() => World.Shown("UGUIManager/Panel3/FrameDaARoomDissMissGame(Clone)"), 10), World.Screen());
-            Send(owner, 100, 12, new GameServer.Body().Int(0).Int(1));
+            // The owner asks to dissolve and I leave my vote to its countdown, whose end agrees for me: the room is over (127, then
+            // 14/105 type 1) and its box leads to the hall.
+            Send(owner, 100, 11, new GameServer.Body());
+            Assert.True(World.Until(() => World.Shown("UGUIManager/Panel3/FrameDaARoomDissMissGame(Clone)/_yesButton"), 10), World.Screen());
+            UnityEngine.Time.timeScale = 30; // its 60 seconds in two
             const string box = "UGUIManager/Panel3/FrameMessageBox(Clone)/_msgbox";
             Assert.True(World.Until(() => World.Screen(box).Contains("房间已结束"), 10), World.Screen());
+            UnityEngine.Time.timeScale = 1;
             World.Run("click " + box + "/_btnConfirm");
             Assert.True(World.Until(World.InHall, 20), World.Screen());
         }
