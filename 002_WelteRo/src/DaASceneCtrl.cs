@@ -17,7 +17,7 @@ public partial class DaASceneCtrl : SingletonMonoBehaviour<DaASceneCtrl>
         if (!DA_SceneDataMgr.Instance.isTakeCard)
             return;
 
-        DA_SceneDataMgr.Instance.isTakeCard = true;
+        DA_SceneDataMgr.Instance.isTakeCard = false;
         short OutCardUserID = DA_SceneDataMgr.Instance.takeCardData.wOutCardUser;
         short TakeUserID = DA_SceneDataMgr.Instance.takeCardData.wTakeUser;
         DA_SceneUIMgr.Instance.PlayTakeCardAnim(OutCardUserID, TakeUserID);
