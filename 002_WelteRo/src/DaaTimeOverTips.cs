@@ -51,11 +51,11 @@ public class DaATimeOverTips : MonoBehaviour
 		_prossesEvent += ShowTimerTime;
 		_endEvent += TimeEnd;
 		_timeOverTips.SetActive(true);
-		// While a countdown is already running, the remaining time is reset first so the running
-		// loop continues from the new value.
+		// While a countdown is already running, it is stopped first so only the new one counts.
 		if(isStart){
 			//防止计时器反复调用设置时间的时候是被闹钟打断，时间还是初始值时间
 			SetTimer(_time);
+			SkillTimer();
 		}
 		// The coroutine is started by name so that SkillTimer can stop it by the same name;
 		// StopCoroutine with a string only stops coroutines started that way.
