@@ -16,13 +16,14 @@ public class Elem_DaACreateRoomContent : Elem_RoomConfigContentBase
     #region Mono
     private void Awake()
     {
-        // Subscribed in Awake but only removed after one notification arrives, so the rule is sent
-        // once per subscription.
+        // Subscribed in Awake and removed after one notification arrives or on destroy, so the rule
+        // is sent once per subscription.
         Player.Instance.personalRoomData._event._eventOnRoomInfoNtf += OnRoomInfoNtfEvent;
 
     }
     void OnDestroy()
     {
+        Player.Instance.personalRoomData._event._eventOnRoomInfoNtf -= OnRoomInfoNtfEvent;
     }
     #endregion
 
