@@ -141,6 +141,10 @@ public class Elem_PersonalSeatContainer : MonoBehaviour
         // A non-empty list means the seats already exist, so nothing is rebuilt.
         if (_lstSeats.Count > 0)
         {
+            for (int i = 0; i < _lstSeats.Count; i++)
+            {
+                _lstSeats[i].SetFaceNull();
+            }
             return;
         }
         for (int i = 0; i < _seatPoses.Length; i++)
