@@ -28,6 +28,9 @@ public class EnterGameByRoomCodeCtrl : MonoBehaviour
         if (!Define.DNSToIP(strLogonURI, ref strIP))
         {
             DRAVOLIN.Debug.LogError("<color=red>[Error]</color>---inputRoom解析ip失败:" + strLogonURI, null);
+            Player.Instance.personalRoomData.ResetData();
+            Global.Instance.Dialog.Hide(DialogType.None);
+            _event.OnResultEvent(EnterRoomRusult.JoinError);
             return;
         }
         RoomResolveData.Instance._event._eventOnLogonFinish -= _event__eventOnLogonFinish;
