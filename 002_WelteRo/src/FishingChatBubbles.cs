@@ -24,6 +24,7 @@ public class FishingChatBubbles : MonoBehaviour
 
                 if (_strcontent.Contains("上线") && _strcontent.Contains("VIP"))
                 {
+                    vipIcon.gameObject.SetActive(true);
                     var j = _strcontent.IndexOf('玩');
                     if (j == 5)
                     {
