@@ -54,9 +54,9 @@ public class FishingVoiceKnow : MonoBehaviour {
         _eVoiceIcon.gameObject.SetActive(false);
         _rVoiceButtonRec.DOScale(new Vector3(1f, 1f, 1f), 0.2f).SetEase(Ease.Linear);
         // Placeholder until the recognition callback writes the result.
-        _ifVoiceField.text = "转换中...";
         if (!alreadyend)
         {
+            _ifVoiceField.text = "转换中...";
             MonoSingleton<YunVaImSDK>.instance.RecordStopRequest(
                 (data1) =>
                 {
@@ -72,7 +72,7 @@ public class FishingVoiceKnow : MonoBehaviour {
                 {
                     DRAVOLIN.Debug.Log("识别返回:" + data3.text, null);
                     var word = data3.text;
-                    Define.FilterText(word);
+                    word = Define.FilterText(word);
                     // Full-width commas are removed before the length check and ASCII commas only
                     // after the cut. A result with ASCII commas can therefore end up shorter than
                     // 20 characters.
@@ -127,7 +127,7 @@ public class FishingVoiceKnow : MonoBehaviour {
                     {
                         DRAVOLIN.Debug.Log("识别返回:" + data3.text, null);
                         var word = data3.text;
-                        Define.FilterText(word);
+                        word = Define.FilterText(word);
                         var tex = word.Replace("，", string.Empty);
                         if (tex.Length >= 20)
                         {
