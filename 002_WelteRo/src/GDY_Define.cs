@@ -203,7 +203,7 @@ public class GDY_Define : MonoBehaviour
     /// <returns></returns>
     public static List<CardMap_GDY> ListToBigMap(List<Card_GDY> list, int lineNum, int desKey)
     {
-        List<CardMap_GDY> retMap = ListToMap(list);
+        List<CardMap_GDY> retMap = ListToMap(list) ?? new List<CardMap_GDY>();
         List<CardMap_GDY> ttmMap = new List<CardMap_GDY>();
         foreach(CardMap_GDY map in retMap)
         {
