@@ -523,9 +523,9 @@ public class GDY_Logic : Sing_SK<GDY_Logic> {
     /// <param name="kingList">King list.</param>
     /// <param name="desList">Des list.</param>
     private void ChoiceKings(List<List<Card_GDY>> result, List<Card_GDY> list, List<Card_GDY> kingList, List<Card_GDY> desList) {
-        // Returns when the non-joker and joker lists are the same size, which includes the case
-        // where both are empty.
-        if (list.Count == kingList.Count) return;
+        // Returns when there are no jokers to substitute, which includes the case
+        // where both lists are empty.
+        if (kingList.Count == 0) return;
 
         int index = 0;
         // Tries using the first joker, then the first two, and so on, so plays that spend fewer
