@@ -58,6 +58,7 @@ public class GDY_UI_Account : MonoBehaviour
     void InitDiaLogData()
     {
         m_go_ChangeTable.transform.localPosition = m_Pos_Change;
+        EventTriggerListener.Get(m_go_ChangeTable).onClick = OnClickChangeTable;
 
         m_go_Play.SetActive(false);
         m_go_ChangeTable.SetActive(false);
@@ -354,9 +355,9 @@ public class GDY_UI_Account : MonoBehaviour
             return;
         }
         CancelInvoke();
-        // Tween_Panel is not assigned in this class, so this call needs it set elsewhere or it
-        // throws.
-        Tween_Panel.Pause();
+        // Tween_Panel is not assigned in this class, so it is paused only when it has been set.
+        if (Tween_Panel != null)
+            Tween_Panel.Pause();
         m_go_Play.SetActive(false);
         m_Panel.gameObject.SetActive(false);
         Hide();
