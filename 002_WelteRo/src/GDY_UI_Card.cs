@@ -159,8 +159,8 @@ public class GDY_UI_Card : MonoBehaviour
     }
     /// <summary>
     /// Lays out desk cards with no animation. Seats outside the valid range are ignored. When count
-    /// is less than bytes.Length, the early return exits before recording, so none of the created
-    /// cards are added to the desk data.
+    /// is less than bytes.Length, only the first count cards are created and added to the desk
+    /// data.
     /// </summary>
     public void AddDeskCards(int sitID, byte[] bytes, int count, Transform parent = null, bool bRecord = true)
     {
@@ -174,7 +174,7 @@ public class GDY_UI_Card : MonoBehaviour
         {
             if (i >= count)
             {
-                return;
+                break;
             }
             GameObject card = Instantiate(m_Card) as GameObject;
             if (parent == null)
