@@ -455,7 +455,7 @@ public class GDY_UI_Center : MonoBehaviour
     public void HideAllLook()
     {
         // Setting every seat to Playing hides the look marker, since only Look shows it.
-        for (int i = 1; i < GDY_Define.m_MaxUserCount; i++)
+        for (int i = 0; i < GDY_Define.m_MaxUserCount; i++)
         {
             UpdateUserState(i, PlayerState_GDy.Playing);
         }
