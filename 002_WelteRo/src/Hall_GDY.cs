@@ -550,6 +550,13 @@ public class Hall_GDY : Hall_Base {
             qucikStar.BaseShort = RoomBtnData.Instance.data.BaseShort;
             qucikStar.BaseString = RoomBtnData.Instance.data.BaseString;
             Player.Instance.m_SceneID = RoomBtnData.Instance.data.sceneID;
+            List<tagGameServer> savedList = Player.Instance.FindRoomList(Player.Instance.m_SceneID, 2);
+            for (int i = 0; savedList != null && i < savedList.Count; i++) {
+                if (savedList[i].wServerPort == qucikStar.BaseShort && savedList[i].szUri == qucikStar.BaseString) {
+                    qucikStar.BaseInt_5 = i;
+                    break;
+                }
+            }
         }
         bool enableStart = false;
         if (last == null) {
