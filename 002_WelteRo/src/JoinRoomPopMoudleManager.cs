@@ -149,9 +149,8 @@ public class  JoinRoomPopMoudleManager
     public void AddMoudleMessage(JoinRoomPopMoudle pm,bool isAdd)
     {
         moudleList.Add(pm);
-        // The event is raised with no null check, so a handler must be attached before anything is
-        // added, or the call throws.
-        AddMoudleEvent(pm,isAdd);
+        // The event is raised only when a handler is attached; the item is kept in the list either way.
+        if (AddMoudleEvent != null) AddMoudleEvent(pm,isAdd);
     }
     public void RemoveMoudleMessage(JoinRoomPopMoudle pm)
     {
