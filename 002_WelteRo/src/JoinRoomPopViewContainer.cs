@@ -93,7 +93,7 @@ public class JoinRoomPopViewContainer :MonoBehaviour
         elem.Init(mgr.RemoveMoudleMessage, mgr.GetMoudleList, mgr.GetMouleMessage);
         // The element shares this same list instance and sees later additions.
         elem.list = popList;
-        srfTf = posWait;
+        srfTf.anchoredPosition = posWait.anchoredPosition;
         popList.Add(elem);
         srfTf.localScale = Vector3.one;
         MovePop(obj, false);
@@ -159,7 +159,7 @@ public class JoinRoomPopViewContainer :MonoBehaviour
                     }
                 }
             }
-            if (elem.popen != pospop.bottom)
+            if (elem.popen == pospop.bottom)
             {
                 move = srfTr.DOLocalMove(posMiddle.anchoredPosition, 0.3f, (false));
                 srfTr = posMiddle;
