@@ -141,8 +141,8 @@ public class KKSendNetMsgCtrlBase : MonoBehaviour, ISendNetMsgCtrl
             else
             {
                 Debug.Log("<color=green>[log]</color>---Send Error , Start Again");
-                StartSendSyn(msg);
-                return;
+                // Hand over to the limited, delayed retry in the catch below.
+                throw new InvalidOperationException("SendMessage returned false");
             }
 
         }
@@ -157,6 +157,11 @@ public class KKSendNetMsgCtrlBase : MonoBehaviour, ISendNetMsgCtrl
             else
             {
                 Debug.LogError("<color=red>[Error]</color>---Can not Send Netpackage to Server, Please Check Your Network!");
+
+                // Drop this packet and let the worker go on with the rest of the queue.
+                mCurrentTryForReSend = 0;
+                mHasSent = true;
+                mSendEvent.Set();
             }
         }
     }

@@ -186,6 +186,11 @@ public class FishingTests
         float scale = Scene.playerData.ShootTimeScale;
         World.Run("click " + UI + "SkillBar/Bar/Skill2", "click " + UI + "SkillDialog/Cast");
         Assert.True(World.Until(() => Scene.playerData.ShootTimeScale == scale * 2, 5));
+        var sender = WelteRoSendNetMsgCtrler.Instance; // with the line down, a send past its retries is given up and the queue goes on
+        sender.AutoReSendLimit = 0;
+        Global.Instance.NetworkManager.Close();
+        World.Run("click " + UI + "Cannon/AddLv");
+        Assert.True(World.Until(() => sender.HasSent && sender.SendCount == 0, 5));
     }
 
     /// <summary>Job 8: the room's first task reaches the task list and its panel (which fish, how many); catching its fish
