@@ -158,11 +158,12 @@ public class LittleBroadcast : MonoBehaviour
         float contentWidthFring = 680 - charLinesWidth;
         // A message that fits takes one line; otherwise the count is the truncated ratio, e.g.
         // 1200 / 540 gives 2.
+        content2.text = content;
         int charLines = contentWidthFring > content2.preferredWidth ? 1 : (int)(content2.preferredWidth / contentWidthFring);
         string msg = content;
-        for (int j = 0; j < charLines; j++)
+        for (int j = 1; j < charLines; j++)
         {
-            msg = msg.Insert(content2.text.Length * (j + 1) / charLines - 3 - j * 2, "\n");
+            msg = msg.Insert(content.Length * j / charLines + j - 1, "\n");
         }
 
         content2.text = msg;
