@@ -207,7 +207,7 @@ public class LobbyCmd
         ServerPath_FirstNameList = s + "firstName_list.txt?v=";
         ServerPath_SecondNameList = s + "secondName_list.txt?v=";
         ServerPath_GDY = s + "GdySet.txt?v=";
-        Server_Game_Url = "http://" + address + ".gamehost.example";
+        Server_Game_Url = "https://" + address + ".gamehost.example";
     }
 }
 
