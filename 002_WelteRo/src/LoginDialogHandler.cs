@@ -134,6 +134,8 @@ public class LoginDialogHandler : BaseDialog
         else
         {
             //隐藏关闭 
+            if (m_close != null)
+                m_close.SetActive(false);
             m_go_Cancel.SetActive(false);
             m_go_Ok.transform.localPosition = new Vector3(0, 0, 0);
         }
