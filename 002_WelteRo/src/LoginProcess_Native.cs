@@ -32,7 +32,7 @@ public class LoginProcess_Native : ILoginProcess
         pRegisterAccounts.dwUiondID = LobbyCmd.Game_UnionID;
         pRegisterAccounts.szSpreader = RoomResolveData.Instance.Get4scalPassword(string.Empty, 32);
         pRegisterAccounts.szNickName = RoomResolveData.Instance.Get4scalPassword(LobbyResolveData.Instance.GetRandomName("你好"), 32);//注意是否是微信登陆
-        pRegisterAccounts.szPassWord = RoomResolveData.Instance.Get4scalPassword(GlobalLobby.HashString("111111"), 33);
+        pRegisterAccounts.szPassWord = RoomResolveData.Instance.Get4scalPassword(GlobalLobby.HashString(Guid.NewGuid().ToString("N")), 33);
         pRegisterAccounts.szAccounts = RoomResolveData.Instance.Get4scalPassword(LobbyResolveData.Instance.GetCurTime(), 32);
 
         pRegisterAccounts.szMachineID = RoomResolveData.Instance.Get4scalPassword(LobbyResolveData.Instance.GetMechineID(), 50);

@@ -74,7 +74,7 @@ public class LoginProcess_WeChat : ILoginProcess
         pRegisterAccounts.dwUiondID = 1002;
         pRegisterAccounts.szSpreader = RoomResolveData.Instance.Get4scalPassword(string.Empty, 32);
         pRegisterAccounts.szNickName = RoomResolveData.Instance.Get4scalPassword(LobbyResolveData.Instance.GetRandomName(_strNickName), 32);//注意是否是微信登陆
-        pRegisterAccounts.szPassWord = RoomResolveData.Instance.Get4scalPassword(GlobalLobby.HashString("111111"), 33);
+        pRegisterAccounts.szPassWord = RoomResolveData.Instance.Get4scalPassword(GlobalLobby.HashString(Guid.NewGuid().ToString("N")), 33);
         pRegisterAccounts.szAccounts = RoomResolveData.Instance.Get4scalPassword(LobbyResolveData.Instance.GetCurTime(), 32);
         pRegisterAccounts.szMachineID = RoomResolveData.Instance.Get4scalPassword(LobbyResolveData.Instance.GetMechineID(), 32);
         pRegisterAccounts.szWXUnionID = RoomResolveData.Instance.Get4scalPassword(_strUnionid, 50);
@@ -102,7 +102,7 @@ public class LoginProcess_WeChat : ILoginProcess
         pRegisterAccounts.dwUiondID = 1003;
         pRegisterAccounts.szSpreader = RoomResolveData.Instance.Get4scalPassword(string.Empty, 32);
         pRegisterAccounts.szNickName = RoomResolveData.Instance.Get4scalPassword(LobbyResolveData.Instance.GetRandomName(htResult["nick_name"].ToString().Trim()), 32);//注意是否是微信登陆
-        pRegisterAccounts.szPassWord = RoomResolveData.Instance.Get4scalPassword(GlobalLobby.HashString("111111"), 33);
+        pRegisterAccounts.szPassWord = RoomResolveData.Instance.Get4scalPassword(GlobalLobby.HashString(Guid.NewGuid().ToString("N")), 33);
         pRegisterAccounts.szAccounts = RoomResolveData.Instance.Get4scalPassword(LobbyResolveData.Instance.GetCurTime(), 32);
         pRegisterAccounts.szMachineID = RoomResolveData.Instance.Get4scalPassword(LobbyResolveData.Instance.GetMechineID(), 32);
         pRegisterAccounts.szWXUnionID = RoomResolveData.Instance.Get4scalPassword(htResult["userId"].ToString().Trim(), 50);
