@@ -873,6 +873,12 @@ public class MessagerView : UnityEngine.MonoBehaviour
 				this.m_QRcode.Hide();
 			}
 			break;
+		case DialogType.GiftBag:
+			if (this.m_giftBag != null)
+			{
+				this.m_giftBag.gameObject.SetActive(false);
+			}
+			break;
 		case DialogType.Share:
 			if (this.m_Share != null)
 			{
