@@ -258,7 +258,7 @@ public class NumList : MonoBehaviour
                 }
                 if (objects[i].name == "Card_B")
                 {
-                    m_List_Card.Add(0, objects[i] as Sprite);
+                    m_List_BhBigCard.Add(0, objects[i] as Sprite);
                 }
                 else
                 {
@@ -280,7 +280,7 @@ public class NumList : MonoBehaviour
                 }
                 if (objects[i].name == "Card_B")
                 {
-                    m_List_Card.Add(0, objects[i] as Sprite);
+                    m_List_BhSmallCard.Add(0, objects[i] as Sprite);
                 }
                 else
                 {
@@ -420,6 +420,11 @@ public class NumList : MonoBehaviour
         {
             Loader.Instance.LoadMultipleTexture("Common", "Guanbo/vip", (objects) =>
             {
+                if (objects == null)
+                {
+                    return;
+                }
+
                 m_spriteAsset = ScriptableObject.CreateInstance<SpriteAsset>();
 
                 List<SpriteAssetInfor> list_sprite = new List<SpriteAssetInfor>();
