@@ -462,6 +462,7 @@ public class PapaleView : MonoBehaviour
                 itemList[i].aliver.color = new Color(1, 1, 1, 0);
                 itemList[i].Text.color = Color.white;
             }
+            running = true;
             Global.Instance.NetworkManager.SendConnect(SceneEnum.Scene_Hall, NetDetailType.LuckyPrize);
             OnChangePressState(false);
         }
@@ -527,6 +528,7 @@ public class PapaleView : MonoBehaviour
         }
         else
         {
+            running = false;
             OnChangePressState(true);
             Global.Instance.Dialog.ShowOne(prize.szErrorDescribe);
         }

@@ -182,6 +182,7 @@ public class MoneyTests
             Click(Wheel + "Boss_Up");
             Wait(2);
             Click(Wheel + "Start");
+            Click(Wheel + "Start"); // pressed again before the answer: no second paid draw
             Assert.True(World.Until(() => Player.Instance.lUserScore == Gold0 - 3000 + 100000));
             var tile = Program.FindPath(Wheel + "Panel/Items/12/Image/Text").GetComponent<Text>();
             Assert.Equal("10万", tile.text);
