@@ -137,7 +137,7 @@ public class RuleDialogHandler : BaseDialog {
         {
             szPath = LobbyCmd.ServerPath_Rule_DC + "?v=" + Random.Range(0, 1000000);
         }
-        else if (nameInt == Define.m_SceneID_GD)
+        else if (nameInt == Define.m_SceneID_OX)
         {
             szPath = LobbyCmd.ServerPath_Rule_OX + "?v=" + Random.Range(0, 1000000);
         }
