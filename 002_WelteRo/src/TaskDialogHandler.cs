@@ -78,6 +78,8 @@ public class TaskDialogHandler : MonoBehaviour
     {
         if (Player.Instance.m_TaskList == null || Player.Instance.m_TaskList.Count == 0)
         {
+            for (int j = 0; j < m_Parent.transform.childCount; j++)
+                m_Parent.transform.GetChild(j).gameObject.SetActive(false);
             m_EndIcon.SetActive(true);
             return;
         }
