@@ -40,6 +40,7 @@ public class TimeCount_GDY : MonoBehaviour {
 
         // The first tick fires at once and shows the same value already set, so the displayed
         // number lasts two ticks before decreasing.
+        CancelInvoke("TimeCount");
         InvokeRepeating("TimeCount", 0f, 1);
     }
 
