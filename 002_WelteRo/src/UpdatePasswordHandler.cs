@@ -91,7 +91,7 @@ public class UpdatePasswordHandler : BaseDialog
         CMD_GP_UpdateLogonPass modifyInfoData = new CMD_GP_UpdateLogonPass();
         modifyInfoData.dwUserID = Player.Instance.dwUserID;
 
-        string passwordString = m_password.GetComponent<InputField>().text;
+        string passwordString = m_password.GetComponent<InputField>().text.Trim();
         // The old password is sent from Player's stored value and the new one from the field, both
         // double hashed.
         modifyInfoData.szOldPassWord = RoomResolveData.Instance.Get4scalPassword(Player.Instance.szPassword, 33);
