@@ -120,6 +120,8 @@ namespace WelteRo
 
             WelteRoScene.Instance._TouchArea._actionOnTouchDown -= OnTouchDown;
             WelteRoScene.Instance._TouchArea._actionOnTouchUp -= OnTouchUp;
+
+            entity.cannon.IsFiring = false;
         }
 
         private void OnTouchDown(Vector3 screenPos)
