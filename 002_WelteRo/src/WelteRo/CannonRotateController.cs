@@ -276,7 +276,11 @@ namespace WelteRo
             {
                 if (_rimAtFish != null)
                 {
-                    return;
+                    if (_rimAtFish.gameObject.activeInHierarchy == true)
+                    {
+                        return;
+                    }
+                    _rimAtFish.transform.Find("FishBody").gameObject.layer = 10;
                 }
                 _rimAtFish = FindFishFromTank();
 
@@ -475,7 +479,7 @@ namespace WelteRo
             WelteRoScene.Instance._fishEntityManager.TravelFishEntity((travelFish) =>
             {
                 travelFish.transform.Find("FishBody").gameObject.layer = 10;
-                return true;
+                return false;
             });
 
             WelteRoScene.Instance._fishGroupEntityManager.TravelFishGroupEntity((group) =>
@@ -483,10 +487,10 @@ namespace WelteRo
                 group.TravelFishEntity((travelFish) =>
                 {
                     travelFish.transform.Find("FishBody").gameObject.layer = 10;
-                    return true;
+                    return false;
                 });
 
-                return true;
+                return false;
             });
         }
 
