@@ -84,7 +84,7 @@ namespace WelteRo
                 Hashtable ht = ToolsUseful.Hash(
                     "name", _strDestroyEffectName,
                     "folder", Define.PathName_Fishing,
-                    "position", Vector3.zero
+                    "position", _rbody.transform.position
                     );
 
                 OneShotEffectMgr.Instance().OneShotParticleEffect(ht, null, null);
