@@ -12,6 +12,9 @@ namespace WelteRo
         /// </summary>
         int _nCurCountInNet;
 
+        // Entries already handled in local play.
+        int _nSentCount;
+
         ColliderTrigger_Enter _triggerEnter = null;
 
         int[] _nGroupId;
@@ -72,7 +75,7 @@ namespace WelteRo
 				_bSend = false ;
 				if(WelteRoScene.Instance.Fishinglocal)
 				{
-					for (int i = 0; i < _nCurCountInNet; i++)
+					for (int i = _nSentCount; i < _nCurCountInNet; i++)
 					{
 						if(_nGroupId[i] == Define.Fishing_InvalidGroupId)
 						{
@@ -83,6 +86,7 @@ namespace WelteRo
 							WelteRoScene.Instance.fishGroupMgr.FishAttacked(_nGroupId[i], _hitedFishUId[i], new int[0]) ;
 						}
 					}
+					_nSentCount = _nCurCountInNet ;
 				}
 				else
 				{
@@ -98,6 +102,7 @@ namespace WelteRo
             _fCurLife = _fDurLife;
 
             _nCurCountInNet = 0;
+            _nSentCount = 0;
             _bSend = false;
 
             // Starts at the game camera facing the cast direction, so the trigger sweeps along the
