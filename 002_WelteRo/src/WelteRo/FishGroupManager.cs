@@ -186,6 +186,10 @@ namespace WelteRo
                     return;
                 }
 
+                if (fish == null)
+                {
+                    continue;
+                }
                 FishConfig _fishConfig = FishConfig.dic[fish.FishTypeId];
                 // For example, a bullet cost of 10 with multiple 5 gives 50 coins.
                 int nCoinCount = (int)(WelteRoScene.Instance.playerData.GetBulletCostCoinCount(nBulletLv) * _fishConfig.multiple);
