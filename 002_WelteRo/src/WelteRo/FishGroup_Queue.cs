@@ -143,6 +143,7 @@ namespace WelteRo
             WelteRoScene.Instance._welteRoGame._event._eventOnGameFreeze -= _event__eventOnGameFreeze;
             _lstWantStartFish.Clear();
             _lastStartFish = null;
+            _bPausedInFreezeState = false;
             base.OnThingDestroy();
         }
 
