@@ -100,7 +100,7 @@ namespace WelteRo
 
         protected override int GetDataSize()
         {
-            return 12;
+            return 13;
         }
 
         protected override void WriteData(ByteBuffer buffer)
