@@ -3,6 +3,7 @@ namespace WelteRo
     public class FishingSKill_ShootFaster : FishingSkillBase
     {
         float _fSrcShootTimeScale;
+        bool _bScaleApplied;
         public FishingSKill_ShootFaster() : base()
         {
         }
@@ -15,8 +16,12 @@ namespace WelteRo
         }
         private void CastProcess(int nDur)
         {
-            this._fSrcShootTimeScale = WelteRoScene.Instance.playerData.ShootTimeScale;
-            WelteRoScene.Instance.playerData.SetShootTimeScale(this._fSrcShootTimeScale * 2);
+            if (!this._bScaleApplied)
+            {
+                this._fSrcShootTimeScale = WelteRoScene.Instance.playerData.ShootTimeScale;
+                WelteRoScene.Instance.playerData.SetShootTimeScale(this._fSrcShootTimeScale * 2);
+                this._bScaleApplied = true;
+            }
             WelteRoScene.Instance._MainUI.PlayJiSuEffect(nDur / 1000.0f);
         }
         public override void Cast()
@@ -28,6 +33,7 @@ namespace WelteRo
         {
             base.SkillExecuteEnd();
             WelteRoScene.Instance.playerData.SetShootTimeScale(this._fSrcShootTimeScale);
+            this._bScaleApplied = false;
         }
         public override void SkillReCast(int nDur)
         {
