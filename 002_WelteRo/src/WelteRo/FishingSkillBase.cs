@@ -99,7 +99,7 @@ namespace WelteRo
         public virtual void SkillReCast(int nDur)
         {
             this._bCasting = true;
-            this._cdSkill.StartCooldown(0);
+            this._cdSkill.StartCooldown(nDur);
             this._event.OnCastEvent(this);
         }
     }
