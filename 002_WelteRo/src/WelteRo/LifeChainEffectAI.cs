@@ -15,10 +15,13 @@ namespace WelteRo
 
         public float _fDistToScaleRatio = 0.476f;
 
+        private bool _bLosingTarget = false;
+
         public void SetTarget(FireThing_BaseFish trBody1, FireThing_BaseFish trBody2)
         {
             _fish1 = trBody1;
             _fish2 = trBody2;
+            _bLosingTarget = false;
 
             // Only _fish1's die and destroy events end the chain.
             _fish1._event._eventOnFishDestroy += new FireThing_BaseFish.BaseFishEvent.OnFishDestroy(_event__eventOnFishDestroy);
@@ -54,12 +57,17 @@ namespace WelteRo
             float fDistance = Vector3.Distance(_fish1.transform.position, _fish2.transform.position);
             Vector3 vtScal = transform.localScale;
             vtScal = fDistance * _fDistToScaleRatio * Vector3.one;
+            if (_bLosingTarget)
+            {
+                vtScal.x = transform.localScale.x;
+            }
             transform.localScale = vtScal;
         }
 
         void PlayLoseTarget()
         {
             // Shrinks X to 0 over 0.5 s, then destroys the chain.
+            _bLosingTarget = true;
             StartCoroutine(OnPlayLoseTarget(0.5f));
         }
 
