@@ -86,8 +86,15 @@ namespace WelteRo
         /// </summary>
         public WelteRoPlayer()
         {
+            if (s_current != null)
+            {
+                s_current.UnRegisterListener();
+            }
+            s_current = this;
             RegisterListener();
         }
+
+        private static WelteRoPlayer s_current;
 
         ~WelteRoPlayer()
         {
