@@ -12,6 +12,7 @@ namespace WelteRo
         /// Scene singleton. A second copy destroys itself in Awake.
         /// </summary>
         private static WelteRoScene _Instance;
+        private GameObject _hiddenLobby;
         /// <summary>
         /// Awake reads the Inspector value. FishLocalDriverRun.Start overwrites it, and it needs
         /// this Awake to have set Instance first.
@@ -172,6 +173,7 @@ namespace WelteRo
                     if (fishinglocalInit != null)
                     {
                         fishinglocalInit.SetActive(false);
+                        _hiddenLobby = fishinglocalInit;
                     }
                 }
             }
@@ -245,7 +247,7 @@ namespace WelteRo
         void OnDestroy()
         {
             UnInit();
-            var fishinglocalUnInit = GameObject.Find("bisaichang(Clone)");
+            var fishinglocalUnInit = _hiddenLobby != null ? _hiddenLobby : GameObject.Find("bisaichang(Clone)");
             if (fishinglocalUnInit != null)
             {
                 fishinglocalUnInit.SetActive(true);
