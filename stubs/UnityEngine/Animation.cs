@@ -53,6 +53,8 @@ namespace UnityEngine
             return new AnimatorStateInfo { m_Hash = h, m_Length = StateLength, m_Speed = speed, m_Normalized = h == 0 ? 0 : (Now - s) * speed / StateLength };
         }
         public bool IsInTransition(int layerIndex) => false;
+        // Play switches at once here; a manual update moves every layer's state on by deltaTime.
+        public void Update(float deltaTime) { foreach (var l in new List<int>(m_Start.Keys)) m_Start[l] -= deltaTime; }
         // Stop freezes the state where it is; Rebind returns to the default state with cleared parameters.
         public void Stop() { if (m_Paused < 0) m_Paused = Time.time; }
         public void Rebind() { m_Params.Clear(); m_State.Clear(); m_Start.Clear(); m_Paused = -1; }

@@ -53,8 +53,8 @@ namespace evleren.TLAS
 			if (_tor != null && _strStateName.Length > 0)
 			{
 				_tor.Play(_strStateName);
-				// The length is read on the same frame as Play, before the switch takes effect, so
-				// it can be the previous state's length.
+				// A zero-time update applies the switch at once, so the length read is the new state's.
+				_tor.Update(0f);
 				vp_Timer.In(_tor.GetCurrentAnimatorStateInfo(0).length, ActEndProcess);
 			}
 			else
