@@ -56,22 +56,25 @@ namespace evleren.TLAS
 		{
 			base.Execute();
 
-			// The inner sequence starts before its end handler is added, so an empty or
-			// synchronous sequence finishes before AfterSeq can hear it.
+			// The end handler is added once, before the inner sequence starts, so an empty or
+			// synchronous sequence is still heard by AfterSeq.
+			_seq.ActionActEnd -= OnSeqEnd;
+			if (_ePlayType == PlaySequenceEndOp.AfterSeq)
+			{
+				_seq.ActionActEnd += OnSeqEnd;
+			}
+
 			_seq.Execute();
 
 			if (_ePlayType == PlaySequenceEndOp.Immediate)
 			{
 				ActEndProcess();
 			}
-			else if (_ePlayType == PlaySequenceEndOp.AfterSeq)
-			{
-				// Adds a new handler on every Execute, so running again ends this act once per
-				// earlier run.
-				_seq.ActionActEnd+=delegate(){ 
-					ActEndProcess();
-				};
-			}
+		}
+
+		private void OnSeqEnd()
+		{
+			ActEndProcess();
 		}
 	}
 }
