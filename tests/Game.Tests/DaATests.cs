@@ -191,7 +191,7 @@ public class DaATests : System.IDisposable
         World.Run("click UGUIManager/Panel0/Child6/Child0");
     }
 
-    /// <summary>Job 1: a gold room: logon, seat with four more players, the "DaDaA" scene, the table's five players.</summary>
+    /// <summary>A gold room: logon, seat with four more players, the "DaDaA" scene, the table's five players.</summary>
     [Fact]
     public void EnterAGoldRoomFromTheHallRoomList()
     {
@@ -204,7 +204,7 @@ public class DaATests : System.IDisposable
         Assert.True(World.Shown("UGUIManager/Panel0/Child6/Child0"));
     }
 
-    /// <summary>Job 2: ready deals 108 cards; my hand fills card by card, sorted, and the face-down last card flips.</summary>
+    /// <summary>Ready deals 108 cards; my hand fills card by card, sorted, and the face-down last card flips.</summary>
     [Fact]
     public void ReadyDealsASortedHandAndFlipsTheLastCard()
     {
@@ -222,7 +222,7 @@ public class DaATests : System.IDisposable
         Assert.Equal(D.cbHandCardData.Take(22), hand);
     }
 
-    /// <summary>Jobs 4-5: tap selects a card and the table tap clears it; two unmatched cards are refused; a drag selects a
+    /// <summary>Tap selects a card and the table tap clears it; two unmatched cards are refused; a drag selects a
     /// run; a legal play
     /// leaves the hand for the desk, the stand-ins pass and the lead comes back.</summary>
     [Fact]
@@ -251,7 +251,7 @@ public class DaATests : System.IDisposable
         Assert.True(World.Until(() => D.wCurrentUser == D.wMeChairID && D.cbTurnCardCount == 0, 10));
     }
 
-    /// <summary>Job 6: my turn's timer runs out and the client plays for me; trustee from the top menu then plays turn after turn.</summary>
+    /// <summary>My turn's timer runs out and the client plays for me; trustee from the top menu then plays turn after turn.</summary>
     [Fact]
     public void TimeoutAndTrusteePlayForMe()
     {
@@ -263,7 +263,7 @@ public class DaATests : System.IDisposable
         Assert.True(World.Until(() => UI.SceneCardMgrUI.HandCardList.Count < 19, 20));
     }
 
-    /// <summary>Job 7: a round played out to the settlement: scores shown, continue readies for the next round. Its deal starts from
+    /// <summary>A round played out to the settlement: scores shown, continue readies for the next round. Its deal starts from
     /// the next seat, whose stand-in leads its lowest card; I pass, and the lead comes round to it again. Passing every turn, the stand-ins
     /// play out, and my pass on the last card ends the round in the settlement.</summary>
     [Fact]
@@ -310,7 +310,7 @@ public class DaATests : System.IDisposable
     static UnityEngine.GameObject[] Seats() => Enumerable.Range(0, 5).Select(i => UnityEngine.GameObject.Find("User_" + i + "(Clone)")).ToArray();
     static bool NewSeats(UnityEngine.GameObject[] old) => Seats().All(g => g != null && !old.Contains(g));
 
-    /// <summary>Job 7: switch table from the settlement seats me at a new table whose round ends in a settlement again;
+    /// <summary>Switch table from the settlement seats me at a new table whose round ends in a settlement again;
     /// left alone, its 15 s timer stands me up, and back to hall leaves the game.</summary>
     [Fact]
     public void SettlementSwitchTableTimeoutBackToHall()
@@ -327,7 +327,7 @@ public class DaATests : System.IDisposable
         Assert.True(World.Until(World.InHall, 20), World.Screen());
     }
 
-    /// <summary>Job 8: switch table from the start panel seats me with new players; back to the hall from the top menu.</summary>
+    /// <summary>Switch table from the start panel seats me with new players; back to the hall from the top menu.</summary>
     [Fact]
     public void SwitchTableThenBackToHall()
     {
@@ -342,7 +342,7 @@ public class DaATests : System.IDisposable
         Assert.True(World.Until(World.InHall, 20), World.Screen());
     }
 
-    /// <summary>Job 3: an ace's button lights while it is dealt to me; showing it makes me the ace's side; passing on the
+    /// <summary>An ace's button lights while it is dealt to me; showing it makes me the ace's side; passing on the
     /// second ace starts the play, and I lead.</summary>
     [Fact]
     public void ShowAnAceWhileDealing()
@@ -361,7 +361,7 @@ public class DaATests : System.IDisposable
         Assert.True(World.Until(() => D.GameStatus == 106 && D.wCurrentUser == D.wMeChairID, 5), "status " + D.GameStatus);
     }
 
-    /// <summary>Job 9: the card recorder stays shut without recorder time; with time bought it shows the cards still out.</summary>
+    /// <summary>The card recorder stays shut without recorder time; with time bought it shows the cards still out.</summary>
     [Fact]
     public void CardRecorderNeedsItsTime()
     {
@@ -378,7 +378,7 @@ public class DaATests : System.IDisposable
         Assert.True(World.Until(() => counts.Sum(t => int.TryParse(t.text, out var n) ? n : 0) == 108 - UI.SceneCardMgrUI.HandCardList.Count, 5), World.Screen(app));
     }
 
-    /// <summary>Job 10: a dropped room line mid-game (while dealing, or in play): the retry logs on again and the table comes back
+    /// <summary>A dropped room line mid-game (while dealing, or in play): the retry logs on again and the table comes back
     /// with my hand as the server holds it (a face-down last card turns in its place) and the turn.</summary>
     [Theory]
     [InlineData(true)]
@@ -436,7 +436,7 @@ public class DaATests : System.IDisposable
         return all;
     }
 
-    /// <summary>Job 5 pass and take: at a friend table with real players, the owner (chair 0, a socket player) leads a triple; I pass,
+    /// <summary>Pass and take: at a friend table with real players, the owner (chair 0, a socket player) leads a triple; I pass,
     /// the table passes round; he leads another triple and I take it with a pair of fours: the triple joins my hand.
     /// Then the owner's dissolve request, agreed by my vote's countdown, ends the room and sends me to the hall.</summary>
     [Fact]
@@ -480,7 +480,7 @@ public class DaATests : System.IDisposable
         finally { others.ForEach(st => st.Dispose()); GameServer.DaARoom.TurnMs = turnMs; }
     }
 
-    /// <summary>Job 3 counter ace: the owner shows an ace while dealing; holding both aces of another suit, I counter it
+    /// <summary>Counter ace: the owner shows an ace while dealing; holding both aces of another suit, I counter it
     /// (button 11): both ace seats are mine, solo at base 16, and I lead.</summary>
     [Fact]
     public void CounterTheOwnersAceAtAFriendTable()

@@ -8,7 +8,7 @@ public class FishingTests
 {
     static void Fresh() => Program.Setup(Path.Combine(Path.GetTempPath(), "game-test-" + System.Guid.NewGuid().ToString("N")));
 
-    /// <summary>Job 3: a fish's motor (from the path table through FishPathManager) carries it along its path over its life, and holds while paused.</summary>
+    /// <summary>A fish's motor (from the path table through FishPathManager) carries it along its path over its life, and holds while paused.</summary>
     [Fact]
     public void FishSwimAlongTheirPath()
     {
@@ -30,7 +30,7 @@ public class FishingTests
         Assert.True(fish.forward.x > 0);
     }
 
-    /// <summary>Job 9: a curve target steers its agent through the target and on along the curve's end; a TLAS sequence loaded from its table runs its acts in turn and then ends.</summary>
+    /// <summary>A curve target steers its agent through the target and on along the curve's end; a TLAS sequence loaded from its table runs its acts in turn and then ends.</summary>
     [Fact]
     public void SteeringAndActSequencesRun()
     {
@@ -89,7 +89,7 @@ public class FishingTests
 
     static GameServer.Account Account => World.Server.ById(Player.Instance.dwUserID);
 
-    /// <summary>Jobs 1, 2: the fishing hall shows a card per room type and its back button returns to the game list; a room above the player's gold is refused; a click
+    /// <summary>The fishing hall shows a card per room type and its back button returns to the game list; a room above the player's gold is refused; a click
     /// centres another card and quick start takes its room, which brings the Fishing scene, whose fish swim and leave at their life's end: the round reaches Gaming with its music, the room's cost table (base × the room's cell)
     /// and the fish the room makes arrive.</summary>
     [Fact]
@@ -128,7 +128,7 @@ public class FishingTests
         Assert.True(FishDefineConfig.dic.ContainsKey(Scene.fishManager.GetFish(uid)._nDefineId));
     }
 
-    /// <summary>Jobs 4, 5: a hit request naming a fish kills it; the room pays the bullet's cost × the fish's multiple. A fish that another
+    /// <summary>A hit request naming a fish kills it; the room pays the bullet's cost × the fish's multiple. A fish that another
     /// player in the room kills leaves the player's screen and pays him nothing.</summary>
     [Fact]
     public void AHitKillsTheNamedFish()
@@ -154,7 +154,7 @@ public class FishingTests
         Assert.Equal(coin, Scene.playerData.CoinCount);
     }
 
-    /// <summary>Job 6: the cannon's buttons take the level up and down through the room and an out-of-range level is refused;
+    /// <summary>The cannon's buttons take the level up and down through the room and an out-of-range level is refused;
     /// a skill button opens its dialog, whose cast costs the shown price: auto fire fires by itself until the room ends it,
     /// auto aim turns the cannon by itself, shoot faster doubles the fire rate.</summary>
     [Fact]
@@ -193,7 +193,7 @@ public class FishingTests
         Assert.True(World.Until(() => sender.HasSent && sender.SendCount == 0, 5));
     }
 
-    /// <summary>Job 8: the room's first task reaches the task list and its panel (which fish, how many); catching its fish
+    /// <summary>The room's first task reaches the task list and its panel (which fish, how many); catching its fish
     /// moves the panel's count and the last one plays the completion effect and brings the next task; the corner menu's back window takes the player back to the hall.
     /// Going back into the room, which holds a board fish (model 21), replays its fish: the board fish swims and its effect plays on the new main UI.</summary>
     [Fact]
@@ -253,7 +253,7 @@ public class FishingTests
         return fish;
     }
 
-    /// <summary>Job 5: the fish the room kills dies, its coins fly to the player, and the coin lands in the player's count and the bottom bar.</summary>
+    /// <summary>The fish the room kills dies, its coins fly to the player, and the coin lands in the player's count and the bottom bar.</summary>
     [Fact]
     public void KilledFishPaysThroughFlyingCoins()
     {
@@ -269,7 +269,7 @@ public class FishingTests
         Assert.True(World.Until(() => Scene._fishEntityManager.GetFishEntity(uid) == null, 3));
     }
 
-    /// <summary>Job 8: from the corner menu, the settings window's sliders save the volume when released; the help window opens on its first page and each toggle shows its own;
+    /// <summary>From the corner menu, the settings window's sliders save the volume when released; the help window opens on its first page and each toggle shows its own;
     /// each of the settings, help and back windows closes by its close button.</summary>
     [Fact]
     public void SettingsAndHelpWindows()
@@ -299,7 +299,7 @@ public class FishingTests
         Assert.True(World.InScene("Fishing"));
     }
 
-    /// <summary>Job 8: a player who does nothing is warned with a countdown; a touch cancels it, and when it runs out the room sends him back to the hall.</summary>
+    /// <summary>A player who does nothing is warned with a countdown; a touch cancels it, and when it runs out the room sends him back to the hall.</summary>
     [Fact]
     public void IdlePlayerIsWarnedThenSentBack()
     {
@@ -312,7 +312,7 @@ public class FishingTests
         Assert.True(World.Until(World.InHall, 10));
     }
 
-    /// <summary>Job 8: typed chat and a quick phrase go through the room to everyone, scroll over the screen as barrage lines
+    /// <summary>Typed chat and a quick phrase go through the room to everyone, scroll over the screen as barrage lines
     /// with the sender's name and stay in the history panel as rows; voice-to-text (no microphone) leaves only its tag; another player's row silences him,
     /// and his lines no longer reach the player.</summary>
     [Fact]
@@ -352,7 +352,7 @@ public class FishingTests
         Assert.False(World.Until(() => rows.childCount > 3, 2));
     }
 
-    /// <summary>Job 7: a tide the room announces clears the fish while the background wipes, brings the tide's fish, and ends back in the normal state.</summary>
+    /// <summary>A tide the room announces clears the fish while the background wipes, brings the tide's fish, and ends back in the normal state.</summary>
     [Fact]
     public void FishTideComesAndGoes()
     {
@@ -372,7 +372,7 @@ public class FishingTests
         Assert.True(World.Until(() => boom.GetCurStateID() == FishBoomCtrler.State.None, 20));
     }
 
-    /// <summary>Job 4: a touch turns the cannon to it and dragging while held follows the point; holding fires shot after shot: each fire animation raises the
+    /// <summary>A touch turns the cannon to it and dragging while held follows the point; holding fires shot after shot: each fire animation raises the
     /// cannon body's "Bullet" event, a bullet leaves the muzzle the way the cannon points and its cost leaves the player's coin;
     /// the bullet flies until its ray from the game camera meets a fish, its net names that fish to the room, which kills it for
     /// the bullet's cost × the fish's multiple; letting go stops the fire.</summary>

@@ -68,7 +68,7 @@ public class RoomTests
         return res;
     }
 
-    /// <summary>Job 3: the keypad of the join screen shows the digits typed (backspace, clear); a code that names no room is
+    /// <summary>The keypad of the join screen shows the digits typed (backspace, clear); a code that names no room is
     /// answered "not found" and the keypad is cleared and works again; the eighth digit of another player's room code leads to
     /// its DaA table.</summary>
     [Fact]
@@ -134,7 +134,7 @@ public class RoomTests
         }
     }
 
-    /// <summary>Job 6: a player who joined a room finds it, after a new start, in the hub's joined-rooms list (1/609) under its title and enters it again from there.</summary>
+    /// <summary>A player who joined a room finds it, after a new start, in the hub's joined-rooms list (1/609) under its title and enters it again from there.</summary>
     [Fact]
     public void JoinedRoomIsListedAndReEntered()
     {
@@ -192,7 +192,7 @@ public class RoomTests
         finally { Environment.SetEnvironmentVariable("WECHAT_USER", null); }
     }
 
-    /// <summary>Job 1: the hub shows the player's face and room cards; sharing for cards adds the granted card to the counter.</summary>
+    /// <summary>The hub shows the player's face and room cards; sharing for cards adds the granted card to the counter.</summary>
     [Fact]
     public void PersonalHubShowsCardsAndSharesForOne()
     {
@@ -204,7 +204,7 @@ public class RoomTests
         Assert.True(World.Until(() => World.Screen(Hub + "/_elemRoomCardCount").Contains("\"1\""), 5), World.Screen(Hub));
     }
 
-    /// <summary>Job 2: too few room cards shows the share-or-buy box; the 8-round rule needs two cards; with one card the 4-round
+    /// <summary>Too few room cards shows the share-or-buy box; the 8-round rule needs two cards; with one card the 4-round
     /// room is created (one card spent) and the creator reaches its DaA table holding the new room's code.</summary>
     [Fact]
     public void CreateRoomNeedsACardThenReachesTheTable()
@@ -227,7 +227,7 @@ public class RoomTests
         Assert.Equal(0, World.Server.ById(room.Owner).RoomCards);
     }
 
-    /// <summary>Job 6: a played room is in the hub's history (1/603); its score log (1/605) lists each player's points and is
+    /// <summary>A played room is in the hub's history (1/603); its score log (1/605) lists each player's points and is
     /// shared as a picture.</summary>
     [Fact]
     public void HistoryOpensTheRoomScoreLogAndSharesIt()
@@ -253,7 +253,7 @@ public class RoomTests
         }
     }
 
-    /// <summary>Job 8: the DaA hall's match list offers the match server and its rules (www/rule_match.txt); joining seats the player
+    /// <summary>The DaA hall's match list offers the match server and its rules (www/rule_match.txt); joining seats the player
     /// at a match table in the DaDaA scene, the match panel's clock counts down from the server's time (101/102); ready deals once
     /// the stand-ins' seats are there, the rank list shows the entrants, and when the time is up the result (place and prize, 2/409)
     /// leads back to the hall, where the prize is paid.</summary>
@@ -302,7 +302,7 @@ public class RoomTests
         return me;
     }
 
-    /// <summary>Issue 7 job 11: the creator's DaA friend table: the in-room panel shows the room code, owner and round of total
+    /// <summary>The creator's DaA friend table: the in-room panel shows the room code, owner and round of total
     /// (rule 126); the owner's menu dissolves the room before its first round (confirm window), the card goes back and the
     /// dismissal notice leads to the hall.</summary>
     [Fact]
@@ -369,8 +369,8 @@ public class RoomTests
         }
     }
 
-    /// <summary>Issue 7 job 11: with the table full the owner starts the game; a player's free-text line shows in its chat bubble, and
-    /// so does a quick phrase chosen from the panel's chat button (issue 25); the others leave their seats to stand-ins, whose card
+    /// <summary>With the table full the owner starts the game; a player's free-text line shows in its chat bubble, and
+    /// so does a quick phrase chosen from the panel's chat button; the others leave their seats to stand-ins, whose card
     /// counts show as the owner's show-card rule says; my turn left running brings my timeout tip (123); I lead every card and the round
     /// ends in the friend end panel with my score; continue deals the second round (rule 126: 2/4); the owner asks to dissolve, the
     /// vote panel (124) shows, the stand-ins agree (125) and the room ends with each seat's total record (122).</summary>
@@ -415,7 +415,7 @@ public class RoomTests
         finally { others.ForEach(t => t.Dispose()); DaARoom.TurnMs = turnMs; }
     }
 
-    /// <summary>Issue 20: a two-round room of another player's: I lead the second round (issue 25); its last round ends in the end
+    /// <summary>A two-round room of another player's: I lead the second round; its last round ends in the end
     /// panel's total-record button, the in-room record that opens lists both rounds, and the total record ranks every seat with its
     /// total (the total's font from FontConfig).</summary>
     [Fact]
