@@ -94,7 +94,7 @@ public class CAndroidUserItemSink : MonoBehaviour
         if (GUI.Button(new Rect(0, 150, 100, 50), "加入"))
         {
             tagUserInfoHead Userdata = new tagUserInfoHead();
-            Userdata.inhibitByNickName = "好名字" + UnityEngine.Random.Range(1000, 2000);
+            Userdata.szNickName = "好名字" + UnityEngine.Random.Range(1000, 2000);
             Userdata.wTableID = (short) Player.Instance.nTableID;
             // Chairs wrap over five seats. For example, with your seat at 0 the first joiner gets
             // chair 1, and the fourth gets chair 4.

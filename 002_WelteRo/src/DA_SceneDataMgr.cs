@@ -133,7 +133,7 @@ public class DA_SceneDataMgr : Singleton<DA_SceneDataMgr> {
     /// </summary>
     /// <param name="userInfo"></param>
     public void OnUserSitDown(tagUserInfoHead userInfo) {
-        Debug.Log(string.Format("----用户加入：{0} -- {1}---{2}", userInfo.dwUserID, userInfo.wChairID, userInfo.inhibitByNickName));
+        Debug.Log(string.Format("----用户加入：{0} -- {1}---{2}", userInfo.dwUserID, userInfo.wChairID, userInfo.szNickName));
         for (byte i = 0; i < PlayerList.Length; i++) {
             if (PlayerList[i] != null && PlayerList[i].dwUserID == userInfo.dwUserID)
                 return;

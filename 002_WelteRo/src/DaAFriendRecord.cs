@@ -142,7 +142,7 @@ public class DaARecodDataManager : Singleton<DaARecodDataManager>
                 }
                 playerData._fen = kPgm.m_iFriendPoint[i];
                 playerData._userID = kPgm.m_iUserID[i];
-                playerData._name = kUser.inhibitByNickName;
+                playerData._name = kUser.szNickName;
                 playerData._headURL = kUser.strUserHeadURL;
                 dataCurrent.Add(i, playerData);
             }
@@ -209,7 +209,7 @@ public class DaARecodDataManager : Singleton<DaARecodDataManager>
         // user is still in the room.
         var player = Player.Instance.FindRoomUserById(kPgm.m_iUserID);
         if (player != null)
-            kPgm.szName = player.inhibitByNickName;
+            kPgm.szName = player.szNickName;
         // Entries are appended in arrival order, and the final panel maps list position i to row
         // i.
         dataTotalDic.Add(kPgm);

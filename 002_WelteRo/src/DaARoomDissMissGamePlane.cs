@@ -103,7 +103,7 @@ public class DaARoomDissMissGamePlane : UGUIBaseFrame
 			userId = DaARoomRequestDissManager.Instance.GetUserID(i);
 			_player = Player.Instance.FindRoomUserById(userId);
 			_status = DaARoomRequestDissManager.Instance.GetStatus(userId);
-			Debug.LogFormat("<color=red> ========  玩家是否同意</color>  name.length= {0},name = {1}", _player.inhibitByNickName.Length, _player.inhibitByNickName);
+			Debug.LogFormat("<color=red> ========  玩家是否同意</color>  name.length= {0},name = {1}", _player.szNickName.Length, _player.szNickName);
 			Debug.LogFormat("<color=red> ========  玩家是否同意   </color> urlleng = {0}      url = {1} ", _player.strUserHeadURL.Length, _player.strUserHeadURL);
 
 			SetStatusSprite(_status, _playeBaseList[i], _player);
@@ -165,7 +165,7 @@ public class DaARoomDissMissGamePlane : UGUIBaseFrame
     				return true;
                 }
 
-                _playeBaseitem.ShowDissMissPlanePlayerData(infoHead.inhibitByNickName,infoHead.cbGender,_statusSprite[temp],infoHead.strUserHeadURL);
+                _playeBaseitem.ShowDissMissPlanePlayerData(infoHead.szNickName,infoHead.cbGender,_statusSprite[temp],infoHead.strUserHeadURL);
                 return true;
 
 			}
@@ -179,7 +179,7 @@ public class DaARoomDissMissGamePlane : UGUIBaseFrame
                 }
                 else
                 {
-                    _playeBaseitem.ShowDissMissPlanePlayerData(infoHead.inhibitByNickName, infoHead.cbGender, sprite, infoHead.strUserHeadURL);
+                    _playeBaseitem.ShowDissMissPlanePlayerData(infoHead.szNickName, infoHead.cbGender, sprite, infoHead.strUserHeadURL);
                 }
 
             });
@@ -193,7 +193,7 @@ public class DaARoomDissMissGamePlane : UGUIBaseFrame
             }
             else
             {
-                _playeBaseitem.ShowDissMissPlanePlayerData(infoHead.inhibitByNickName, infoHead.cbGender, sprite, infoHead.strUserHeadURL);
+                _playeBaseitem.ShowDissMissPlanePlayerData(infoHead.szNickName, infoHead.cbGender, sprite, infoHead.strUserHeadURL);
             }
 
         });
@@ -232,7 +232,7 @@ public class DaARoomDissMissGamePlane : UGUIBaseFrame
 	void GameEndLoseEvent()
 	{
 		int userId = DaARoomRequestDissManager.Instance.mReqUserID;
-		string userName = Player.Instance.FindRoomUserById(userId).inhibitByNickName;
+		string userName = Player.Instance.FindRoomUserById(userId).szNickName;
 		FrameMessageSimple.ShowMessageSimple(string.Format("{0}  发起的解散未通过，游戏继续", _playeBaseList[0].SplitName(userName, 6, "…")), Vector3.zero, FrameMessageSimple.MoveType.Simple);
 		OnFrameHide();
 	}
@@ -243,7 +243,7 @@ public class DaARoomDissMissGamePlane : UGUIBaseFrame
 		int userId = DaARoomRequestDissManager.Instance.mReqUserID;
 		if (userId != Player.Instance.dwUserID)
 		{
-			string userName = Player.Instance.FindRoomUserById(userId).inhibitByNickName;
+			string userName = Player.Instance.FindRoomUserById(userId).szNickName;
 			_topTip.text = string.Format(Localization.GetValue("shenqingjiesanfangjianshifoutongyi"), _playeBaseList[0].SplitName(userName, 6, "…"));
 		}
 		else

@@ -499,7 +499,7 @@ public class Elem_InPersonalRoomContent : MonoBehaviour
             tagUserInfoHead curUser = Player.Instance.FindTableUserById(nUserId);
             if ((int)curState >= (int)PlayerState.Status_Sit)
             {
-                _seatContainer.PlayerSited(curUser.dwUserID, curUser.wChairID, curUser.inhibitByNickName, curUser.cbGender, curUser.strUserHeadURL, curUser.lScore, curUser.cbUserStatus == (int)PlayerState.Status_Play);
+                _seatContainer.PlayerSited(curUser.dwUserID, curUser.wChairID, curUser.szNickName, curUser.cbGender, curUser.strUserHeadURL, curUser.lScore, curUser.cbUserStatus == (int)PlayerState.Status_Play);
             }
             else
             {

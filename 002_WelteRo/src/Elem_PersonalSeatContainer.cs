@@ -68,7 +68,7 @@ public class Elem_PersonalSeatContainer : MonoBehaviour
 
         ToolsUseful.TravelDict<int, tagUserInfoHead>(Player.Instance.m_TableUserList, info =>
         {
-            PlayerSited(info.dwUserID, info.wChairID, info.inhibitByNickName, info.cbGender, info.strUserHeadURL, info.lScore, info.cbUserStatus == 3);
+            PlayerSited(info.dwUserID, info.wChairID, info.szNickName, info.cbGender, info.strUserHeadURL, info.lScore, info.cbUserStatus == 3);
         });
 
         // The local player is seated separately, from their own data; a negative nSeatID means

@@ -205,7 +205,7 @@ public class GDY_Data : Sing_SK<GDY_Data>
         {
             m_OtheData.Add(data.wChairID, data);
         }
-        string text = "添加新玩家， sitID = " + data.wChairID +" name = " + data.inhibitByNickName;
+        string text = "添加新玩家， sitID = " + data.wChairID +" name = " + data.szNickName;
         Debug.Log(text);
         RoomResolveData.Instance.RecordMsg(text);
     }

@@ -379,7 +379,7 @@ public class GDY_UI_Center : MonoBehaviour
             if (Sing_SK<GDY_Data>.Instance.GetOtherSitIDByUserID(userID) == -1)
             {
                 OnData(pair.Value.wChairID, pair.Value);
-                Debug.Log("结算时有新玩家 在里面 name = " + pair.Value.inhibitByNickName);
+                Debug.Log("结算时有新玩家 在里面 name = " + pair.Value.szNickName);
             }
         }
     }

@@ -415,7 +415,7 @@ public class GDY_UI_Main : MonoBehaviour {
             tagUserInfoHead other = Sing_SK<GDY_Data>.Instance.GetOtherData(mSitID);
             if (other != null) {
                 GDY_Sound.Instance.PlaySound_Pass(other.cbGender);
-                RoomResolveData.Instance.RecordMsg("对方不出 sitID = " + mSitID + " Name = " + other.inhibitByNickName);
+                RoomResolveData.Instance.RecordMsg("对方不出 sitID = " + mSitID + " Name = " + other.szNickName);
             }
         }
         else {
@@ -458,7 +458,7 @@ public class GDY_UI_Main : MonoBehaviour {
 
             tagUserInfoHead other = Sing_SK<GDY_Data>.Instance.GetOtherData(mSitID);
             if (other != null) {
-                string msg = "对方出牌：sitID = " + mSitID + " 牌= " + Sing_SK<GDY_Data>.Instance.GetRecordText(outCard.m_OutCardData, outCard.m_OutCardCount) + " Name = " + other.inhibitByNickName;
+                string msg = "对方出牌：sitID = " + mSitID + " 牌= " + Sing_SK<GDY_Data>.Instance.GetRecordText(outCard.m_OutCardData, outCard.m_OutCardCount) + " Name = " + other.szNickName;
                 RoomResolveData.Instance.RecordMsg(msg);
             }
         }
@@ -747,7 +747,7 @@ public class GDY_UI_Main : MonoBehaviour {
                 if (outCardID != mySitID) {
                     tagUserInfoHead other = Sing_SK<GDY_Data>.Instance.GetOtherData(outCardID);
                     if (other != null) {
-                        sendName = other.inhibitByNickName;
+                        sendName = other.szNickName;
                     }
                 }
                 sss += Sing_SK<GDY_Data>.Instance.GetRecordText(HandCardData, statusPlay.m_DeskCardCount[i]) + " name = " + sendName;

@@ -318,7 +318,7 @@ public class GDY_UI_OtherPlayer : MonoBehaviour {
         m_Group.DOFade(1, 0.5f);
         // EndUserMove runs the banker and timer updates deferred until the slide finishes.
         m_Tween1.OnComplete(EndUserMove);
-        m_Other_UserName.text = m_UserInfo.inhibitByNickName;
+        m_Other_UserName.text = m_UserInfo.szNickName;
         m_Other_UserGold.text = Define.GetFontText(m_UserInfo.lScore);
         m_Sex = (Sex)m_UserInfo.cbGender;
         m_OtherMode.GetComponent<Image>().overrideSprite = m_Sex == Sex.Man ? m_Sprite_Man : m_Sprite_Woman;

@@ -224,7 +224,7 @@ public class tagUserInfoHead
     public byte bGiftScore;                       //用于标志是否领取新手福利
     public byte bPhoneClient;                     //手机登录标识
 
-    public string inhibitByNickName = new string(new char[32]); //禁止操作者名称
+    public string szNickName = new string(new char[32]); //用户昵称
 
     public tagUserInfoHead()
     {
@@ -269,11 +269,11 @@ public class tagUserInfoHead
         buf.ReadBytes(2); // cb padding
         lInhibitTime = buf.ReadInt();
 
-        inhibitByNickName = buf.ReadString(32);
+        szNickName = buf.ReadString(32);
         // Fixed-width text fields arrive padded with NULs, and trimming the trailing ones leaves
         // only the text. The name always takes 32 bytes on the wire and the head URL 200, whatever
         // their length.
-        inhibitByNickName = inhibitByNickName.TrimEnd(new char[]{ '\0'});
+        szNickName = szNickName.TrimEnd(new char[]{ '\0'});
         strUserHeadURL = buf.ReadString(200);
         strUserHeadURL = strUserHeadURL.TrimEnd(new char[] { '\0' });
         bGiftScore = buf.ReadByte();

@@ -276,7 +276,7 @@ public class Player
     {
         if (m_TableUserList.ContainsKey(userId))
         {
-            m_TableUserList[userId].inhibitByNickName = name;
+            m_TableUserList[userId].szNickName = name;
             m_TableUserList[userId].cbGender = sex;
             m_TableUserList[userId].lScore = score;
         }
@@ -284,7 +284,7 @@ public class Player
         {
             tagUserInfoHead t = new tagUserInfoHead();
             t.dwUserID = userId;
-            t.inhibitByNickName = name;
+            t.szNickName = name;
             t.cbGender = sex;
             t.lScore = score;
             t.wChairID = sitID;

@@ -46,7 +46,7 @@ public class Player_Data
         m_wChairID = userInfo.wChairID;
         m_cbGender = userInfo.cbGender;
         m_lScore = userInfo.lScore;
-        m_strNickName = userInfo.inhibitByNickName;
+        m_strNickName = userInfo.szNickName;
         m_wUserID = userInfo.dwUserID;
         m_State = userInfo.cbUserStatus;
     }

@@ -1363,7 +1363,7 @@ public class RoomResolveData
             {
                 case (int)DTP.DTP_GR_NICK_NAME:
                     {
-                        head.inhibitByNickName = System.Text.Encoding.UTF8.GetString(data.buff);
+                        head.szNickName = System.Text.Encoding.UTF8.GetString(data.buff);
                         break;
                     }
             }
@@ -1376,7 +1376,7 @@ public class RoomResolveData
         DRAVOLIN.Debug.Log("用户进入:TableID: " + head.wTableID.ToString() + 
                       " 自己： " + Player.Instance.nTableID.ToString() + 
                       "用户进入状态： " + head.cbUserStatus.ToString()+
-                      "  NickName: "+head.inhibitByNickName);
+                      "  NickName: "+head.szNickName);
         //更新玩家状态
 
         if (Player.Instance.dwUserID == head.dwUserID)

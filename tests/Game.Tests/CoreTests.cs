@@ -35,7 +35,7 @@ public class CoreTests
         RoomResolveData.Instance.WriteHead(frame, (short)(8 + payload.Length), (short)MDM.MDM_GR_USER, (short)SUB_GR_USER.SUB_GR_USER_ENTER);
         frame.WriteBytes(payload);
         RoomResolveData.Instance.ResolveDataInfo(frame.ToBytes());
-        Assert.Equal("小鱼", Player.Instance.FindRoomUserById(4321).inhibitByNickName);
+        Assert.Equal("小鱼", Player.Instance.FindRoomUserById(4321).szNickName);
     }
 
     /// <summary>The shipped define table, loaded by GameDefine as Global does at start, gives the voice recorder its limits.</summary>

@@ -136,7 +136,7 @@ public class DaATests : System.IDisposable
         var k = DaAClientKernel.GetDaAResolveData(1);
         var m = Singleton<DaARecodDataManager>.Instance;
         m.ClearCurrentDic();
-        for (int i = 0; i < 5; i++) Player.Instance.AddRoomUserList(new tagUserInfoHead { dwUserID = 10 + i, inhibitByNickName = "P" + i });
+        for (int i = 0; i < 5; i++) Player.Instance.AddRoomUserList(new tagUserInfoHead { dwUserID = 10 + i, szNickName = "P" + i });
         bool reset = false;
         void Message(int sub, ByteBuffer w) { var bytes = w.ToBytes(); k.OnGameMessage(sub, new ByteBuffer(bytes), bytes, bytes.Length, ref reset); }
         var rule = new ByteBuffer();
@@ -199,7 +199,7 @@ public class DaATests : System.IDisposable
         var seats = D.PlayerList;
         var others = Player.Instance.m_TableUserList.Values.ToList();
         Assert.Equal(4, others.Count);
-        Assert.All(others, u => Assert.Equal(u.inhibitByNickName, seats[u.wChairID].StrNickName));
+        Assert.All(others, u => Assert.Equal(u.szNickName, seats[u.wChairID].StrNickName));
         Assert.All(others, u => Assert.True(seats[u.wChairID].lScore > 0));
         Assert.True(World.Shown("UGUIManager/Panel0/Child6/Child0"));
     }
