@@ -280,8 +280,9 @@ public class DaARoomDissMissGamePlane : UGUIBaseFrame
 			return;
 		}
 
-		// Clicks are ignored once the countdown is over or a refusal has set the timer to zero.
-		if (_tTimer <= 0)
+		// Clicks are ignored once the countdown is over or a refusal has set the timer to zero; the
+		// countdown's own end (no clicked object) agrees unless the buttons are already gone.
+		if (go != null ? _tTimer <= 0 : !_yesButton.activeSelf)
 		{
 			return;
 		}
@@ -316,14 +317,8 @@ public class DaARoomDissMissGamePlane : UGUIBaseFrame
 
 	void EndEvent(int time)
 	{
-		// On timeout the automatic agree is sent directly, unless a vote was already made.
-		if (!_yesButton.activeSelf || DaARoomRequestDissManager.Instance.GetStatus(Player.Instance.dwUserID) >= 0)
-		{
-			return;
-		}
-		_yesButton.gameObject.SetActive(false);
-		_noButton.gameObject.SetActive(false);
-		DaAFriendSendData.Instance.OnSendAgreeRequest(DissMissGameState.Agree.GetHashCode());
+		// On timeout the automatic agree goes through the yes button's handler.
+		YesButtonEvent(null);
 	}
 
 
