@@ -37,6 +37,7 @@ public class Elem_PlayerFace : MonoBehaviour
         ActiveImg(_faceFemale, false, true);
         ActiveImg(_faceUseURL, false, true);
         ActiveImg(_vipIcon, false, true);
+        StopAllCoroutines();
         SetNickName(string.Empty);
         _spFaceURL = null;
         _actionClickFace = null;
@@ -44,19 +45,25 @@ public class Elem_PlayerFace : MonoBehaviour
 
     public void Init(string strNickName, int nGender, string strFaceURL = "", Action actionClickFace = null, bool bLeft = true)
     {
+        // A download still pending for an earlier player must not overwrite this face.
+        StopAllCoroutines();
         _actionClickFace = actionClickFace;
         SetNickName(strNickName);
 
         // Trailing NUL characters are removed, since a fixed-length string field can carry them.
         strFaceURL = strFaceURL.TrimEnd('\0');
 
-        // URLs of five characters or fewer count as none. When the face is inactive, nothing is
-        // shown at all, because a coroutine cannot start on it.
+        // URLs of five characters or fewer count as none. When the face is inactive, a coroutine
+        // cannot start on it, so the gender face is shown instead.
         if (strFaceURL.Length > 5 && _faceUseURL != null)
         {
             if (this.gameObject.activeInHierarchy)
             {
                 StartCoroutine(SetFaceUseURL(strFaceURL, nGender));
+            }
+            else
+            {
+                SetFaceNormal(nGender, bLeft);
             }
         }
         else
@@ -97,7 +104,14 @@ public class Elem_PlayerFace : MonoBehaviour
                 }
                 else
                 {
-                    _spFaceURL = Sprite.Create(www.texture, new Rect(0, 0, www.texture.width, www.texture.height), new Vector2(0.5f, 0.5f), 100);
+                    // One texture is made from the bytes; a failed download or data that is no image
+                    // falls back to the gender face below and is not cached.
+                    Texture2D texture = new Texture2D(2, 2);
+                    if (!texture.LoadImage(www.bytes))
+                    {
+                        throw new Exception(www.error);
+                    }
+                    _spFaceURL = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f), 100);
                     // The limit is checked before adding, so the cache can hold up to 52 entries
                     // before it is cleared.
                     if (dictFaceSprite.Count > MaxFaceSpriteCountInDic)
@@ -163,6 +177,8 @@ public class Elem_PlayerFace : MonoBehaviour
         {
             return;
         }
+        // Reset hides the badge object; its color alone shows or hides the badge from here on.
+        ActiveImg(_vipIcon, true);
         // The badge reflects the local player's VIP, whoever's face this is.
         if (Player.Instance.VIP_ResidueTime > 0)
         {
