@@ -70,12 +70,12 @@ public class HistorayPanelView : MonoBehaviour {
         Player.Instance.ReflashChangeRecordEvent = null;
         Player.Instance.ReflashChangeRecordEvent += Reflash;
         Debug.Log("Add  ReflashChangeRecordEvent Event!!!!! \n ");
-        Player.Instance.m_ChangeRecordList.Clear();
 
-        // The record request is sent only until the first Reflash, so later opens clear the list
-        // and refetch nothing.
+        // The record request is sent only until the first Reflash; later opens keep the fetched
+        // list and its rows.
         if (!m_bGetRecord)
         {
+            Player.Instance.m_ChangeRecordList.Clear();
             Global.Instance.NetworkManager.SendConnect(SceneEnum.Scene_Hall, NetDetailType.ExchangeRecords);
         }
     }

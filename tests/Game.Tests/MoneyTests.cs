@@ -99,6 +99,9 @@ public class MoneyTests
         Assert.True(World.Until(() => Player.Instance.m_ChangeRecordList.Count == 1));
         Assert.True(World.Until(() => World.Screen(Shop + "Historay").Contains("10元话费")));
         Assert.Single(World.Screen(Shop + "Historay").Split('\n'), l => l.Contains("10元话费")); // one row for one exchange
+        World.Run("down " + Shop + "Historay/CloseButton", "down " + Shop + "CheckHistoray");
+        Assert.Single(Player.Instance.m_ChangeRecordList); // shown again, the history keeps its record
+        Assert.Single(World.Screen(Shop + "Historay").Split('\n'), l => l.Contains("10元话费"));
     }
 
     /// <summary>Opens the shop and tops up through the billing answering paid (68 RMB: 70 ingots).</summary>
