@@ -60,9 +60,8 @@ public class Elem_DaACreateRoomContent : Elem_RoomConfigContentBase
         int nCount = _lengthContent.SelectedLength;
         byte playerCountValue = 0;
         bool isShowCard = false;
-        // The cost is one card per four rounds; for example, 8 rounds cost 2. This counts rounds
-        // even for a free room, while GetNeedRoomCard gives 0.
-        int consumeValue = _lengthContent.SelectedLength / 4;
+        // The cost is one card per four rounds; for example, 8 rounds cost 2. A free room costs 0.
+        int consumeValue = GetNeedRoomCard();
         int baseScore = 0;
 
         Player.Instance.personalRoomData.SetSendCreateRoomData(PersonalRoomData.FriendRoomKind.enFriendRoomKind_Round,
