@@ -79,11 +79,11 @@ namespace WelteRo
 					{
 						if(_nGroupId[i] == Define.Fishing_InvalidGroupId)
 						{
-							WelteRoScene.Instance.fishManager.FishAttacked(_hitedFishUId[i], new int[0]) ;
+							WelteRoScene.Instance.fishManager.FishAttacked(_fpn.Lev, new int[] { _hitedFishUId[i] }) ;
 						}
 						else
 						{
-							WelteRoScene.Instance.fishGroupMgr.FishAttacked(_nGroupId[i], _hitedFishUId[i], new int[0]) ;
+							WelteRoScene.Instance.fishGroupMgr.FishAttacked(_fpn.Lev, _nGroupId[i], new int[] { _hitedFishUId[i] }) ;
 						}
 					}
 					_nSentCount = _nCurCountInNet ;
