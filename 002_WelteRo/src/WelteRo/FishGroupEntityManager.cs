@@ -26,6 +26,7 @@ namespace WelteRo
         {
             WelteRoScene.Instance.fishGroupMgr._event._eventOnAddFishGroup += _event__eventOnAddFishGroup;
             WelteRoScene.Instance.fishGroupMgr._event._eventOnSubFishGroup += _event__eventOnSubFishGroup;
+            WelteRoScene.Instance.fishGroupMgr._event._eventOnSubAllFishGroup += _event__eventOnSubAllFishGroup;
             WelteRoScene.Instance.fishGroupMgr._event._eventOnFishDeadInGroup += _event__eventOnFishDeadInGroup;
             WelteRoScene.Instance.fishGroupMgr._event._eventOnFishGroupDead += _event__eventOnFishGroupDead;
             WelteRoScene.Instance._welteRoGame._event._eventOnGameFreeze += _event__eventOnGameFreeze;
@@ -35,6 +36,7 @@ namespace WelteRo
         {
             WelteRoScene.Instance.fishGroupMgr._event._eventOnAddFishGroup -= _event__eventOnAddFishGroup;
             WelteRoScene.Instance.fishGroupMgr._event._eventOnSubFishGroup -= _event__eventOnSubFishGroup;
+            WelteRoScene.Instance.fishGroupMgr._event._eventOnSubAllFishGroup -= _event__eventOnSubAllFishGroup;
             WelteRoScene.Instance.fishGroupMgr._event._eventOnFishDeadInGroup -= _event__eventOnFishDeadInGroup;
             WelteRoScene.Instance.fishGroupMgr._event._eventOnFishGroupDead -= _event__eventOnFishGroupDead;
             WelteRoScene.Instance._welteRoGame._event._eventOnGameFreeze -= _event__eventOnGameFreeze;
@@ -74,6 +76,17 @@ namespace WelteRo
             {
                 _dictGroup[nGroupId].OnThingDestroy();
                 _dictGroup.Remove(nGroupId);
+            }
+        }
+
+        /// <summary>
+        /// Removing all groups ends each one as a single removal does.
+        /// </summary>
+        private void _event__eventOnSubAllFishGroup(ref List<int> lstGroupUids)
+        {
+            for (int i = 0; i < lstGroupUids.Count; i++)
+            {
+                _event__eventOnSubFishGroup(lstGroupUids[i]);
             }
         }
 
