@@ -408,10 +408,10 @@ public class DaAFriendResolveData : ClientKernel
                             {
                                 Singleton<DA_SceneDataMgr>.Instance.SetGameTimer(DA_TimerID.IDT_AUTOMATIC, 2, wMeChairID);
                                 //自动处理
-                                return true;
                             }
                             else
                             {
+                                bool bCanOutCard = true;
                                 if (Singleton<DA_SceneUIMgr>.Instance.GameMainUI != null)
                                 {
                                     var train = false;
@@ -422,17 +422,21 @@ public class DaAFriendResolveData : ClientKernel
                                         train = true;
                                     }
                                     Singleton<DA_SceneUIMgr>.Instance.GameMainUI.ActiveOutCardFrame(true, train, nopass);
-                                    if (!Singleton<DA_SceneDataMgr>.Instance.IsCanOutCard()) return true;
+                                    // With no card to play no turn timer starts; the seats below are still restored.
+                                    bCanOutCard = Singleton<DA_SceneDataMgr>.Instance.IsCanOutCard();
                                 }
                                 else
                                 {
                                     Singleton<DA_SceneUIMgr>.Instance.SetOutCardBtn(true);
 
                                 }
-                                Singleton<DA_SceneDataMgr>.Instance.SetGameTimer(DA_TimerID.IDT_OUT_CARD, DA_GameDefine.DA_WaitOutCardTime2, wMeChairID);
-                                if (Singleton<DA_SceneUIMgr>.Instance.PlayerUIList[nCurUser] != null)
+                                if (bCanOutCard)
                                 {
-                                    Singleton<DA_SceneUIMgr>.Instance.PlayerUIList[nCurUser].ShowTimeCount(DA_GameDefine.DA_WaitOutCardTime2);
+                                    Singleton<DA_SceneDataMgr>.Instance.SetGameTimer(DA_TimerID.IDT_OUT_CARD, DA_GameDefine.DA_WaitOutCardTime2, wMeChairID);
+                                    if (Singleton<DA_SceneUIMgr>.Instance.PlayerUIList[nCurUser] != null)
+                                    {
+                                        Singleton<DA_SceneUIMgr>.Instance.PlayerUIList[nCurUser].ShowTimeCount(DA_GameDefine.DA_WaitOutCardTime2);
+                                    }
                                 }
                             }
 

@@ -285,10 +285,10 @@ public class DaAResolveData : Singleton<DaAResolveData>, Assets.Scripts.Common.N
                             {
                                 Singleton<DA_SceneUIMgr>.Instance.SetUserAutoStatus(true);
                                 Singleton<DA_SceneDataMgr>.Instance.SetGameTimer(105, 2, MechairID);
-                                return true;
                             }
                             else
                             {
+                                bool bCanOutCard = true;
                                 if (Singleton<DA_SceneUIMgr>.Instance.GameMainUI != null)
                                 {
                                     bool bTakeCard = false;
@@ -299,21 +299,22 @@ public class DaAResolveData : Singleton<DaAResolveData>, Assets.Scripts.Common.N
                                     }
                                     Singleton<DA_SceneUIMgr>.Instance.GameMainUI.ActiveOutCardFrame(true, bTakeCard, bPassCard);
                                     // When the hand cannot beat the cards on the table, the 20
-                                    // second turn timer is not started here.
-                                    if (!Singleton<DA_SceneDataMgr>.Instance.IsCanOutCard())
-                                    {
-                                        return true;
-                                    }
+                                    // second turn timer is not started here; the seats below are
+                                    // still restored.
+                                    bCanOutCard = Singleton<DA_SceneDataMgr>.Instance.IsCanOutCard();
                                 }
                                 else
                                 {
                                     Singleton<DA_SceneUIMgr>.Instance.SetOutCardBtn(true);
                                 }
 
-                                Singleton<DA_SceneDataMgr>.Instance.SetGameTimer(100, 20, MechairID);
-                                if (Singleton<DA_SceneUIMgr>.Instance.PlayerUIList[chair2] != null)
+                                if (bCanOutCard)
                                 {
-                                    Singleton<DA_SceneUIMgr>.Instance.PlayerUIList[chair2].ShowTimeCount(20);
+                                    Singleton<DA_SceneDataMgr>.Instance.SetGameTimer(100, 20, MechairID);
+                                    if (Singleton<DA_SceneUIMgr>.Instance.PlayerUIList[chair2] != null)
+                                    {
+                                        Singleton<DA_SceneUIMgr>.Instance.PlayerUIList[chair2].ShowTimeCount(20);
+                                    }
                                 }
                             }
                         }
