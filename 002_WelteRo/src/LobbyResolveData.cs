@@ -2507,9 +2507,8 @@ public class LobbyResolveData {
     }
     private void ProcessAddFriendRoomCreatedRecord(int bufferSize, ref ByteBuffer buf) {
         DBR_GR_FriendRoomCreateRecord cmd;
-        // Created-room records are divided by 216, while each loop reads 24 + 1 + 212 + 3 = 240
-        // bytes.
-        int aSize = bufferSize / 216;
+        // Each created-room record is 24 + 1 + 212 + 3 = 240 bytes.
+        int aSize = bufferSize / 240;
         for (int count = 0; count < aSize; count++) {
             cmd = new DBR_GR_FriendRoomCreateRecord();
             cmd.dwRoomCode = buf.ReadInt();
@@ -2546,7 +2545,7 @@ public class LobbyResolveData {
     private void ProcessAddFriendRoomJoinedRecord(int subID, ref ByteBuffer buf, ref CMD_Head cmdhead, byte[] buffer, int bufferSize) {
         DBR_GR_FriendRoomJoinRecord cmd;
         // Joined-room records use the same layout and divisor as created-room records.
-        int aSize = bufferSize / 216;
+        int aSize = bufferSize / 240;
         for (int count = 0; count < aSize; count++) {
             cmd = new DBR_GR_FriendRoomJoinRecord();
             cmd.dwRoomCode = buf.ReadInt();
