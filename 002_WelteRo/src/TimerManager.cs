@@ -60,7 +60,7 @@ public class TimerManager
     /// <param name="callBack">回呼</param>
     /// <param name="count">共計呼叫次數</param>
     /// <param name="span">間隔</param>
-    public static void RefreshTimer(string id, TimerCallBack callBack, int count = 0, float span = -1) {
+    public static void RefreshTimer(string id, TimerCallBack callBack, int count = 1, float span = -1) {
         // Matches by the timer's string form, so every timer with that id is refreshed.
         item.ForEach((i) => {
             if (i.ToString().Equals(id))

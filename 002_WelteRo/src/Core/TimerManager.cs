@@ -40,7 +40,7 @@ namespace Core {
             return temp.ToString();
         }
 
-        public static void RefreshTimer(string id, TimerCallBack callBack, int count = 0, float span = -1) {
+        public static void RefreshTimer(string id, TimerCallBack callBack, int count = 1, float span = -1) {
             item.ForEach(delegate (Timer i) {
                 if (i.ToString().Equals(id)) {
                     i.Refresh(span, callBack, count);
